@@ -1,0 +1,56 @@
+using UnityEngine;
+using System.Collections;
+using System.Threading;
+
+public class AutoSave : MonoBehaviour {
+	public GameObject save;
+
+	//存档中
+	//true-存档完成（默认）
+	//false-存档中
+	public bool Saved;
+
+	public bool AutoSaveActive;
+
+
+	void Start(){
+		Act ();
+	}
+
+	/// <summary>
+	/// A missing "Auto" key is set to 0, which means autosave is on.
+	/// </summary>
+	void Act(){
+		if (!PlayerPrefs.HasKey ("Auto")) {
+			PlayerPrefs.SetInt ("Auto", 0);
+		}
+		if (PlayerPrefs.GetInt ("Auto") == 0) {
+			AutoSaveActive = true;
+		}
+		StartCoroutine (Timer ());
+	}
+
+	IEnumerator Timer(){
+		yield return new WaitForSeconds (600);
+		// If a save is already running, wait for the next 10-minute interval.
+		if (AF.User.saving) {
+			StartCoroutine (Timer ());
+			yield break;
+		}
+
+		if (AutoSaveActive) {
+			save.SetActive (true);
+			AF.User.saving=true;
+			// SaveAll runs on a worker thread; the coroutine polls once a frame so the save
+			// indicator stays up until the thread ends.
+			Thread thr= new Thread(AF.User.SaveAll);
+			thr.Start ();
+
+			while (thr.IsAlive) {
+				yield return null;
+			}
+			save.SetActive (false);
+			StartCoroutine (Timer ());
+		}
+	}
+}

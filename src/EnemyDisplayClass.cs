@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EnemyDisplayClass{
+    public int enmeyID;
+    public int magic;
+}

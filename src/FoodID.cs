@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds an ID on a scene object.
+/// </summary>
+public class FoodID : MonoBehaviour {
+	public int ID;
+}

@@ -1,0 +1,182 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections;
+using System.Linq;
+using System.Text.RegularExpressions;
+
+/// <summary>
+/// Speech bubble that types a line character by character and follows this object at 30 units above
+/// it.
+/// </summary>
+public class Speak : MonoBehaviour
+{
+    GameObject g;
+    public GameObject Lines;
+    string Line;
+    float speed;
+    char[] symbles = { '@' };
+    bool selfDestroy;
+
+    public bool speakover;
+    // Update is called once per frame
+    void Update()
+    {
+        if (g != null)
+            g.transform.position = this.transform.position + new Vector3(0, 30, 0);
+    }
+
+    public void Speaking(string line, float Speed, bool SelfDestroy, GameObject Parent)
+    {
+        speakover = false;
+        g = Instantiate(Lines, this.transform.position + new Vector3(0, 30, 0), Quaternion.identity) as GameObject;
+        Text LineObj = g.GetComponent<LineLocator>().Text.GetComponent<Text>();
+        LineObj.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("sfx");
+        g.transform.SetParent(Parent.transform);
+        Line = line;
+        speed = Speed;
+        selfDestroy = SelfDestroy;
+        g.transform.FindChild("End").gameObject.SetActive(false);
+        StartCoroutine(speakSteps(SelfDestroy));
+    }
+
+    IEnumerator speakSteps(bool selfdestroy)
+    {
+        Text LineObject = g.GetComponent<LineLocator>().Text.GetComponent<Text>();
+        LineObject.text = null;
+        char[] c = Line.ToCharArray();
+        string rich0 = null, rich1 = null;
+        bool WriteRich = false, WriteRichMiddle = false, coverRich = false, displayrich = false;
+        for (int i = 0; i < c.Length; i++)
+        {
+            // c[i + 1] is read without a bounds check, so a line must never end with '<'.
+            if (c[i] == '<' && c[i + 1] != '/')
+            {
+                WriteRich = true;
+                rich0 = null;
+                rich0 += c[i];
+                rich1 = null;
+                rich1 += c[i];
+                rich1 += "/";
+            }
+            else if (c[i] == '<' && c[i + 1] == '/')
+            {
+                // Closing tags are skipped entirely, and the wrapping stops when their '>' is
+                // reached.
+                coverRich = true;
+            }
+            else if (coverRich)
+            {
+                if (c[i] == '>')
+                {
+                    coverRich = false;
+                    displayrich = false;
+                }
+            }
+            else if (WriteRich)
+            {
+                if (WriteRichMiddle)
+                {
+                    rich0 += c[i];
+                    if (c[i] == '>')
+                    {
+                        WriteRich = false;
+                        displayrich = true;
+                    }
+                }
+                else
+                {
+                    if (c[i] == '=')
+                    {
+                        rich0 += c[i];
+                        rich1 += ">";
+                        // WriteRichMiddle is never reset, so only the first tag in a line gets a
+                        // correct closing tag. Tags without '=' never finish being read.
+                        WriteRichMiddle = true;
+                    }
+                    else
+                    {
+                        rich0 += c[i];
+                        rich1 += c[i];
+                    }
+                }
+            }
+            else
+            {
+                // '@' is never shown; it marks a pause of a full `speed` before the next
+                // character.
+                if (c[i] == '@')
+                {
+
+                }
+                else if (displayrich)
+                {
+                    LineObject.text += rich0 + c[i] + rich1;
+                    PlayAudio();
+                }
+                else
+                {
+                    LineObject.text += c[i];
+                    PlayAudio();
+                }
+                if (symbles.Contains(c[i]) && c.Length - 1 != i)
+                {
+                    yield return new WaitForSeconds(speed);
+                }
+                if (c.Length - 1 != i)
+                {
+                    // The normal per-character delay is speed/30. For example, a speed of 1 gives
+                    // about 0.033 seconds per character.
+                    yield return new WaitForSeconds(speed / 30);
+                }
+            }
+        }
+
+        if (selfDestroy)
+        {
+            // Self-destroying bubbles stay on screen for speed*4 seconds after the last character.
+            yield return new WaitForSeconds(speed * 4);
+            GameObject.Destroy(g);
+        }
+        else
+        {
+            LineObject.text += " ";
+            g.transform.FindChild("End").gameObject.SetActive(true);
+        }
+        speakover = true;
+    }
+
+    /// <summary>
+    /// Skips the typing effect and shows the whole line at once without '@' marks. Tags are kept as
+    /// raw rich text.
+    /// </summary>
+    public void EndSpeak()
+    {
+        StopAllCoroutines();
+        PlayAudio();
+        Text LineObject = g.GetComponent<LineLocator>().Text.GetComponent<Text>();
+        string[] lines = Regex.Split(Line,"@");
+        LineObject.text = null;
+        for (int i = 0; i < lines.Length; i++)
+        {
+            LineObject.text += lines[i];
+        }
+        Vector2 sd = g.GetComponent<RectTransform>().sizeDelta;
+        sd.Set(LineObject.gameObject.GetComponent<RectTransform>().sizeDelta.x, 20);
+        LineObject.text += " ";
+        g.transform.FindChild("End").gameObject.SetActive(true);
+        speakover = true;
+    }
+
+    public void DestroySpeek()
+    {
+        StopAllCoroutines();
+        GameObject.Destroy(g);
+    }
+
+    public void PlayAudio()
+    {
+        Text LineObj = g.GetComponent<LineLocator>().Text.GetComponent<Text>();
+        LineObj.GetComponent<AudioSource>().Play();
+    }
+}
