@@ -1,0 +1,116 @@
+// The start: the engine's part that a Unity player does. It registers the scenes, loads the first one,
+// runs frames of simulated time and passes on the commands typed on standard input, one a line.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Host
+{
+	/// <summary>Sets the engine's folders (the data folder holds the save slots, the copied system
+	/// database and PlayerPrefs) and registers the scene builders.</summary>
+	public static void Setup(string dataFolder)
+	{
+		Directory.CreateDirectory(dataFolder);
+		Application.dataPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
+		Application.persistentDataPath = dataFolder;
+		Scenes.Register();
+	}
+
+	static int Main(string[] args)
+	{
+		string data = Environment.GetEnvironmentVariable("GAME_DATA");
+		Setup(string.IsNullOrEmpty(data) ? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "save") : data);
+		EngineLoop.LoadScene("Logo");
+		string line;
+		while (!EngineLoop.Quitting && (line = Console.ReadLine()) != null)
+			if (!Command(line))
+				break;
+		return 0;
+	}
+
+	/// <summary>Runs one typed command; false at "quit".</summary>
+	public static bool Command(string line)
+	{
+		string[] w = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0)
+			return true;
+		try
+		{
+			switch (w[0])
+			{
+				case "quit":
+					return false;
+				case "wait":
+					EngineLoop.Run(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture));
+					return true;
+				case "show":
+					Show();
+					return true;
+				case "click":
+					Button b = Find(w[1]).GetComponent<Button>();
+					if (b.interactable)
+						b.onClick.Invoke();
+					break;
+				case "mouse":
+					EngineLoop.SendMessage(Find(w[1]), "OnMouseDown");
+					EngineLoop.SendMessage(Find(w[1]), "OnMouseUp");
+					break;
+				case "drag":
+					Drag(Find(w[1]), Find(w[2]));
+					break;
+				case "type":
+					Find(w[1]).GetComponent<InputField>().text = w.Length > 2 ? w[2] : "";
+					break;
+				case "select":
+					Find(w[1]).GetComponent<Dropdown>().value = int.Parse(w[2]);
+					break;
+				case "scroll":
+					Find(w[1]).GetComponent<Scrollbar>().value = float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture);
+					break;
+				case "key":
+					Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
+					break;
+				default:
+					Console.WriteLine("unknown command: " + w[0]);
+					return true;
+			}
+			EngineLoop.Step();
+		}
+		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is NullReferenceException)
+		{
+			Console.WriteLine("cannot do that: " + line.Trim());
+		}
+		return true;
+	}
+
+	/// <summary>The active object of that name in the loaded scene.</summary>
+	public static GameObject Find(string name)
+	{
+		return EngineLoop.Objects.FirstOrDefault(g => g != null && g.activeInHierarchy && g.name == name);
+	}
+
+	/// <summary>The screen: every active text, by the name of its object.</summary>
+	public static void Show()
+	{
+		foreach (GameObject g in EngineLoop.Objects)
+			if (g != null && g.activeInHierarchy && g.GetComponent<Text>() != null && g.GetComponent<Text>().text != "")
+				Console.WriteLine(g.name + ": " + g.GetComponent<Text>().text.Replace("\n", " / "));
+		Console.WriteLine("--");
+	}
+
+	/// <summary>Presses on an object, moves the pointer over the target a few frames, and lets go there.</summary>
+	static void Drag(GameObject what, GameObject target)
+	{
+		Input.mousePosition = what.transform.position;
+		EngineLoop.SendMessage(what, "OnMouseDown");
+		for (int i = 1; i <= 5; i++)
+		{
+			Input.mousePosition = Vector3.Lerp(what.transform.position, target.transform.position, i / 5f);
+			EngineLoop.SendMessage(what, "OnMouseDrag");
+			EngineLoop.Step();
+		}
+		EngineLoop.SendMessage(what, "OnMouseUp");
+	}
+}

@@ -1,0 +1,10 @@
+// A stand-in for Unity, written from the game's calls: a coroutine waits this many seconds of game time.
+namespace UnityEngine
+{
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+}
