@@ -153,11 +153,11 @@ public class Shop_Boss_skills : MonoBehaviour {
 			}
 		
 		// With skill 2 at level 1, the price comes from row 2*4+2 = 10.
-		int price=AF.Sys.ReadInt("Skill_boss", "price", (itemID*4)+lv);
-		if(AF.MC.getmoney()<price){
+		int lvPrice=AF.Sys.ReadInt("Skill_boss", "price", (itemID*4)+lv);
+		if(AF.MC.getmoney()<lvPrice){
 			return;
 		}
-		AF.MC.setmoney(AF.MC.getmoney() - price);
+		AF.MC.setmoney(AF.MC.getmoney() - lvPrice);
 		AF.User.bossskills[itemID]=lv;
 		if(itemID==4){
 			// Buying skill 4 sets craftnumber to 2, 4, 6 or 8 for levels 0 to 3.

@@ -23,7 +23,7 @@ public class StartControl : MonoBehaviour
 		if (!PlayerPrefs.HasKey("music"))
 		{
 			PlayerPrefs.SetFloat("music", 1f);
-			PlayerPrefs.SetFloat("SFX", 1f);
+			PlayerPrefs.SetFloat("sfx", 1f);
 		}
 		if (!PlayerPrefs.HasKey("autosave"))
 		{

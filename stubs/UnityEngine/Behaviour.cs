@@ -16,7 +16,5 @@ namespace UnityEngine
                 if (mb != null) mb.Refresh();
             }
         }
-
-        public bool isActiveAndEnabled { get { return enabledSelf && owner != null && owner.activeInHierarchy; } }
     }
 }

@@ -18,6 +18,7 @@ namespace UnityEngine
         static readonly List<Object> pendingDestroy = new List<Object>();
         static readonly List<KeyValuePair<double, Object>> timedDestroy = new List<KeyValuePair<double, Object>>();
         static readonly Dictionary<Type, Dictionary<string, MethodInfo>> messages = new Dictionary<Type, Dictionary<string, MethodInfo>>();
+        static readonly List<MonoBehaviour> frame = new List<MonoBehaviour>();
         static string pendingScene;
 
         /// <summary>Length of one frame in seconds of real (unscaled) time.</summary>
@@ -33,7 +34,8 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action build) { builders[name] = build; }
 
-        /// <summary>Takes an object and its children out of the scene: a prefab to Instantiate from.</summary>
+        /// <summary>Takes an object and its children out of the scene: a prefab to Instantiate from.
+        /// Made in a scene builder, it never gets messages.</summary>
         public static GameObject MakePrefab(GameObject prefab)
         {
             foreach (GameObject g in Tree(prefab))
@@ -109,8 +111,11 @@ namespace UnityEngine
             Time.now += Time.deltaTime;
             Time.realNow += FrameSeconds;
 
-            List<MonoBehaviour> all = new List<MonoBehaviour>();
-            foreach (GameObject g in objects) all.AddRange(Behaviours(g));
+            List<MonoBehaviour> all = frame;
+            all.Clear();
+            foreach (GameObject g in objects)
+                foreach (Component c in g.components)
+                    if (c is MonoBehaviour) all.Add((MonoBehaviour)c);
             foreach (MonoBehaviour mb in all)
                 if (mb.live && !mb.started)
                 {
@@ -119,13 +124,13 @@ namespace UnityEngine
                 }
             Physics2D.Simulate();
             foreach (MonoBehaviour mb in all)
-                if (mb.live && mb.started) Call(mb, "Update");
+                if (mb.live && mb.started) Tick(mb, false);
             foreach (Coroutine c in coroutines.ToArray())
                 if (!c.done && Time.frameCount >= c.readyFrame && Time.now + 1e-6 >= c.readyTime
                     && (c.waitingFor == null || c.waitingFor.done))
                     Advance(c);
             foreach (MonoBehaviour mb in all)
-                if (mb.live && mb.started) Call(mb, "LateUpdate");
+                if (mb.live && mb.started) Tick(mb, true);
 
             for (int i = 0; i < timedDestroy.Count; i++)
                 if (timedDestroy[i].Key <= Time.now + 1e-6)
@@ -214,6 +219,29 @@ namespace UnityEngine
             {
                 LogException(e.InnerException ?? e);
             }
+        }
+
+        // Update and LateUpdate, called each frame through delegates made once per script.
+        static void Tick(MonoBehaviour mb, bool late)
+        {
+            if (!mb.bound)
+            {
+                mb.bound = true;
+                mb.update = Bind(mb, "Update");
+                mb.lateUpdate = Bind(mb, "LateUpdate");
+            }
+            Action a = late ? mb.lateUpdate : mb.update;
+            if (a == null) return;
+            try { a(); }
+            catch (Exception e) { LogException(e); }
+        }
+
+        static Action Bind(MonoBehaviour mb, string message)
+        {
+            MethodInfo m = Message(mb.GetType(), message, 0);
+            if (m == null) return null;
+            if (m.ReturnType == typeof(void)) return (Action)Delegate.CreateDelegate(typeof(Action), mb, m);
+            return () => Call(mb, message);
         }
 
         static MethodInfo Message(Type type, string name, int argCount)

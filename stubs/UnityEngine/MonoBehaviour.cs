@@ -6,7 +6,8 @@ namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
-        internal bool awoken, started, live;
+        internal bool awoken, started, live, bound;
+        internal System.Action update, lateUpdate;
 
         // Sends Awake the first time the object is active, then OnEnable/OnDisable as the
         // component's enabled-and-active state changes. Deactivating the object ends its coroutines.

@@ -40,7 +40,7 @@ namespace UnityEngine
                     : Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
                 lines.Add(type + " " + Escape(kv.Key) + " " + Escape(v));
             }
-            File.WriteAllLines(FilePath, lines.ToArray(), Encoding.UTF8);
+            File.WriteAllLines(FilePath, lines.ToArray(), new UTF8Encoding(false));
         }
 
         static string Escape(string s) { return s.Replace("\\", "\\\\").Replace(" ", "\\s").Replace("\n", "\\n").Replace("\r", "\\r"); }

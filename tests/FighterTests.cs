@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class FighterTests
+{
+	static StuffDBmanager StuffDB()
+	{
+		return new GameObject("StuffDB").AddComponent<StuffDBmanager>();
+	}
+
+	[Fact]
+	public void StaffWithAWeaponLoadsWithItsRanges()
+	{
+		AF.User = new GameObject("User").AddComponent<MyDbpass_User>();
+		// Name, HP/exp, STR/exp, DEX/exp, INT/exp, VIT/exp, LUK/exp, skill0..4, skillLock
+		AF.User.Stuff[3] = new List<string> { "Ann", "100", "0", "10", "0", "11", "0", "12", "0", "13", "0", "14", "0", "999", "999", "999", "999", "999", "0" };
+		// gearID, ATKname, MATKname, ATKmin, ATKmax, magic, mATK min, mATK max, crafter, price
+		AF.User.Onuse[3 * 5] = new List<string> { "301", "0", "0", "12", "20", "1", "5", "9", "3", "100" };
+		AF.User.Onuse[3 * 5 + 2] = new List<string> { "600", "0", "0", "4", "6", "2", "3", "5", "3", "100" };
+
+		StuffClass sc = new StuffClass();
+		StuffDB().PutDBinStuff(ref sc, 3);
+
+		Assert.True(sc.Stuff);
+		Assert.Equal(100, sc.HP);
+		Assert.Equal(new[] { 12, 20, 1, 5, 9 }, new[] { sc.ATKmin0, sc.ATKmax0, sc.magic0, sc.MATKmin0, sc.MATKmax0 });
+		Assert.False(sc.LeftShield);
+		Assert.Equal(new[] { 4, 6, 3, 5 }, new[] { sc.DEFmin, sc.DEFmax, sc.MDEFmin[1], sc.MDEFmax[1] });
+	}
+
+	[Fact]
+	public void AStatusCountsDownToZeroOverItsTurns()
+	{
+		RollSkill rs = new GameObject("RS").AddComponent<RollSkill>();
+		StuffClass sc = new StuffClass();
+		Assert.True(rs.PutStatusIntoStuffClass(ref sc, 0, 3));
+		for (int left = 2; left >= 0; left--)
+		{
+			rs.RenewStatusInStuffClass(ref sc);
+			Assert.Equal(left, sc.Statu[0]);
+		}
+		rs.RenewStatusInStuffClass(ref sc);
+		Assert.Equal(0, sc.Statu[0]);
+	}
+
+	[Fact]
+	public void ADeepCopyStaysSeparate()
+	{
+		StuffClass src = new StuffClass();
+		src.Name = "Ann";
+		src.Attribute[2] = 30;
+		src.MDEFmin[0] = 8;
+		src.Statu[29] = 2;
+		src.skills.Add(12);
+
+		StuffClass copy = new StuffClass();
+		StuffDB().PutSCinSC(ref copy, src);
+		copy.Attribute[2] = 0;
+		copy.MDEFmin[0] /= 2;
+		copy.Statu[29] = 0;
+		copy.skills.Add(5);
+
+		Assert.Equal("Ann", copy.Name);
+		Assert.Equal(30, src.Attribute[2]);
+		Assert.Equal(8, src.MDEFmin[0]);
+		Assert.Equal(2, src.Statu[29]);
+		Assert.Equal(new List<int> { 12 }, src.skills);
+	}
+}
