@@ -9,6 +9,8 @@ public static partial class Scenes
 	public static void Register()
 	{
 		EngineLoop.RegisterScene("Logo", Logo);
+		EngineLoop.RegisterScene("Start", TitleScene);
+		EngineLoop.RegisterScene("NewGame", NewGameScene);
 	}
 
 	/// <summary>The logo: waits, sets first-launch preferences, then asks for the title.</summary>
