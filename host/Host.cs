@@ -85,10 +85,15 @@ public static class Host
 		return true;
 	}
 
-	/// <summary>The active object of that name in the loaded scene.</summary>
+	/// <summary>The active object of that name in the loaded scene; "NAME#N" is the N-th of the
+	/// objects the game made under one name (rows, cards, slots).</summary>
 	public static GameObject Find(string name)
 	{
-		return EngineLoop.Objects.FirstOrDefault(g => g != null && g.activeInHierarchy && g.name == name);
+		int n = 1;
+		int mark = name.LastIndexOf('#');
+		if (mark > 0 && int.TryParse(name.Substring(mark + 1), out n))
+			name = name.Substring(0, mark);
+		return EngineLoop.Objects.Where(g => g != null && g.activeInHierarchy && g.name == name).ElementAtOrDefault(n - 1);
 	}
 
 	/// <summary>The screen: every active text, by the name of its object.</summary>
@@ -100,14 +105,17 @@ public static class Host
 		Console.WriteLine("--");
 	}
 
-	/// <summary>Presses on an object, moves the pointer over the target a few frames, and lets go there.</summary>
+	/// <summary>Presses on an object and moves the pointer so that the object comes over the target,
+	/// correcting each frame by what it still lacks as a player's hand does, then lets go there.</summary>
 	static void Drag(GameObject what, GameObject target)
 	{
-		Input.mousePosition = what.transform.position;
+		Vector3 start = what.transform.position;
+		Input.mousePosition = start;
 		EngineLoop.SendMessage(what, "OnMouseDown");
-		for (int i = 1; i <= 5; i++)
+		for (int i = 1; i <= 8; i++)
 		{
-			Input.mousePosition = Vector3.Lerp(what.transform.position, target.transform.position, i / 5f);
+			Vector3 goal = Vector3.Lerp(start, target.transform.position, System.Math.Min(i / 5f, 1f));
+			Input.mousePosition = Input.mousePosition + goal - what.transform.position;
 			EngineLoop.SendMessage(what, "OnMouseDrag");
 			EngineLoop.Step();
 		}

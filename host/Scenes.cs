@@ -11,6 +11,7 @@ public static partial class Scenes
 		EngineLoop.RegisterScene("Logo", Logo);
 		EngineLoop.RegisterScene("Start", TitleScene);
 		EngineLoop.RegisterScene("NewGame", NewGameScene);
+		EngineLoop.RegisterScene("AF", AFScene);
 	}
 
 	/// <summary>The logo: waits, sets first-launch preferences, then asks for the title.</summary>
