@@ -118,10 +118,10 @@ INSERT INTO Language VALUES (130, ' shrugs it off.', ' shrugs it off.', ' shrugs
 INSERT INTO Language VALUES (131, ' is not hurt at all.', ' is not hurt at all.', ' is not hurt at all.', ' is not hurt at all.');
 INSERT INTO Language VALUES (132, ' stands firm.', ' stands firm.', ' stands firm.', ' stands firm.');
 INSERT INTO Language VALUES (133, ' laughs it off.', ' laughs it off.', ' laughs it off.', ' laughs it off.');
-INSERT INTO Language VALUES (134, ' dodges!', ' dodges!', ' dodges!', ' dodges!');
-INSERT INTO Language VALUES (135, ' sidesteps the blow.', ' sidesteps the blow.', ' sidesteps the blow.', ' sidesteps the blow.');
-INSERT INTO Language VALUES (136, ' is too quick!', ' is too quick!', ' is too quick!', ' is too quick!');
-INSERT INTO Language VALUES (137, ' slips away from the attack.', ' slips away from the attack.', ' slips away from the attack.', ' slips away from the attack.');
+INSERT INTO Language VALUES (134, ' misses!', ' misses!', ' misses!', ' misses!');
+INSERT INTO Language VALUES (135, ' swings wide.', ' swings wide.', ' swings wide.', ' swings wide.');
+INSERT INTO Language VALUES (136, ' misses the mark!', ' misses the mark!', ' misses the mark!', ' misses the mark!');
+INSERT INTO Language VALUES (137, ' fails to land a hit.', ' fails to land a hit.', ' fails to land a hit.', ' fails to land a hit.');
 INSERT INTO Language VALUES (138, ' was hit ', ' was hit ', ' was hit ', ' was hit ');
 INSERT INTO Language VALUES (139, ' times!', ' times!', ' times!', ' times!');
 INSERT INTO Language VALUES (140, ' turns back ', ' turns back ', ' turns back ', ' turns back ');

@@ -51,7 +51,7 @@ public static partial class Scenes
 		recipes.Buttons = new List<GameObject>();
 		recipes.Scrollbar = AfScrollbar("RecipeScroll", cu.CraftUIthings).gameObject;
 		GameObject recipe = AfPanel("Recipe", null);
-				DisplayingGearButton rb = recipe.AddComponent<DisplayingGearButton>();
+		DisplayingGearButton rb = recipe.AddComponent<DisplayingGearButton>();
 		AfClick(recipe, rb.DisplayGearDetail);
 		rb.Child = AfImage("RecipePicture", recipe).gameObject;
 		rb.Auto = AfImage("RecipeAuto", recipe);
@@ -217,7 +217,7 @@ public static partial class Scenes
 		ds.Scrollbar = AfScrollbar("StorageScroll", ui.Storage).gameObject;
 		ds.Sprite_null = new Sprite();
 		GameObject slot = AfPanel("StorageSlot", null);
-				DisplayingGearButton sb = slot.AddComponent<DisplayingGearButton>();
+		DisplayingGearButton sb = slot.AddComponent<DisplayingGearButton>();
 		AfClick(slot, sb.DisplayGearResult);
 		sb.Child = AfSprite("StorageSlotGear", slot).gameObject;
 		sb.Child.AddComponent<SpriteOutline>().enabled = false;
@@ -228,7 +228,7 @@ public static partial class Scenes
 		sb.Highlight.gameObject.SetActive(false);
 		ds.prefab = EngineLoop.MakePrefab(slot);
 		GameObject sort = AfPanel("Sort", null);
-				Sort so = sort.AddComponent<Sort>();
+		Sort so = sort.AddComponent<Sort>();
 		AfClick(sort, so.Resort);
 		ds.SortButton = EngineLoop.MakePrefab(sort);
 		ui.Storage.SetActive(false);

@@ -87,13 +87,17 @@ public static partial class Scenes
 		overall.button = AfButton("MessageOK", overall.gameObject, () => overall.gameObject.SetActive(false));
 		overall.gameObject.SetActive(false);
 
-		// The achievement pop-up, shown and hidden through its animator's "Show".
+		// The achievement pop-up, shown and hidden through its animator's "Show": its card is on
+		// screen while "Show" is on, as the game's slide-in animation has it.
 		Achievement ach = AfPanel("AchievementPopup", p.canvas).AddComponent<Achievement>();
-		ach.gameObject.AddComponent<Animator>();
+		AfShownWhile shown = ach.gameObject.AddComponent<AfShownWhile>();
+		shown.animator = ach.gameObject.AddComponent<Animator>();
+		shown.card = AfPanel("AchievementCard", ach.gameObject);
+		shown.card.SetActive(false);
 		ach.steam = ach.gameObject.AddComponent<Steam>();
-		ach.Icon = AfImage("AchievementIcon", ach.gameObject);
-		ach.text_name = AfText("AchievementName", ach.gameObject);
-		ach.text_detail = AfText("AchievementText", ach.gameObject);
+		ach.Icon = AfImage("AchievementIcon", shown.card);
+		ach.text_name = AfText("AchievementName", shown.card);
+		ach.text_detail = AfText("AchievementText", shown.card);
 		ach.AchIcon = Blanks(131);
 		p.af.usingach = ach;
 		p.mc.Achieve = ach;
@@ -324,5 +328,18 @@ public static partial class Scenes
 
 		panel.SetActive(false);
 		return panel;
+	}
+}
+
+/// <summary>Keeps a card on screen while an animator's bool "Show" is on, for pop-ups that the game
+/// slides in and out through their animation.</summary>
+class AfShownWhile : MonoBehaviour
+{
+	public Animator animator;
+	public GameObject card;
+
+	void Update()
+	{
+		card.SetActive(animator.GetBool("Show"));
 	}
 }

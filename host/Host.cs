@@ -9,12 +9,14 @@ using UnityEngine.UI;
 public static class Host
 {
 	/// <summary>Sets the engine's folders (the data folder holds the save slots, the copied system
-	/// database and PlayerPrefs) and registers the scene builders.</summary>
+	/// database and PlayerPrefs), starts the clock and registers the scene builders.</summary>
 	public static void Setup(string dataFolder)
 	{
 		Directory.CreateDirectory(dataFolder);
 		Application.dataPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
 		Application.persistentDataPath = dataFolder;
+		EngineLoop.Quitting = false;
+		Time.timeScale = 1f;
 		Scenes.Register();
 	}
 
@@ -116,8 +118,8 @@ public static class Host
 		{
 			Vector3 goal = Vector3.Lerp(start, target.transform.position, System.Math.Min(i / 5f, 1f));
 			Input.mousePosition = Input.mousePosition + goal - what.transform.position;
-			EngineLoop.SendMessage(what, "OnMouseDrag");
 			EngineLoop.Step();
+			EngineLoop.SendMessage(what, "OnMouseDrag");
 		}
 		EngineLoop.SendMessage(what, "OnMouseUp");
 	}

@@ -36,7 +36,9 @@ public class Achievement : MonoBehaviour{
 		if (!PlayerPrefs.HasKey (Key + ID.ToString ())) {
 			PlayerPrefs.SetInt (Key + ID.ToString (), 0);
 			ShowAchievement (ID);
-			StartCoroutine (AchievementWait ());
+			// A queued ID gets its 3 seconds when CloseAchievement shows it.
+			if (!Waiting.Contains (ID))
+				StartCoroutine (AchievementWait ());
 		}
 		if (ID >= 61 && ID <= 69) {
 			if (ID >= 61 && ID <= 64) {
@@ -143,7 +145,7 @@ public class Achievement : MonoBehaviour{
 	}
 
 	public void SetStatMoney(int Value){
-		int newValue = PlayerPrefs.GetInt ("AchMoney")+Value;
+		int newValue = Value;
 		PlayerPrefs.SetInt ("AchMoney", newValue);
 		if (newValue >= 10000) {
 			AF.MC.UnlockAchievement (0);

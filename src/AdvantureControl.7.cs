@@ -122,15 +122,13 @@ public partial class AdvantureControl : MonoBehaviour {
 					int c= Random.Range(0,100);
 					if(c<Rate_List1[2]*(Mystuff.Attribute[4]/500+1)){
 						Item_List.Add(int.Parse(AdvantureData[15]));
-						// The mine counters run in the reverse order of the tree counters: the
-						// rarest drop counts in column 4 and the common drop in column 6.
-						AF.User.Advanture[this.AdvID][4] =(int.Parse(AF.User.Advanture[this.AdvID][4]) +1).ToString();
+						AF.User.Advanture[this.AdvID][6] =(int.Parse(AF.User.Advanture[this.AdvID][6]) +1).ToString();
 					}else if(c<(Rate_List1[2]+Rate_List1[1])*(Mystuff.Attribute[4]/500+1)){
 						Item_List.Add(int.Parse(AdvantureData[14]));
 						AF.User.Advanture[this.AdvID][5] =(int.Parse(AF.User.Advanture[this.AdvID][5]) +1).ToString();
 					}else {
 						Item_List.Add(int.Parse(AdvantureData[13]));
-						AF.User.Advanture[this.AdvID][6] =(int.Parse(AF.User.Advanture[this.AdvID][6]) +1).ToString();
+						AF.User.Advanture[this.AdvID][4] =(int.Parse(AF.User.Advanture[this.AdvID][4]) +1).ToString();
 					}
 				}
 				break;

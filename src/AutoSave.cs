@@ -18,13 +18,13 @@ public class AutoSave : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A missing "Auto" key is set to 0, which means autosave is on.
+	/// Follows the "autosave" switch of the settings (1 = on); a missing key is set to on.
 	/// </summary>
 	void Act(){
-		if (!PlayerPrefs.HasKey ("Auto")) {
-			PlayerPrefs.SetInt ("Auto", 0);
+		if (!PlayerPrefs.HasKey ("autosave")) {
+			PlayerPrefs.SetInt ("autosave", 1);
 		}
-		if (PlayerPrefs.GetInt ("Auto") == 0) {
+		if (PlayerPrefs.GetInt ("autosave") == 1) {
 			AutoSaveActive = true;
 		}
 		StartCoroutine (Timer ());

@@ -184,10 +184,8 @@ public class CraftControl : MonoBehaviour
                         if (AF.MC.CheckCraftAvialableAndReduceTheMaterial(GearID))
                         {
                             AF.MC.setmoney(AF.MC.getmoney() - cost);
-                            // The new order goes through PutNewThingsIntoCraft; when it lands in
-                            // slot 0 that call re-enters SetCraftingItem while crafting is still
-                            // false, so this branch can end up starting the item itself.
-                            PutNewThingsIntoCraft(GearID, 0);
+                            // The new order takes the empty head slot; the code below starts it.
+                            AF.User.CraftList[0][ItemCode * 4 + ItemID] = GearID.ToString();
                             if (AF.UI_s.Craft_UI.activeSelf && AF.UI_s.Craft_UI.GetComponent<CraftUIControl>().CC.ItemCode < 3)
                             {
                                 AF.UI_s.Craft_UI.GetComponent<CraftUIControl>().AvailableGearDisplay.ResetButtonsColor();

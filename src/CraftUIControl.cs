@@ -762,15 +762,14 @@ public class CraftUIControl : MonoBehaviour
                     int get = int.Parse(AF.Sys.Gear[int.Parse(AF.User.Temp[gearID][10])][17 + i * 2]);
                     int amount = int.Parse(AF.Sys.Gear[int.Parse(AF.User.Temp[gearID][10])][18 + i * 2]);
                     AF.User.Material[get] += amount;
-                    // This runs once for every pair that parses, not once per removal.
-                    AF.UI_s.PutTempInStorageMagic(gearID);
-                    DisplayAvailableTabs();
                 }
                 catch
                 {
                     continue;
                 }
             }
+            AF.UI_s.PutTempInStorageMagic(gearID);
+            DisplayAvailableTabs();
         }
         else
         {

@@ -979,9 +979,9 @@ public class MainControl : MonoBehaviour
         int GearId = 0;
         try
         {
-            // Random.Range with int arguments excludes the upper bound, so the last gear in Gears
-            // is never chosen. An empty list throws, and the catch falls back to gear 351.
-            GearId = Gears[UnityEngine.Random.Range(0, Gears.Count - 1)];
+            // Random.Range with int arguments excludes the upper bound, so every gear in Gears can
+            // be chosen. An empty list throws, and the catch falls back to gear 351.
+            GearId = Gears[UnityEngine.Random.Range(0, Gears.Count)];
         }
         catch
         {
@@ -1123,7 +1123,7 @@ public class MainControl : MonoBehaviour
         int GearId = 0;
         try
         {
-            GearId = Gears[UnityEngine.Random.Range(0, Gears.Count - 1)];
+            GearId = Gears[UnityEngine.Random.Range(0, Gears.Count)];
         }
         catch
         {

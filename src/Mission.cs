@@ -85,15 +85,15 @@ public class Mission : MonoBehaviour
     /// </summary>
     public void Reset(MissionClass MC, MissionDisplay md)
     {
-        // thisMC is set before any early return so that Update and Deliver can call Reset again
-        // even when the mission is already finished.
+        // thisMC and MD are set before any early return so that Update and Deliver can call Reset
+        // again, and redraw the list, even when the mission is already finished.
         thisMC = MC;
+        MD = md;
         List<string> Row = new List<string>();
         if(MC.MissionID == -1)
         {
             // A finished random mission shows only a placeholder name, detail and portrait, with
-            // hand-in disabled. It returns before MissionID and MD are touched, except for
-            // MissionID itself.
+            // hand-in disabled.
             if (PlayerPrefs.GetInt("RMFinished") == 1)
             {
                 MissionID = MC.MissionID;

@@ -551,6 +551,7 @@ public class MyDbpass_User : MonoBehaviour
         {
             coloumnKeys[ii] = "int";
         }
+        coloumnKeys[1] = "character(20)";
         db.CreateTable("user_data", new[] { "ID", "PlayerName", "tutorial", "money", "CraftingNumber", "DecorationLock", "storage", "BOSS", "Pet", "AdvChoice0", "AdvChoice1", "AdvChoice2", "AdvChoice3", "AdvChoice4", "AdvChoice5", "AdvChoice6", "AdvChoice7", "BossSkills0", "BossSkills1", "BossSkills2", "BossSkills3", "BossSkills4", "BossSkills5", "decoration_0", "decoration_1", "decoration_2", "decoration_3", "decoration_4", "decoration_5", "decoration_6", "decoration_7" }, coloumnKeys);
 
         // Thirty-one values in column order; positions 17-22 (BossSkills0-5) start at -1,

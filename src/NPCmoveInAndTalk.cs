@@ -65,7 +65,7 @@ public class NPCmoveInAndTalk : MonoBehaviour
             }
         }
 
-        if (z <= 1)
+        if (z == 0)
         {
             Ns = new List<NPCClass>();
             n = 0;

@@ -11,6 +11,13 @@ public class QuitAsk : MonoBehaviour {
 	public Purse purse;
 	private int choice;
 
+	/// <summary>
+	/// Shown without Reset (MainControl.OnApplicationQuit), the dialog asks about quitting; ActAsk's
+	/// Reset right after enabling it overrides this.
+	/// </summary>
+	void OnEnable(){
+		Reset(1);
+	}
 	public void Reset(int i){
 		choice=i;
 		texts[0].text=AF.MC.GetString(359+i);

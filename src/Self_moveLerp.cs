@@ -16,8 +16,13 @@ public class Self_moveLerp : MonoBehaviour
         To = to;
         speed = Speed;
         lerp = 0;
-        transform.position = from;
+        Place(from);
         move = true;
+    }
+
+    protected virtual void Place(Vector3 p)
+    {
+        transform.position = p;
     }
 
     void Update()
@@ -30,7 +35,7 @@ public class Self_moveLerp : MonoBehaviour
                 lerp = 1;
                 move = false;
             }
-            transform.position = Vector3.Lerp(From, To, lerp);
+            Place(Vector3.Lerp(From, To, lerp));
         }
     }
 }

@@ -89,6 +89,10 @@ public class Setting : MonoBehaviour
 			{
 				texts[5].text = Sys.ReadString("Language", x, 353);
 			}
+			else
+			{
+				texts[5].text = Sys.ReadString("Language", x, 195);
+			}
 		}
 		catch {
 			texts[5].text = Sys.ReadString("Language", x, 195);
@@ -139,7 +143,7 @@ public class Setting : MonoBehaviour
 		texts[2].text = Sys.ReadString("Language", x, 192);
 		texts[3].text = Sys.ReadString("Language", x, 193);
 		texts[4].text = Sys.ReadString("Language", x, 194);
-		texts[5].text = Sys.ReadString("Language", x, 195);
+		texts[5].text = Sys.ReadString("Language", x, AF.MC ? 353 : 195);
 		texts[6].text = Sys.ReadString("Language", x, 196);
 		texts[7].text = Sys.ReadString("Language", x, 197);
 		try

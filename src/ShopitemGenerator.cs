@@ -96,12 +96,12 @@ public class ShopItemGenerator : MonoBehaviour {
             return;
         }
 
-        // Slots run 0 to 3; the first slot whose level is "0" ends the category, so later slots
-        // are never built.
+        // Slots run 0 to 3; a slot whose level is "0" is skipped, so a chest bought in a later
+        // slot is still built.
         for (int j = 0; j <= 3; j++) {
             if (AF.User.ShopItem[j] != null) {
                 if (AF.User.ShopItem[j][i] == 0.ToString()) {
-                    return;
+                    continue;
                 } else {
                     CreateItem(i, j, false);
                 }
@@ -115,11 +115,13 @@ public class ShopItemGenerator : MonoBehaviour {
     /// </summary>
     public void CreateItem(int ItemCode, int itemID, bool Upgrade) {
         GameObject G = Instantiate(AllItems[ItemCode][int.Parse(AF.User.ShopItem[itemID][ItemCode]) - 1], AllPositions[ItemCode][itemID], Quaternion.identity) as GameObject;
-        // When the slot does not exist yet, indexing throws and the object is appended instead.
+        // When the slot does not exist yet, indexing throws and the list is filled up to it
+        // first, so each slot keeps its own index.
         try {
             Destroy(ExistItems[ItemCode][itemID]);
             ExistItems[ItemCode][itemID] = G;
         } catch {
+            while (ExistItems[ItemCode].Count < itemID) ExistItems[ItemCode].Add(null);
             ExistItems[ItemCode].Add(G);
         }
 

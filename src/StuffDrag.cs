@@ -89,7 +89,7 @@ public class StuffDrag : MonoBehaviour {
 		AF.User.ShopItem[MyCC.ItemID][MyCC.ItemCode+6]=StuffID.ToString();
 		AF.User.ShopItem[OtherCC.ItemID][OtherCC.ItemCode+6]=Other.GetComponent<StuffDrag>().StuffID.ToString();
 
-		MyCC.crafting = false;
+		MyCC.StopWorking();
 		OtherCC.crafting = false;
 		AF.MC.ResetCraftTables ();
 		MyCC.StartWorking();

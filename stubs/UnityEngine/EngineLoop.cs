@@ -24,7 +24,7 @@ namespace UnityEngine
         /// <summary>Length of one frame in seconds of real (unscaled) time.</summary>
         public static float FrameSeconds = 0.02f;
         /// <summary>True after Application.Quit, unless it was cancelled.</summary>
-        public static bool Quitting { get; internal set; }
+        public static bool Quitting { get; set; }
         /// <summary>Name of the loaded scene.</summary>
         public static string CurrentScene { get; private set; }
         /// <summary>All GameObjects of the loaded scene, inactive ones too, in creation order.</summary>
