@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 public class AdventureTests
 {
@@ -12,10 +13,7 @@ public class AdventureTests
 	/// the Old Ruins open, and loaded again.</summary>
 	static void Stable(string stations = "0,0,0,0,1,1,0,0,0,0,2,0,0", string hp = "300", int tutorial = 100, System.Action more = null)
 	{
-		Play.NewDataFolder();
-		EngineLoop.LoadScene("Start");
-		EngineLoop.Run(3f);
-		Do("click StartButton", "click Slot0Start", "wait 2", "type NameInput Bob", "click Male", "click NameOK", "click PetOK", "click Skip", "wait 25");
+		Play.NewGame();
 		AF.User.tutorial = tutorial;
 		AF.User.money = 5000;
 		AF.User.storage = 10;
@@ -29,21 +27,7 @@ public class AdventureTests
 			AF.MC.UnlockAdvanture(area);
 		if (more != null)
 			more();
-		AF.User.SaveAll();
-		EngineLoop.LoadScene("AF");
-		EngineLoop.Run(3f);
-	}
-
-	static void Do(params string[] commands)
-	{
-		foreach (string c in commands)
-			Host.Command(c);
-	}
-
-	static string Text(string name)
-	{
-		GameObject g = Host.Find(name);
-		return g == null ? null : g.GetComponent<Text>().text;
+		Play.Reload(3f);
 	}
 
 	static void RunUntil(System.Func<bool> done)

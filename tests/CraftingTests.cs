@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 public class CraftingTests
 {
@@ -13,10 +14,7 @@ public class CraftingTests
 	/// Mira hired, recipes and materials, these storage rows, and loaded again.</summary>
 	static void Workshop(string stations, params string[] storage)
 	{
-		Play.NewDataFolder();
-		EngineLoop.LoadScene("Start");
-		EngineLoop.Run(3f);
-		Do("click StartButton", "click Slot0Start", "wait 2", "type NameInput Bob", "click Male", "click NameOK", "click PetOK", "click Skip", "wait 25");
+		Play.NewGame();
 		AF.User.tutorial = 100;
 		AF.User.money = 5000;
 		AF.User.craftnumber = 4;
@@ -33,21 +31,7 @@ public class CraftingTests
 		AF.User.Material[11] = 10;
 		foreach (string row in storage)
 			AF.User.Storage.Add(row.Split(',').ToList());
-		AF.User.SaveAll();
-		EngineLoop.LoadScene("AF");
-		EngineLoop.Run(3f);
-	}
-
-	static void Do(params string[] commands)
-	{
-		foreach (string c in commands)
-			Host.Command(c);
-	}
-
-	static string Text(string name)
-	{
-		GameObject g = Host.Find(name);
-		return g == null ? null : g.GetComponent<Text>().text;
+		Play.Reload(3f);
 	}
 
 	static int Effects()
@@ -190,9 +174,7 @@ public class CraftingTests
 	{
 		Workshop("1,1,1,1,0,1,0,0,2,0,0,0,0");
 		AF.User.Stuff[2][13] = "503";
-		AF.User.SaveAll();
-		EngineLoop.LoadScene("AF");
-		EngineLoop.Run(3f);
+		Play.Reload(3f);
 		Do("click handwork0", "click Recipe(Clone)", "click Craft");
 		// Without the skill the sword takes 12 / 1.14 seconds.
 		EngineLoop.Run(7.5f);

@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 public class MissionTests
 {
@@ -11,29 +12,12 @@ public class MissionTests
 	/// saved by the game and loaded again, as a player's later launch.</summary>
 	static void Shop(Action setup)
 	{
-		Play.NewDataFolder();
-		EngineLoop.LoadScene("Start");
-		EngineLoop.Run(3f);
-		Do("click StartButton", "click Slot0Start", "wait 2", "type NameInput Bob", "click Male", "click NameOK", "click PetOK", "click Skip", "wait 25");
+		Play.NewGame();
 		setup();
-		AF.User.SaveAll();
-		EngineLoop.LoadScene("AF");
-		EngineLoop.Run(1f);
+		Play.Reload(1f);
 	}
 
 	const string Sword = "301,0,0,12,17,0,0,0,2,62";
-
-	static void Do(params string[] commands)
-	{
-		foreach (string c in commands)
-			Host.Command(c);
-	}
-
-	static string Text(string name)
-	{
-		GameObject g = Host.Find(name);
-		return g == null ? null : g.GetComponent<Text>().text;
-	}
 
 	static IEnumerable<string> Texts(string name)
 	{

@@ -2,6 +2,7 @@ using Mono.Data.Sqlite;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 /// <summary>The title, the save slots, the settings, the new game and saving, played as a player does.</summary>
 public class SettingsTests
@@ -15,12 +16,6 @@ public class SettingsTests
 		Application.systemLanguage = SystemLanguage.English;
 		EngineLoop.LoadScene("Start");
 		EngineLoop.Run(3f);
-	}
-
-	static void Do(params string[] commands)
-	{
-		foreach (string c in commands)
-			Host.Command(c);
 	}
 
 	/// <summary>From the title, a new game in that slot, its intro skipped, until the intro event in

@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 public class ShopTests
 {
@@ -10,30 +11,12 @@ public class ShopTests
 	/// tutorial with this money and these storage rows (gearID,...,price), and loaded again.</summary>
 	static void ShopPastTutorial(int money, params string[] storage)
 	{
-		Play.NewDataFolder();
-		EngineLoop.LoadScene("Start");
-		EngineLoop.Run(3f);
-		foreach (string c in new[] { "click StartButton", "click Slot0Start", "wait 2", "type NameInput Bob", "click Male", "click NameOK", "click PetOK", "click Skip", "wait 25" })
-			Host.Command(c);
+		Play.NewGame();
 		AF.User.tutorial = 100;
 		AF.User.money = money;
 		foreach (string row in storage)
 			AF.User.Storage.Add(row.Split(',').ToList());
-		AF.User.SaveAll();
-		EngineLoop.LoadScene("AF");
-		EngineLoop.Run(3f);
-	}
-
-	static void Do(params string[] commands)
-	{
-		foreach (string c in commands)
-			Host.Command(c);
-	}
-
-	static string Text(string name)
-	{
-		GameObject g = Host.Find(name);
-		return g == null ? null : g.GetComponent<Text>().text;
+		Play.Reload(3f);
 	}
 
 	[Fact]
@@ -84,9 +67,7 @@ public class ShopTests
 		ShopPastTutorial(1000);
 		Do("click ShopButton", "click Buyhandwork", "click ShopClose");
 		AF.User.ShopItem[0][8] = "2";
-		AF.User.SaveAll();
-		EngineLoop.LoadScene("AF");
-		EngineLoop.Run(3f);
+		Play.Reload(3f);
 
 		Do("click handwork0", "wait 1", "click StationUpgrade", "click Upgrade", "wait 1");
 		Assert.Equal(600, AF.User.money);
