@@ -53,7 +53,7 @@ public static class Host
 				case "click":
 					Button b = Find(w[1]).GetComponent<Button>();
 					if (b.interactable)
-						b.onClick.Invoke();
+						Listeners(b.onClick.Invoke);
 					break;
 				case "mouse":
 					EngineLoop.SendMessage(Find(w[1]), "OnMouseDown");
@@ -66,7 +66,9 @@ public static class Host
 					Find(w[1]).GetComponent<InputField>().text = w.Length > 2 ? w[2] : "";
 					break;
 				case "select":
-					Find(w[1]).GetComponent<Dropdown>().value = int.Parse(w[2]);
+					Dropdown d = Find(w[1]).GetComponent<Dropdown>();
+					int option = int.Parse(w[2]);
+					Listeners(() => d.value = option);
 					break;
 				case "scroll":
 					Find(w[1]).GetComponent<Scrollbar>().value = float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture);
@@ -85,6 +87,20 @@ public static class Host
 			Console.WriteLine("cannot do that: " + line.Trim());
 		}
 		return true;
+	}
+
+	/// <summary>Runs the game's listeners of a control: as the engine's event system does, a fault
+	/// in them is logged and the frame goes on.</summary>
+	static void Listeners(Action act)
+	{
+		try
+		{
+			act();
+		}
+		catch (Exception e)
+		{
+			EngineLoop.LogException(e);
+		}
 	}
 
 	/// <summary>The active object of that name in the loaded scene; "NAME#N" is the N-th of the

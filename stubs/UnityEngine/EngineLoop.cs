@@ -262,7 +262,7 @@ namespace UnityEngine
             return found;
         }
 
-        internal static void LogException(Exception e)
+        public static void LogException(Exception e)
         {
             Console.Error.WriteLine(e.GetType().FullName + ": " + e.Message + Environment.NewLine + e.StackTrace);
         }
