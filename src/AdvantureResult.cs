@@ -291,6 +291,14 @@ public class AdvantureResult : MonoBehaviour {
 	}
 
 	public void RestartMission(){
+		CraftControl cc = ac.GetComponent<CraftControl> ();
+		// A restart pays the material cost again and refuses when money falls short, leaving
+		// the panel open and the run not yet closed.
+		int saleMaterial = AF.fomula.CostCalculate (cc.StuffID, 0);
+		if (!TriggerEvent && AF.MC.getmoney () < saleMaterial) {
+			AF.MC.ShowOverallUI (AF.MC.GetString(45), AF.MC.GetString(174), AF.MC.GetString(18));
+			return;
+		}
 		Advantures [ItemID].SetActive (false);
 		ac.GetComponent<AdvantureControl> ().close ();
 		AF.MC.RenewInfo (AF.User.Stuff [StuffID] [0] + AF.MC.GetString (274));
@@ -300,14 +308,6 @@ public class AdvantureResult : MonoBehaviour {
 			AF.EC.Act (10);
 			gameObject.SetActive (false);
 		} else {
-			CraftControl cc = ac.GetComponent<CraftControl> ();
-			// A restart pays the material cost again and refuses when money falls short, leaving
-			// the panel open.
-			int saleMaterial = AF.fomula.CostCalculate (cc.StuffID, 0);
-			if (AF.MC.getmoney () < saleMaterial) {
-				AF.MC.ShowOverallUI (AF.MC.GetString(45), AF.MC.GetString(174), AF.MC.GetString(18));
-				return;
-			}
 			AF.MC.setmoney (AF.MC.getmoney () - saleMaterial);
 			// If the item holds no material in column 11, one from column 12 is taken from
 			// storage, if any is left.

@@ -18,14 +18,11 @@ public class AutoSave : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Follows the "autosave" switch of the settings (1 = on); a missing key is set to on.
+	/// A missing "autosave" switch (1 = on) is set to on; the timer runs every 10 minutes.
 	/// </summary>
 	void Act(){
 		if (!PlayerPrefs.HasKey ("autosave")) {
 			PlayerPrefs.SetInt ("autosave", 1);
-		}
-		if (PlayerPrefs.GetInt ("autosave") == 1) {
-			AutoSaveActive = true;
 		}
 		StartCoroutine (Timer ());
 	}
@@ -38,6 +35,8 @@ public class AutoSave : MonoBehaviour {
 			yield break;
 		}
 
+		// The switch is read each time the timer fires, so a change in the settings counts at once.
+		AutoSaveActive = PlayerPrefs.GetInt ("autosave") == 1;
 		if (AutoSaveActive) {
 			save.SetActive (true);
 			AF.User.saving=true;
@@ -50,7 +49,7 @@ public class AutoSave : MonoBehaviour {
 				yield return null;
 			}
 			save.SetActive (false);
-			StartCoroutine (Timer ());
 		}
+		StartCoroutine (Timer ());
 	}
 }

@@ -373,7 +373,7 @@ public class CraftUIControl : MonoBehaviour
             SetAllSubFramDisable();
             AF.UI_s.Craft_gear.SetActive(true);
 
-            CraftButton.GetComponentInChildren<Text>().text = AF.MC.GetString(45);
+            CraftButton.GetComponentInChildren<Text>(true).text = AF.MC.GetString(45);
             // The Auto button only appears once auto-crafting is unlocked and never for magic
             // (ItemCode 3). When it is shown, the Craft button shrinks from 140 to 70 wide to
             // share the row.

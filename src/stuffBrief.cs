@@ -28,7 +28,7 @@ public class StuffBrief : MonoBehaviour {
 			} else {
 				StuffDetail [0].fontSize = 14;
 			}
-		B_detail.GetComponentInChildren<Text>().text=AF.MC.GetString(22);
+		B_detail.GetComponentInChildren<Text>(true).text=AF.MC.GetString(22);
 		StuffDetail[1].text=SBC.STR.ToString();
 		StuffDetail[2].text=SBC.DEX.ToString();
 		StuffDetail[3].text=SBC.INT.ToString();

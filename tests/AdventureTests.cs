@@ -251,4 +251,18 @@ public class AdventureTests
 		RunUntil(() => AF.User.tutorial == 100);
 		Assert.Equal("1", AF.User.EnemyAvailable[77][3]);
 	}
+
+	[Fact]
+	public void AnAgainRefusedForWantOfMoneyLeavesTheResultOpenAndCountsTheRunOnce()
+	{
+		Stable();
+		Do("click horse0", "click Area7", "click GoAdventure", "wait 5", "click Lane0Result");
+		RunUntil(ResultShown);
+		AF.MC.setmoney(0);
+		Do("click ResultAgain");
+		Assert.True(ResultShown());
+		Assert.Equal("0", AF.User.Advanture[28][0]);
+		Do("click MessageOK", "click ResultOK");
+		Assert.Equal("1", AF.User.Advanture[28][0]);
+	}
 }

@@ -244,4 +244,25 @@ public class MissionTests
 		EngineLoop.Run(3f);
 		Assert.Contains("That is all for now", Text("TutorialText"));
 	}
+
+	[Fact]
+	public void TheTutorialsFirstWorkAndCraftRedrawTheirHiddenWindowsWithoutAFault()
+	{
+		Play.NewGame();
+		Do("click MessageOK", "click ShopButton", "click Buyhandwork", "click Buychest0");
+		System.IO.TextWriter stderr = Console.Error;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		Console.SetError(log);
+		try
+		{
+			Do("click StaffButton", "click StaffRowWork", "click handwork0", "click Recipe(Clone)", "click Craft");
+		}
+		finally
+		{
+			Console.SetError(stderr);
+		}
+		Assert.Equal("", log.ToString());
+		Assert.Equal(4, AF.User.tutorial);
+		Assert.NotEqual("0", AF.User.CraftList[0][2 * 4]);
+	}
 }

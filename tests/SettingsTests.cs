@@ -167,15 +167,16 @@ public class SettingsTests
 	}
 
 	[Fact]
-	public void WithAutosaveOffNothingSavesByItself()
+	public void AutosaveSwitchedOffInTheShopSavesNoMore()
 	{
 		Title();
-		Do("click SettingButton", "click AutosaveSwitch", "click ConfirmButton");
 		NewGame(0, "Bob");
-		Assert.Equal("500", Shown("Money"));
+		Assert.Equal(500, Saved(0, "money"));
+		Do("click PauseButton", "click Settings", "click AutosaveSwitch", "click ConfirmButton", "click Resume");
+		AF.MC.setmoney(777);
 		Do("click ClockButton", "click Speed3");
 		EngineLoop.Run(201f);
-		Assert.Equal(0, Saved(0, "money"));
+		Assert.Equal(500, Saved(0, "money"));
 	}
 
 	[Fact]
