@@ -64,7 +64,7 @@ public static partial class Scenes
 		p.canvas = AfPanel("Canvas", null);
 		p.ui = p.canvas.AddComponent<UI_shop>();
 		p.af.Shop_UI = p.ui;
-		p.bubble = AfBubble();
+		p.bubble = EngineLoop.MakePrefab(SpeechBubble("Bubble", null));
 		p.bubbles = AfPanel("Bubbles", p.canvas);
 
 		AfShopFloor(p);
@@ -111,13 +111,15 @@ public static partial class Scenes
 		return s;
 	}
 
-	/// <summary>Makes an object a button (with its picture) that calls these methods in turn.</summary>
+	/// <summary>Makes an object a button (with its picture) that calls these methods in turn; a null
+	/// among them is left out.</summary>
 	static Button AfClick(GameObject g, params UnityAction[] calls)
 	{
 		g.AddComponent<Image>();
 		Button b = g.AddComponent<Button>();
 		foreach (UnityAction call in calls)
-			b.onClick.AddListener(call);
+			if (call != null)
+				b.onClick.AddListener(call);
 		return b;
 	}
 
@@ -151,15 +153,15 @@ public static partial class Scenes
 		return AfPanel(name, parent).AddComponent<Scrollbar>();
 	}
 
-	/// <summary>The speech bubble prefab: its line of text (with its typing sound) and the end mark.</summary>
-	static GameObject AfBubble()
+	/// <summary>A speech bubble: its line of text (with its typing sound) and the end mark.</summary>
+	static GameObject SpeechBubble(string name, GameObject parent)
 	{
-		GameObject g = AfPanel("Bubble", null);
+		GameObject g = AfPanel(name, parent);
 		Text line = AfText("Speech", g);
 		line.gameObject.AddComponent<AudioSource>();
 		g.AddComponent<LineLocator>().Text = line.gameObject;
 		Obj("End", g);
-		return EngineLoop.MakePrefab(g);
+		return g;
 	}
 
 	/// <summary>The same prefab n times, for lists indexed by IDs that share one look.</summary>

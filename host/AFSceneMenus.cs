@@ -75,8 +75,9 @@ public static partial class Scenes
 		tutor.rightB = AfButton("TutorialNext", tutor.gameObject, () => tutor.ResetTutor(1)).GetComponent<Button>();
 		AfButton("TutorialClose", tutor.gameObject, tutor.ShowWarning);
 		tutor.Warning = AfPanel("TutorialCloseAsk", tutor.gameObject);
-		AfButton("TutorialCloseYes", tutor.Warning, tutor.Close);
-		AfButton("TutorialCloseNo", tutor.Warning, tutor.CloseWarning);
+		AfText("TutorialCloseQuestion", tutor.Warning).text = "Close the tutorial?";
+		AfButton("TutorialCloseYes", tutor.Warning, tutor.Close).text = "Yes";
+		AfButton("TutorialCloseNo", tutor.Warning, tutor.CloseWarning).text = "No";
 		tutor.Warning.SetActive(false);
 
 		// The message dialog of MainControl.ShowOverallUI; its button closes it.
@@ -129,10 +130,13 @@ public static partial class Scenes
 		md.UI_Mission = ui.Mission_UI;
 		md.Scrollbar = AfScrollbar("MissionScroll", ui.Mission_UI).gameObject;
 		md.Buttons = new List<Button>();
+		string[] kinds = { "Story", "Requests" };
 		for (int i = 0; i < 2; i++)
 		{
 			int tab = i;
-			md.Buttons.Add(AfButton("MissionTab" + i, ui.Mission_UI, () => md.Reset(tab)).GetComponent<Button>());
+			Text label = AfButton("MissionTab" + i, ui.Mission_UI, () => md.Reset(tab));
+			label.text = kinds[i];
+			md.Buttons.Add(label.GetComponent<Button>());
 		}
 		AfButton("MissionClose", ui.Mission_UI, md.Close);
 		GameObject card = AfPanel("MissionCard", null);
@@ -143,8 +147,10 @@ public static partial class Scenes
 		m.Value = AfText("MissionProgress", card);
 		m.Time = AfText("MissionTime", card);
 		m.Character = AfImage("MissionGiver", card);
-		m.deliver = AfButton("Deliver", card, m.Deliver).GetComponent<Button>();
-		AfButton("MissionHint", card, m.ShowDetail);
+		Text deliver = AfButton("Deliver", card, m.Deliver);
+		deliver.text = "Deliver";
+		m.deliver = deliver.GetComponent<Button>();
+		AfButton("MissionHint", card, m.ShowDetail).text = "Hint";
 		md.prefab = EngineLoop.MakePrefab(card);
 		ui.Mission_UI.SetActive(false);
 
@@ -167,11 +173,11 @@ public static partial class Scenes
 		ui.Purse_UI = purse.gameObject;
 		purse.AS = p.af.gameObject.GetComponent<AutoSave>();
 		purse.save = p.saving;
-		AfButton("Resume", purse.gameObject, purse.Resume);
-		AfButton("SaveGame", purse.gameObject, purse.Save);
-		AfButton("Settings", purse.gameObject, purse.Setting);
-		AfButton("ToTitle", purse.gameObject, () => purse.ActAsk(0));
-		AfButton("ExitGame", purse.gameObject, () => purse.ActAsk(1));
+		AfButton("Resume", purse.gameObject, purse.Resume).text = "Resume";
+		AfButton("SaveGame", purse.gameObject, purse.Save).text = "Save";
+		AfButton("Settings", purse.gameObject, purse.Setting).text = "Settings";
+		AfButton("ToTitle", purse.gameObject, () => purse.ActAsk(0)).text = "To title";
+		AfButton("ExitGame", purse.gameObject, () => purse.ActAsk(1)).text = "Exit";
 		purse.SaveCom = AfPanel("SaveDone", purse.gameObject);
 		purse.SaveText = AfText("SaveText", purse.SaveCom);
 		purse.SaveFinish = AfImage("SaveFinish", purse.SaveCom).gameObject;
@@ -273,43 +279,9 @@ public static partial class Scenes
 	/// buttons.</summary>
 	static GameObject AfSettings(AfParts p)
 	{
-		Setting set = AfPanel("SettingsPanel", p.canvas).AddComponent<Setting>();
+		Setting set = SettingsPanel("SettingsPanel", p.canvas, p.sys, null);
 		GameObject panel = set.gameObject;
-		set.Sys = p.sys;
-		set.texts = new List<Text>
-		{
-			AfText("SettingTitle", panel),
-			AfText("LanguageLabel", panel),
-			AfText("MusicLabel", panel),
-			AfText("SfxLabel", panel),
-			null,
-			null,
-			AfButton("DefaultButton", panel, set.Default),
-			AfButton("ConfirmButton", panel, set.Confirm),
-		};
-		set.language = MenuDropdown("Language", panel, "English", "简体中文", "繁體中文", "日本語");
-		set.language.onValueChanged.AddListener(v => set.ChangeLanguage());
-		GameObject row = AfPanel("ResolutionRow", panel);
-		set.texts[4] = AfText("ResolutionLabel", row);
-		set.Resolution = MenuDropdown("Resolution", row);
-		set.Resolution.onValueChanged.AddListener(v => set.ChangeResolution());
-		set.Music = AfScrollbar("MusicBar", panel);
-		set.SFX = AfScrollbar("SfxBar", panel);
-		set.SwitchButtonTexts = new List<Text>
-		{
-			AfButton("AutosaveSwitch", panel, set.setprefabAutosave),
-			AfButton("RightDragSwitch", panel, set.setprefabRightDrag),
-			AfButton("StaffTalkSwitch", panel, set.setprefabStafftalk),
-		};
-		set.autosave = AfImage("AutosaveCheck", set.SwitchButtonTexts[0].gameObject);
-		set.rightdrag = AfImage("RightDragCheck", set.SwitchButtonTexts[1].gameObject);
-		set.stafftalk = AfImage("StaffTalkCheck", set.SwitchButtonTexts[2].gameObject);
 		set.texts[5] = AfButton("AchievementsButton", panel, set.AchievementOpen);
-		AfButton("CreditButton", panel, set.CreditButton);
-		set.Credit = AfPanel("Credits", panel);
-		AfButton("CreditClose", set.Credit, () => set.Credit.SetActive(false));
-		set.Credit.SetActive(false);
-		AfButton("SettingClose", panel, set.Close);
 
 		DisplayAllAchievements list = AfPanel("Achievements", p.canvas).AddComponent<DisplayAllAchievements>();
 		list.Parent = list.gameObject;
@@ -325,8 +297,6 @@ public static partial class Scenes
 		list.prefab = EngineLoop.MakePrefab(entry);
 		list.gameObject.SetActive(false);
 		set.Achievement = list.gameObject;
-
-		panel.SetActive(false);
 		return panel;
 	}
 }

@@ -68,7 +68,8 @@ public static partial class Scenes
 		for (int i = 0; i < 164; i++)
 		{
 			string n = i < 2 ? "Boss" : (i < 60 ? "Staff" : "Customer");
-			p.item.Char_prefab.Add(EngineLoop.MakePrefab(AfCharacter(n + i, i >= 2 && i < 60, p)));
+			GameObject c = i < 60 ? AfCharacter(n + i, i >= 2, p) : AfCustomer(n + i, p);
+			p.item.Char_prefab.Add(EngineLoop.MakePrefab(c));
 		}
 		p.item.Pets_prefab = new List<GameObject>();
 		for (int i = 0; i < 8; i++)
@@ -85,9 +86,8 @@ public static partial class Scenes
 		}
 	}
 
-	/// <summary>A character: its frames, hands, speech bubble and walk; staff can be dragged between
-	/// stations.</summary>
-	static GameObject AfCharacter(string name, bool staff, AfParts p)
+	/// <summary>A character: its picture, its walks, the poses it plays and its motion.</summary>
+	static GameObject Character(string name, params string[] poses)
 	{
 		GameObject g = AfSprite(name, null).gameObject;
 		CharacterAnimator ca = g.AddComponent<CharacterAnimator>();
@@ -95,13 +95,22 @@ public static partial class Scenes
 		ca.Sprite_back = Blanks(3);
 		ca.Sprite_left = Blanks(3);
 		ca.Sprite_right = Blanks(3);
-		ca.PoseNames = new List<string> { "surprise", "pose", "laugh", "bad", "right_hand", "magic_start", "magic_end" };
-		ca.PoseSprites = Blanks(ca.PoseNames.Count);
+		ca.PoseNames = new List<string>(poses);
+		ca.PoseSprites = Blanks(poses.Length);
+		g.AddComponent<Self_randommove>();
+		return g;
+	}
+
+	/// <summary>A character of the shop: its hands, speech bubble and shaking too; staff can be
+	/// dragged between stations.</summary>
+	static GameObject AfCharacter(string name, bool staff, AfParts p)
+	{
+		GameObject g = Character(name, "surprise", "pose", "laugh", "bad", "right_hand", "magic_start", "magic_end");
+		CharacterAnimator ca = g.GetComponent<CharacterAnimator>();
 		ca.LeftHandWeapon = AfHand("LeftHand", g, true);
 		ca.RightHandWeapon = AfHand("RightHand", g, false);
 		ca.LeftleftHandWeapon = AfHand("LeftLeftHand", g, true);
 		AfSpeaker(g, p);
-		g.AddComponent<Self_randommove>();
 		g.AddComponent<Self_shaking>();
 		g.AddComponent<SpriteOutline>().enabled = false;
 		if (staff)
@@ -110,6 +119,21 @@ public static partial class Scenes
 			g.AddComponent<BoxCollider2D>().size = new Vector2(16, 24);
 			g.AddComponent<StuffDrag>().Dragable = true;
 		}
+		return g;
+	}
+
+	/// <summary>A customer, who speaks in a bubble of its own, kept under a hidden holder: clicking
+	/// the bubble pays at once through its VoiceControl, which holds the customer's NPCClass (when the
+	/// customer comes the game adds one more and takes the first, this one).</summary>
+	static GameObject AfCustomer(string name, AfParts p)
+	{
+		GameObject g = AfCharacter(name, false, p);
+		GameObject bubble = SpeechBubble("CustomerBubble", Obj("BubbleHolder", g));
+		bubble.transform.parent.gameObject.SetActive(false);
+		VoiceControl vc = bubble.AddComponent<VoiceControl>();
+		vc.nc = g.AddComponent<NPCClass>();
+		AfClick(bubble, vc.Click);
+		g.GetComponent<CharacterSpeak>().Lines = bubble;
 		return g;
 	}
 

@@ -56,11 +56,21 @@ public static class Host
 						Listeners(b.onClick.Invoke);
 					break;
 				case "mouse":
-					EngineLoop.SendMessage(Find(w[1]), "OnMouseDown");
-					EngineLoop.SendMessage(Find(w[1]), "OnMouseUp");
+					GameObject pressed = Find(w[1]);
+					EngineLoop.SendMessage(pressed, "OnMouseDown");
+					EngineLoop.SendMessage(pressed, "OnMouseUp");
 					break;
 				case "drag":
-					Drag(Find(w[1]), Find(w[2]));
+					Drag(Find(w[1]), Find(w[2]), 0);
+					break;
+				case "rdrag":
+					Drag(Find(w[1]), Find(w[2]), 1);
+					break;
+				case "button":
+					int button = int.Parse(w[1]);
+					Input.PressMouse(button);
+					EngineLoop.Step();
+					Input.ReleaseMouse(button);
 					break;
 				case "type":
 					Find(w[1]).GetComponent<InputField>().text = w.Length > 2 ? w[2] : "";
@@ -114,29 +124,45 @@ public static class Host
 		return EngineLoop.Objects.Where(g => g != null && g.activeInHierarchy && g.name == name).ElementAtOrDefault(n - 1);
 	}
 
-	/// <summary>The screen: every active text, by the name of its object.</summary>
+	/// <summary>The screen: every active text that is neither blank nor faded out, by the name of
+	/// its object.</summary>
 	public static void Show()
 	{
 		foreach (GameObject g in EngineLoop.Objects)
-			if (g != null && g.activeInHierarchy && g.GetComponent<Text>() != null && g.GetComponent<Text>().text != "")
-				Console.WriteLine(g.name + ": " + g.GetComponent<Text>().text.Replace("\n", " / "));
+		{
+			Text t = g != null && g.activeInHierarchy ? g.GetComponent<Text>() : null;
+			if (t != null && t.text != "" && t.color.a > 0f)
+				Console.WriteLine(g.name + ": " + t.text.Replace("\n", " / "));
+		}
 		Console.WriteLine("--");
 	}
 
-	/// <summary>Presses on an object and moves the pointer so that the object comes over the target,
-	/// correcting each frame by what it still lacks as a player's hand does, then lets go there.</summary>
-	static void Drag(GameObject what, GameObject target)
+	/// <summary>Presses on an object with a mouse button (the left one through the object's OnMouse
+	/// messages, another through Input, held for a frame before the pointer moves) and moves the
+	/// pointer so that the object comes over the target, correcting each frame by what it still lacks
+	/// as a player's hand does, then lets go there.</summary>
+	static void Drag(GameObject what, GameObject target, int button)
 	{
-		Vector3 start = what.transform.position;
+		Vector3 start = what.transform.position, end = target.transform.position;
 		Input.mousePosition = start;
-		EngineLoop.SendMessage(what, "OnMouseDown");
+		if (button == 0)
+			EngineLoop.SendMessage(what, "OnMouseDown");
+		else
+		{
+			Input.PressMouse(button);
+			EngineLoop.Step();
+		}
 		for (int i = 1; i <= 8; i++)
 		{
-			Vector3 goal = Vector3.Lerp(start, target.transform.position, System.Math.Min(i / 5f, 1f));
+			Vector3 goal = Vector3.Lerp(start, end, System.Math.Min(i / 5f, 1f));
 			Input.mousePosition = Input.mousePosition + goal - what.transform.position;
 			EngineLoop.Step();
-			EngineLoop.SendMessage(what, "OnMouseDrag");
+			if (button == 0)
+				EngineLoop.SendMessage(what, "OnMouseDrag");
 		}
-		EngineLoop.SendMessage(what, "OnMouseUp");
+		if (button == 0)
+			EngineLoop.SendMessage(what, "OnMouseUp");
+		else
+			Input.ReleaseMouse(button);
 	}
 }

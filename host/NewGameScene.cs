@@ -34,7 +34,7 @@ public static partial class Scenes
 			p.SetActive(false);
 			show.Particals.Add(p);
 		}
-		GameObject bubble = SpeechBubble();
+		GameObject bubble = EngineLoop.MakePrefab(SpeechBubble("Bubble", null));
 		show.CSs = new List<Speak>();
 		for (int i = 0; i < 3; i++)
 		{
@@ -50,7 +50,10 @@ public static partial class Scenes
 		// The canvas: captions are made from the Caption prefab under it.
 		show.Canvas = Obj("Canvas");
 		show.Canvas.AddComponent<Animator>();
-		show.Text = EngineLoop.MakePrefab(MenuText("Caption", null).gameObject);
+		// A caption rises and fades out, as the game's floating captions do.
+		GameObject caption = MenuText("Caption", null).gameObject;
+		caption.AddComponent<Self_moveup>();
+		show.Text = EngineLoop.MakePrefab(caption);
 		show.Image = Obj("Curtain", show.Canvas).AddComponent<Image>();
 		show.Image.gameObject.AddComponent<Animator>();
 		GameObject skip = Obj("Skip", show.Canvas);
@@ -85,33 +88,10 @@ public static partial class Scenes
 		show.Loading = LoadingScreen();
 	}
 
-	/// <summary>The speech bubble prefab: its line of text (with its typing sound) and the end mark.</summary>
-	static GameObject SpeechBubble()
-	{
-		GameObject g = Obj("Bubble");
-		g.AddComponent<RectTransform>();
-		GameObject line = Obj("Speech", g);
-		line.AddComponent<Text>();
-		line.AddComponent<AudioSource>();
-		g.AddComponent<LineLocator>().Text = line;
-		Obj("End", g);
-		return EngineLoop.MakePrefab(g);
-	}
-
-	/// <summary>A character of the story: its picture, its walks and the two poses the story plays, its
-	/// motion and its speech bubble.</summary>
+	/// <summary>A character of the story, with its speech bubble.</summary>
 	static GameObject StoryCharacter(string name, GameObject bubble)
 	{
-		GameObject g = Obj(name);
-		g.AddComponent<SpriteRenderer>().sprite = new Sprite();
-		CharacterAnimator ca = g.AddComponent<CharacterAnimator>();
-		ca.Sprite_front = Blanks(3);
-		ca.Sprite_back = Blanks(3);
-		ca.Sprite_left = Blanks(3);
-		ca.Sprite_right = Blanks(3);
-		ca.PoseNames = new List<string> { "surprise", "pose" };
-		ca.PoseSprites = Blanks(2);
-		g.AddComponent<Self_randommove>();
+		GameObject g = Character(name, "surprise", "pose");
 		g.AddComponent<Speak>().Lines = bubble;
 		return g;
 	}

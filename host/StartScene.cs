@@ -22,6 +22,9 @@ public static partial class Scenes
 		sc.Button = Obj("ClickSound", sc.gameObject).AddComponent<AudioSource>();
 		sc.house = Obj("House").AddComponent<SpriteRenderer>();
 		sc.sprites = Blanks(4);
+		// The town map drifting behind the house, and the light over it.
+		AfSprite("TitleMap", null).gameObject.AddComponent<MapSelfMove>();
+		AfSprite("TitleLight", null).gameObject.AddComponent<BG_light>();
 
 		// The title buttons, shown by StartControl two seconds in.
 		sc.ButtonCanvas = Obj("TitleButtons");
@@ -65,47 +68,12 @@ public static partial class Scenes
 		ask.gameObject.SetActive(false);
 		list.SetActive(false);
 
-		// The settings panel, its texts in the order of their Language rows (190..197). The panel
-		// itself hides the resolution row and the right-drag switch.
-		Setting set = Obj("Settings").AddComponent<Setting>();
-		GameObject panel = set.gameObject;
-		sc.SettingUI = panel;
+		// The settings panel; Credits is the fixed label of its fifth text.
+		Setting set = SettingsPanel("Settings", null, sys, sc.ButtonClick);
+		sc.SettingUI = set.gameObject;
 		sc.sets = set;
 		slots.sets = set;
 		set.SC = sc;
-		set.Sys = sys;
-		GameObject row = Obj("ResolutionRow", panel);
-		set.texts = new List<Text>
-		{
-			MenuText("SettingTitle", panel),
-			MenuText("LanguageLabel", panel),
-			MenuText("MusicLabel", panel),
-			MenuText("SfxLabel", panel),
-			MenuText("ResolutionLabel", row),
-			MenuButton("CreditButton", panel, sc.ButtonClick, set.CreditButton),
-			MenuButton("DefaultButton", panel, sc.ButtonClick, set.Default),
-			MenuButton("ConfirmButton", panel, sc.ButtonClick, set.Confirm),
-		};
-		set.language = MenuDropdown("Language", panel, "English", "简体中文", "繁體中文", "日本語");
-		set.language.onValueChanged.AddListener(v => set.ChangeLanguage());
-		set.Music = Obj("MusicBar", panel).AddComponent<Scrollbar>();
-		set.SFX = Obj("SfxBar", panel).AddComponent<Scrollbar>();
-		set.Resolution = MenuDropdown("Resolution", row);
-		set.Resolution.onValueChanged.AddListener(v => set.ChangeResolution());
-		set.SwitchButtonTexts = new List<Text>
-		{
-			MenuButton("AutosaveSwitch", panel, sc.ButtonClick, set.setprefabAutosave),
-			MenuButton("RightDragSwitch", panel, sc.ButtonClick, set.setprefabRightDrag),
-			MenuButton("StaffTalkSwitch", panel, sc.ButtonClick, set.setprefabStafftalk),
-		};
-		set.autosave = Obj("AutosaveCheck", set.SwitchButtonTexts[0].gameObject).AddComponent<Image>();
-		set.rightdrag = Obj("RightDragCheck", set.SwitchButtonTexts[1].gameObject).AddComponent<Image>();
-		set.stafftalk = Obj("StaffTalkCheck", set.SwitchButtonTexts[2].gameObject).AddComponent<Image>();
-		MenuButton("SettingClose", panel, sc.ButtonClick, set.Close).text = "X";
-		set.Credit = Obj("Credits", panel);
-		MenuButton("CreditClose", set.Credit, sc.ButtonClick, () => set.Credit.SetActive(false)).text = "X";
-		set.Credit.SetActive(false);
-		panel.SetActive(false);
 
 		sc.loading = slots.Loading = LoadingScreen();
 	}
@@ -134,10 +102,53 @@ public static partial class Scenes
 	static Text MenuButton(string name, GameObject parent, params UnityAction[] calls)
 	{
 		Text label = MenuText(name, parent);
-		Button b = label.gameObject.AddComponent<Button>();
-		foreach (UnityAction call in calls)
-			b.onClick.AddListener(call);
+		AfClick(label.gameObject, calls);
 		return label;
+	}
+
+	/// <summary>The settings panel (hidden), its texts in the order of their Language rows (190..197),
+	/// the fifth the Credits button; the panel itself hides the resolution row and the right-drag
+	/// switch. Each of its buttons calls click first, where there is one (the title's click sound).</summary>
+	static Setting SettingsPanel(string name, GameObject parent, MyDbpass_Sys sys, UnityAction click)
+	{
+		Setting set = AfPanel(name, parent).AddComponent<Setting>();
+		GameObject panel = set.gameObject;
+		set.Sys = sys;
+		GameObject row = AfPanel("ResolutionRow", panel);
+		Text credits = AfButton("CreditButton", panel, click, set.CreditButton);
+		credits.text = "Credits";
+		set.texts = new List<Text>
+		{
+			AfText("SettingTitle", panel),
+			AfText("LanguageLabel", panel),
+			AfText("MusicLabel", panel),
+			AfText("SfxLabel", panel),
+			AfText("ResolutionLabel", row),
+			credits,
+			AfButton("DefaultButton", panel, click, set.Default),
+			AfButton("ConfirmButton", panel, click, set.Confirm),
+		};
+		set.language = MenuDropdown("Language", panel, "English", "简体中文", "繁體中文", "日本語");
+		set.language.onValueChanged.AddListener(v => set.ChangeLanguage());
+		set.Music = AfScrollbar("MusicBar", panel);
+		set.SFX = AfScrollbar("SfxBar", panel);
+		set.Resolution = MenuDropdown("Resolution", row);
+		set.Resolution.onValueChanged.AddListener(v => set.ChangeResolution());
+		set.SwitchButtonTexts = new List<Text>
+		{
+			AfButton("AutosaveSwitch", panel, click, set.setprefabAutosave),
+			AfButton("RightDragSwitch", panel, click, set.setprefabRightDrag),
+			AfButton("StaffTalkSwitch", panel, click, set.setprefabStafftalk),
+		};
+		set.autosave = AfImage("AutosaveCheck", set.SwitchButtonTexts[0].gameObject);
+		set.rightdrag = AfImage("RightDragCheck", set.SwitchButtonTexts[1].gameObject);
+		set.stafftalk = AfImage("StaffTalkCheck", set.SwitchButtonTexts[2].gameObject);
+		AfButton("SettingClose", panel, click, set.Close).text = "X";
+		set.Credit = AfPanel("Credits", panel);
+		AfButton("CreditClose", set.Credit, click, () => set.Credit.SetActive(false)).text = "X";
+		set.Credit.SetActive(false);
+		panel.SetActive(false);
+		return set;
 	}
 
 	/// <summary>A drop-down list showing its choice in a label on the same object.</summary>

@@ -65,9 +65,10 @@ public class NPCClass : MonoBehaviour
         // Picks a greeting from string IDs 232 to 264.
         CS.Speak(AF.MC.GetString(Random.Range(232, 265)), 1f, true);
         yield return new WaitForSeconds(2f);
-        // Pays out automatically after 2 s. If the speech is still running, VoiceClicked ends it
-        // first.
-        VoiceClicked();
+        // Pays out automatically after 2 s, unless a click on the bubble already did. If the
+        // speech is still running, VoiceClicked ends it first.
+        if (!delivered)
+            VoiceClicked();
     }
 
     IEnumerator Leave()

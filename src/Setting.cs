@@ -89,10 +89,6 @@ public class Setting : MonoBehaviour
 			{
 				texts[5].text = Sys.ReadString("Language", x, 353);
 			}
-			else
-			{
-				texts[5].text = Sys.ReadString("Language", x, 195);
-			}
 		}
 		catch {
 			texts[5].text = Sys.ReadString("Language", x, 195);

@@ -18,14 +18,28 @@ static class Play
 		return dir;
 	}
 
-	/// <summary>A new game from the title in slot 0, its intro skipped, played until the intro
-	/// event has paid the first mission.</summary>
-	public static void NewGame()
+	/// <summary>A first launch straight onto the title, its buttons shown; returns the data folder.</summary>
+	public static string Title()
 	{
-		NewDataFolder();
+		string dir = NewDataFolder();
+		Application.systemLanguage = SystemLanguage.English;
 		EngineLoop.LoadScene("Start");
 		EngineLoop.Run(3f);
-		Do("click StartButton", "click Slot0Start", "wait 2", "type NameInput Bob", "click Male", "click NameOK", "click PetOK", "click Skip", "wait 25");
+		return dir;
+	}
+
+	/// <summary>From the title, a new game in that slot, its intro skipped, played until the intro
+	/// event has paid the first mission.</summary>
+	public static void StartGame(int slot = 0, string name = "Bob")
+	{
+		Do("click StartButton", "click Slot" + slot + "Start", "wait 2", "type NameInput " + name, "click Male", "click NameOK", "click PetOK", "click Skip", "wait 25");
+	}
+
+	/// <summary>A new game from a first launch, in slot 0.</summary>
+	public static void NewGame()
+	{
+		Title();
+		StartGame();
 	}
 
 	/// <summary>Saves what a test set up, as the game saves, and loads the shop again: a later launch.</summary>

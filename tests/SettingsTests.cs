@@ -9,23 +9,14 @@ public class SettingsTests
 {
 	static string data;
 
-	/// <summary>A first launch straight onto the title, its buttons shown.</summary>
 	static void Title()
 	{
-		data = Play.NewDataFolder();
-		Application.systemLanguage = SystemLanguage.English;
-		EngineLoop.LoadScene("Start");
-		EngineLoop.Run(3f);
+		data = Play.Title();
 	}
 
-	/// <summary>From the title, a new game in that slot, its intro skipped, until the intro event in
-	/// the shop has paid the first mission.</summary>
 	static void NewGame(int slot, string name)
 	{
-		Do("click StartButton", "click Slot" + slot + "Start");
-		EngineLoop.Run(2f);
-		Do("type NameInput " + name, "click Male", "click NameOK", "click PetOK", "click Skip");
-		EngineLoop.Run(28f);
+		Play.StartGame(slot, name);
 	}
 
 	static void ToTitle()

@@ -81,6 +81,32 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void ARightButtonDragMovesAWorkerAndARightClickClosesTheWindow()
+	{
+		ShopPastTutorial(1000);
+		Do("click ShopButton", "click Buyhandwork", "click Buyfurnace", "click ShopClose");
+		AF.User.ShopItem[0][8] = "2";
+		Play.Reload(3f);
+
+		Do("rdrag Staff2(Clone) Furnace1LP", "click furnace0");
+		Assert.Equal("2", AF.User.ShopItem[0][6]);
+		Assert.Equal("0", AF.User.ShopItem[0][8]);
+		Assert.Equal("Tomas", Text("WorkerName"));
+		Do("button 1");
+		Assert.Null(Host.Find("Station"));
+	}
+
+	[Fact]
+	public void ClickingACustomersBubblePaysAtOnceAndOnlyOnce()
+	{
+		ShopPastTutorial(100, "301,0,0,5,8,0,0,0,2,40");
+		Do("click ShopButton", "click Buychest0", "click ShopClose", "click chest0", "wait 2", "click ResultUse", "wait 2.6", "click CustomerBubble(Clone)");
+		Assert.Equal(40, AF.User.money);
+		EngineLoop.Run(4f);
+		Assert.Equal(40, AF.User.money);
+	}
+
+	[Fact]
 	public void ADecorationPutsItsPictureOnTheShopWall()
 	{
 		ShopPastTutorial(0);
@@ -152,11 +178,8 @@ public class ShopTests
 	[Fact]
 	public void TheTutorialShopSellsTheWorkbenchThenTheChest()
 	{
-		Play.NewDataFolder();
-		EngineLoop.LoadScene("Start");
-		EngineLoop.Run(3f);
-		Do("click StartButton", "click Slot0Start", "wait 2", "type NameInput Bob", "click Male", "click NameOK", "click PetOK", "click Skip", "wait 25", "click MessageOK");
-		Do("click ShopButton", "click Buyfurnace", "click Buychest0");
+		Play.NewGame();
+		Do("click MessageOK", "click ShopButton", "click Buyfurnace", "click Buychest0");
 		Assert.Equal(500, AF.User.money);
 
 		Do("click Buyhandwork", "click Buychest0");

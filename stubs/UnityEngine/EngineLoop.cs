@@ -106,10 +106,8 @@ namespace UnityEngine
         public static void Step()
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = FrameSeconds;
             Time.deltaTime = FrameSeconds * Time.timeScale;
             Time.now += Time.deltaTime;
-            Time.realNow += FrameSeconds;
 
             List<MonoBehaviour> all = frame;
             all.Clear();

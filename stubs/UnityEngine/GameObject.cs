@@ -29,7 +29,6 @@ namespace UnityEngine
         public Transform transform { get { return (Transform)components[0]; } }
         public GameObject gameObject { get { return this; } }
         public string tag { get { return tagName; } set { tagName = value; } }
-        public bool CompareTag(string t) { return tagName == t; }
 
         public bool activeSelf { get { return activeFlag; } }
         // Active itself and all its parents, whether in the scene or a prefab.
@@ -136,11 +135,6 @@ namespace UnityEngine
             foreach (GameObject g in EngineLoop.Objects)
                 if (g.activeInHierarchy && g.tagName == tag) found.Add(g);
             return found.ToArray();
-        }
-        public static GameObject FindWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
         }
     }
 }

@@ -40,15 +40,6 @@ namespace UnityEngine
             return EngineLoop.StartCoroutine(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) EngineLoop.StopCoroutine(routine);
-        }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in EngineLoop.CoroutinesOf(this))
-                if (c.routine == routine) EngineLoop.StopCoroutine(c);
-        }
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in EngineLoop.CoroutinesOf(this)) EngineLoop.StopCoroutine(c);

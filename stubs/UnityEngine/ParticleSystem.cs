@@ -1,11 +1,8 @@
-// A stand-in for Unity, written from the game's calls: a particle effect. It plays from the start, as
-// the scenes' effects did, until it is stopped.
+// A stand-in for Unity, written from the game's calls: a particle effect. No particles are made.
 namespace UnityEngine
 {
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; } = true;
-
-        public void Stop() { isPlaying = false; }
+        public void Stop() { }
     }
 }

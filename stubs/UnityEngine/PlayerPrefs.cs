@@ -83,12 +83,6 @@ namespace UnityEngine
         public static string GetString(string key) { return Get(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
         public static void SetString(string key, string value) { Set(key, value); }
-        public static void DeleteKey(string key)
-        {
-            if (values == null) Load();
-            values.Remove(key);
-            Write();
-        }
         public static void DeleteAll()
         {
             values = new Dictionary<string, object>();

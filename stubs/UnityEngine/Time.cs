@@ -3,13 +3,10 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static double now, realNow;
+        internal static double now;
 
         public static float timeScale = 1f;
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static float time { get { return (float)now; } }
-        public static float realtimeSinceStartup { get { return (float)realNow; } }
         public static int frameCount { get; internal set; }
     }
 }

@@ -1,12 +1,11 @@
 // A stand-in for Unity, written from the game's calls: place, size and parent of a GameObject.
 // World position is the parent's world position plus the local position (rotation and scale
 // of the parents are left out of the position sums).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentT;
         internal List<Transform> children = new List<Transform>();
@@ -50,18 +49,6 @@ namespace UnityEngine
             EngineLoop.RefreshTree(owner);
         }
 
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (t.parentT != null) t = t.parentT;
-                return t;
-            }
-        }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
-
         // A direct child by name, or a path of names such as "Panel/Text".
         public Transform Find(string n)
         {
@@ -83,16 +70,6 @@ namespace UnityEngine
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
         // Turns about the object's own axes, by degrees.
         public void Rotate(float xAngle, float yAngle, float zAngle) { localRot = localRot * Quaternion.Euler(xAngle, yAngle, zAngle); }
-
-        // Turns the object about a line through point, by degrees: it moves round the point and turns too.
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
-
-        public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
         // A RectTransform added to an object takes the place of its plain Transform.
         internal void TakeOver(Transform old)

@@ -1,6 +1,4 @@
 // A stand-in for Unity, written from the game's calls: a point or direction in space.
-using System;
-
 namespace UnityEngine
 {
     public struct Vector3
@@ -12,14 +10,6 @@ namespace UnityEngine
 
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
-        public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-        public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
-
-        public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
-        public Vector3 normalized
-        {
-            get { float m = magnitude; return m > 1e-5f ? this / m : zero; }
-        }
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {
