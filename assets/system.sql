@@ -125,7 +125,7 @@ INSERT INTO Language VALUES (137, ' fails to land a hit.', ' fails to land a hit
 INSERT INTO Language VALUES (138, ' was hit ', ' was hit ', ' was hit ', ' was hit ');
 INSERT INTO Language VALUES (139, ' times!', ' times!', ' times!', ' times!');
 INSERT INTO Language VALUES (140, ' turns back ', ' turns back ', ' turns back ', ' turns back ');
-INSERT INTO Language VALUES (141, 'Got ', 'Got ', 'Got ', 'Got ');
+INSERT INTO Language VALUES (141, ' got ', ' got ', ' got ', ' got ');
 INSERT INTO Language VALUES (142, ' status.', ' status.', ' status.', ' status.');
 INSERT INTO Language VALUES (143, ' wakes up!', ' wakes up!', ' wakes up!', ' wakes up!');
 INSERT INTO Language VALUES (144, 'Nothing happens.', 'Nothing happens.', 'Nothing happens.', 'Nothing happens.');
