@@ -14,11 +14,6 @@ public class SettingsTests
 		data = Play.Title();
 	}
 
-	static void NewGame(int slot, string name)
-	{
-		Play.StartGame(slot, name);
-	}
-
 	static void ToTitle()
 	{
 		Do("click PauseButton", "click ToTitle", "click QuitYes");
@@ -62,7 +57,7 @@ public class SettingsTests
 	public void BackOnTheTitleTheSlotListNamesTheSave()
 	{
 		Title();
-		NewGame(1, "007");
+		StartGame(1, "007");
 		ToTitle();
 		Do("click StartButton");
 		Assert.Equal("Empty slot", Shown("Slot0Name"));
@@ -77,7 +72,7 @@ public class SettingsTests
 	public void DeletingASlotAsksThenEmptiesIt()
 	{
 		Title();
-		NewGame(2, "Bob");
+		StartGame(2, "Bob");
 		ToTitle();
 		Do("click StartButton", "click Slot2Delete");
 		Assert.Equal("Delete this save? It cannot be undone.", Shown("DeleteText"));
@@ -96,7 +91,7 @@ public class SettingsTests
 	public void ASaveFromThePauseMenuIsWhatTheSlotContinuesWith()
 	{
 		Title();
-		NewGame(0, "Bob");
+		StartGame(0, "Bob");
 		AF.MC.setmoney(1234);
 		Do("click PauseButton", "click SaveGame");
 		EngineLoop.Run(1f);
@@ -136,7 +131,7 @@ public class SettingsTests
 	public void GameSettingsKeepTheAchievementsButtonAndSetTheShopMusic()
 	{
 		Title();
-		NewGame(0, "Bob");
+		StartGame(0, "Bob");
 		Do("click PauseButton", "click Settings", "select Language 1");
 		Assert.Equal("设置", Shown("SettingTitle"));
 		Assert.Equal("成就", Shown("AchievementsButton"));
@@ -149,7 +144,7 @@ public class SettingsTests
 	public void WithAutosaveOnTheShopSavesAfterAMissionAndEveryTenMinutes()
 	{
 		Title();
-		NewGame(0, "Bob");
+		StartGame(0, "Bob");
 		Assert.Equal(500, Saved(0, "money"));
 		AF.MC.setmoney(777);
 		Do("click ClockButton", "click Speed3");
@@ -161,7 +156,7 @@ public class SettingsTests
 	public void AutosaveSwitchedOffInTheShopSavesNoMore()
 	{
 		Title();
-		NewGame(0, "Bob");
+		StartGame(0, "Bob");
 		Assert.Equal(500, Saved(0, "money"));
 		Do("click PauseButton", "click Settings", "click AutosaveSwitch", "click ConfirmButton", "click Resume");
 		AF.MC.setmoney(777);
@@ -174,7 +169,7 @@ public class SettingsTests
 	public void TheClockSetsTheSpeedThatThePauseMenuGivesBack()
 	{
 		Title();
-		NewGame(0, "Bob");
+		StartGame(0, "Bob");
 		Do("click ClockButton", "click Speed3");
 		Assert.Equal(3f, Time.timeScale);
 		Assert.True(Host.Find("Speed3Picture").GetComponent<SpriteOutline>().enabled);
@@ -192,7 +187,7 @@ public class SettingsTests
 	public void QuittingTheGameAsksFirst()
 	{
 		Title();
-		NewGame(0, "Bob");
+		StartGame(0, "Bob");
 		// The system asks the game to close.
 		Application.Quit();
 		Assert.False(EngineLoop.Quitting);
