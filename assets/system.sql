@@ -307,6 +307,7 @@ INSERT INTO Language VALUES (357, ' or more', ' or more', ' or more', ' or more'
 INSERT INTO Language VALUES (358, ' pieces', ' pieces', ' pieces', ' pieces');
 INSERT INTO Language VALUES (359, 'Return to the title screen? Unsaved progress will be lost.', '要返回标题画面吗？未保存的进度将会丢失。', '要返回標題畫面嗎？未儲存的進度將會遺失。', 'タイトル画面に戻りますか？セーブしていない進行状況は失われます。');
 INSERT INTO Language VALUES (360, 'Quit the game? Unsaved progress will be lost.', '要退出游戏吗？未保存的进度将会丢失。', '要離開遊戲嗎？未儲存的進度將會遺失。', 'ゲームを終了しますか？セーブしていない進行状況は失われます。');
+INSERT INTO Language VALUES (361, 'You got ', 'You got ', 'You got ', 'You got ');
 
 -- 0-34 the tutorial's pages, 35-58 hints of the adventure page.
 CREATE TABLE tutorial (ID INTEGER, english TEXT, chinese TEXT, tw_chinese TEXT, japanese TEXT);

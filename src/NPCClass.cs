@@ -118,7 +118,7 @@ public class NPCClass : MonoBehaviour
                         }
                     }
                 }
-                AF.MC.RenewInfo(AF.MC.GetString(141) + Money.ToString() + "G!");
+                AF.MC.RenewInfo(AF.MC.GetString(361) + Money.ToString() + "G!");
             }
             // Marks the customer as paid so DestroyNPC does not back up its money.
             delivered = true;
