@@ -109,11 +109,10 @@ public class MissionDisplay : MonoBehaviour {
 
         // Unmet missions come after the met ones, so met missions are always listed first.
         foreach (MissionClass MC in NotFinished) {
-            // "!" marks a mission whose requirement column could not be read; the return stops the
-            // whole listing here, so the remaining unmet missions are not shown and the scrollbar
-            // state is left unchanged.
+            // "!" marks a mission whose requirement column could not be read; it is skipped and the
+            // remaining unmet missions are still listed.
             if (MC.RequiredNumber == "!") {
-                return;
+                continue;
             }
             GameObject GO = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
             GO.transform.SetParent(gameObject.transform);

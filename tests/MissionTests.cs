@@ -47,6 +47,21 @@ public class MissionTests
 	}
 
 	[Fact]
+	public void AnOpenMissionWithoutARowIsSkippedAndTheRestOfTheTabIsListed()
+	{
+		Shop(() =>
+		{
+			AF.User.tutorial = 100;
+			AF.User.Mission[1] = 2;
+			AF.User.Mission[5] = 1;
+			AF.User.Mission[6] = 1;
+		});
+		Do("click MissionButton", "click MissionTab1", "click MissionTab0");
+		Assert.Equal(new[] { "Mastery" }, Texts("MissionName").Select(t => t.Split(':')[1]));
+		Assert.Null(Host.Find("MissionScroll"));
+	}
+
+	[Fact]
 	public void HandingInTheFirstOrderPaysOpensTheNextMissionAndMovesTheTutorialOn()
 	{
 		Shop(() =>
