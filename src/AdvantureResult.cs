@@ -197,15 +197,15 @@ public class AdvantureResult : MonoBehaviour {
 			ItemResult.text = AF.MC.GetString (187);
 			CraftControl cc = AC.GetComponent<CraftControl> ();
 			// On a loss, the item's stored level minus one sets how much loot survives: 25% for
-			// levels 1 or 2, 50% for 3, plus 25% for worker 54.
+			// level 1 (silver), 50% for 2 (gold), plus 25% for worker 54.
 			int matLevel = int.Parse (AF.User.ShopItem [cc.ItemID] [cc.ItemCode])-1;
 			int percentage = 0;
 			if (StuffID == 54) {
 				percentage += 25;
 			}
-			if (matLevel == 3) {
+			if (matLevel == 2) {
 				percentage += 50;
-			} else if (matLevel == 1 || matLevel == 2) {
+			} else if (matLevel == 1) {
 				percentage += 25;
 			}
 

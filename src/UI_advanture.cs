@@ -225,10 +225,10 @@ public class UI_advanture : MonoBehaviour {
 			int shopItemPath = int.Parse(AF.User.ShopItem[cc.ItemID][cc.ItemCode])-1;//1銅準2銀準3金
 			int rate = 0;
 			if (stuffID==54){ rate += 25; }
-			if (shopItemPath == 3){
+			if (shopItemPath == 2){
 				rate += 50;
 			}
-			else if (shopItemPath == 1 || shopItemPath == 2){
+			else if (shopItemPath == 1){
 				rate += 25;
 			}
 			if (rate != 0){

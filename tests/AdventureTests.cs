@@ -125,6 +125,31 @@ public class AdventureTests
 		Assert.Equal(before, AF.User.Material);
 	}
 
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void AGoldStableKeepsAboutHalfTheFindsOfALostRun(bool auto)
+	{
+		Stable("0,0,0,0,3,1,0,0,0,0,2,0,0", hp: "60", tutorial: 99);
+		AF.MC.AdvantureAuto = auto;
+		Do("click StaffButton", "click StaffRowDetail#2", "click Gear0Off", "click StaffDetailClose", "click StaffClose");
+		Do("click horse0", "click Area7", "click AreaHarder", auto ? "click GoAdventureAuto" : "click GoAdventure");
+		RunUntil(() => Text("Lane0End") == "Failed...");
+		// A long run's worth of wood in the pack when it falls.
+		List<int> pack = Host.Find("horse0").GetComponent<ShopItemButton>().CC.GetComponent<AdvantureControl>().Inventory;
+		pack.AddRange(Enumerable.Repeat(1, 400));
+		int before = AF.User.Material[1];
+		if (auto)
+			RunUntil(() => AF.User.Advanture[29][0] == "1");
+		else
+		{
+			Do("click Lane0Result");
+			RunUntil(ResultShown);
+		}
+
+		Assert.InRange(AF.User.Material[1] - before, 150, 260);
+	}
+
 	[Fact]
 	public void WithAutoAdventuresOnARunEndsAndTheNextSetsOutByItself()
 	{
