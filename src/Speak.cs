@@ -81,6 +81,7 @@ public class Speak : MonoBehaviour
                     if (c[i] == '>')
                     {
                         WriteRich = false;
+                        WriteRichMiddle = false;
                         displayrich = true;
                     }
                 }
@@ -90,14 +91,18 @@ public class Speak : MonoBehaviour
                     {
                         rich0 += c[i];
                         rich1 += ">";
-                        // WriteRichMiddle is never reset, so only the first tag in a line gets a
-                        // correct closing tag. Tags without '=' never finish being read.
                         WriteRichMiddle = true;
                     }
                     else
                     {
                         rich0 += c[i];
                         rich1 += c[i];
+                        // A tag without '=' ends at its '>', which closes both tags at once.
+                        if (c[i] == '>')
+                        {
+                            WriteRich = false;
+                            displayrich = true;
+                        }
                     }
                 }
             }
@@ -163,6 +168,7 @@ public class Speak : MonoBehaviour
         }
         Vector2 sd = g.GetComponent<RectTransform>().sizeDelta;
         sd.Set(LineObject.gameObject.GetComponent<RectTransform>().sizeDelta.x, 20);
+        g.GetComponent<RectTransform>().sizeDelta = sd;
         LineObject.text += " ";
         g.transform.FindChild("End").gameObject.SetActive(true);
         speakover = true;

@@ -107,6 +107,16 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void ASpokenLineKeepsEachOfItsRichTextTags()
+	{
+		ShopPastTutorial(0);
+		CharacterSpeak clock = EngineLoop.Objects.First(g => g != null && g.GetComponent<ClockSpeakControl>() != null).GetComponent<CharacterSpeak>();
+		clock.Speak("<b>Hi</b> <color=red>a</color><color=blue>b</color>!", 1f, false);
+		EngineLoop.Run(3f);
+		Assert.Equal("<b>H</b><b>i</b> <color=red>a</color><color=blue>b</color>! ", Text("Speech"));
+	}
+
+	[Fact]
 	public void ADecorationPutsItsPictureOnTheShopWall()
 	{
 		ShopPastTutorial(0);
