@@ -573,7 +573,7 @@ public class UI_shop : MonoBehaviour {
 			if (AF.User.Onuse [stuffID * 5] != null) {//unequip gear[0] position if existed
 				Int32 gearCode = Int32.Parse (AF.User.Onuse [stuffID * 5] [0]);
 				if (String.IsNullOrEmpty(AF.Sys.Gear [gearCode] [16])) {
-					return true;
+					// Gear with no hands entry stays; the other hand is checked next.
 				} else if (Int32.Parse (AF.Sys.Gear [gearCode] [16]) == 2 && AF.User.Onuse [stuffID * 5 + 1] != null && !UnEquipGear (stuffID, 0)) {
 					return false;
 				}

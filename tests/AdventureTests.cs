@@ -244,6 +244,24 @@ public class AdventureTests
 	}
 
 	[Fact]
+	public void TakingOffASkillLeavesAShieldInTheMainHandAndEmptiesTheSlot()
+	{
+		// Tomas has learned 202 and 204, and with 204 holds a shield in his main hand.
+		Stable(more: () =>
+		{
+			AF.User.Onuse[10] = "501,1,0,4,6,0,0,0,2,50".Split(',').ToList();
+			AF.User.Stuff[2][13] = "202";
+			AF.User.Stuff[2][14] = "204";
+			foreach (int sk in new[] { 202, 204 })
+				AF.User.StuffSkill[sk] = Enumerable.Repeat("999", 58).ToList();
+		});
+		Do("click StaffButton", "click StaffRowDetail#2", "click Skill0Off");
+
+		Assert.Equal("999", AF.User.Stuff[2][13]);
+		Assert.Equal("501", AF.User.Onuse[10][0]);
+	}
+
+	[Fact]
 	public void TheBestiaryShowsTheEnemiesMetAndTheDropsSeen()
 	{
 		// Slimes met six times in the Quiet Woods, one killed, its first drop seen.
