@@ -184,7 +184,7 @@ public class ShopItemGenerator : MonoBehaviour {
     /// matches, the blank new object is used as the anchor.
     /// </summary>
     public void CreateStuffInShop(int itemID, int ItemCode) {
-        GameObject G = new GameObject();
+        GameObject G = null;
 
         if (ItemCode == 4) {
             GameObject[] G1 = GameObject.FindGameObjectsWithTag("hay");
@@ -201,6 +201,9 @@ public class ShopItemGenerator : MonoBehaviour {
                     G = B;
                 }
             }
+        }
+        if (G == null) {
+            G = new GameObject();
         }
 
         int I = int.Parse(AF.User.ShopItem[itemID][ItemCode + 6]);
