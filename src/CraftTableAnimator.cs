@@ -40,7 +40,7 @@ public class CraftTableAnimator : MonoBehaviour
 
     /// <summary>
     /// For each of up to three materials in gear columns 17, 19 and 21, the worker grabs it, saws
-    /// three times, then takes a bottle. Null entries are skipped.
+    /// three times, then takes a bottle. Empty entries are skipped.
     /// </summary>
     IEnumerator work()
     {
@@ -48,7 +48,7 @@ public class CraftTableAnimator : MonoBehaviour
         int gearID = GetComponent<CraftControl>().GearID;
         for (int i = 0; i < 3; i++)
         {
-            if (AF.Sys.Gear[gearID][17 + i * 2] != null)
+            if (!string.IsNullOrEmpty(AF.Sys.Gear[gearID][17 + i * 2]))
             {
                 CA.Animate_start(1, "front");
                 yield return new WaitForSeconds(1);
@@ -89,8 +89,8 @@ public class CraftTableAnimator : MonoBehaviour
             }
 
         }
-        // The routine restarts itself to loop until close stops all coroutines. If every material
-        // is null, it restarts without yielding, which recurses without end.
+        // The routine restarts itself, a frame later, to loop until close stops all coroutines.
+        yield return null;
         StartCoroutine(work());
     }
 }

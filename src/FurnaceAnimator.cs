@@ -43,8 +43,8 @@ public class FurnaceAnimator : MonoBehaviour {
             int gearID = GetComponent<CraftControl>().GearID;
             for (int i = 0; i < 3; i++)
             {
-                // Fields 17, 19 and 21 hold material IDs; a null field skips that step.
-                if (AF.Sys.Gear[gearID][17+i*2] != null)
+                // Fields 17, 19 and 21 hold material IDs; an empty field skips that step.
+                if (!string.IsNullOrEmpty(AF.Sys.Gear[gearID][17+i*2]))
                 {
                     // Back and get material
                     CA.Animate_start(1f, "back");
@@ -77,8 +77,8 @@ public class FurnaceAnimator : MonoBehaviour {
 
         }
 
-        // The loop restarts itself; if no material field is set, it restarts with no wait in
-        // between.
+        // The loop restarts itself a frame later, so it waits even when no material field is set.
+        yield return null;
         StartCoroutine(work());
     }
 }

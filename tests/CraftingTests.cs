@@ -66,6 +66,28 @@ public class CraftingTests
 	}
 
 	[Fact]
+	public void ASlowWorkerGoesBackToTheWorkbenchWithoutAFault()
+	{
+		Workshop("1,1,1,1,0,1,0,0,2,0,0,0,0");
+		AF.User.Stuff[2][5] = "0";
+		Play.Reload(3f);
+		System.IO.TextWriter stderr = System.Console.Error;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.Console.SetError(log);
+		try
+		{
+			// The sword's one pass of work takes 10 seconds, the order 12.
+			Do("click handwork0", "click Recipe(Clone)", "click Craft");
+			RunUntil(() => AF.User.Storage.Count == 1);
+		}
+		finally
+		{
+			System.Console.SetError(stderr);
+		}
+		Assert.Equal("", log.ToString());
+	}
+
+	[Fact]
 	public void ATabListsTheRecipesOfItsKind()
 	{
 		Workshop("1,1,1,1,0,1,0,0,2,0,0,0,0");
