@@ -205,7 +205,7 @@ public class fomula : MonoBehaviour {
 		}
 		// The branches are tested in order, so a roll that passes the first test never reaches the
 		// wider second band. The order sets which multiplier range wins.
-		if(rn <= stuffluk / (5.5 + up1))
+		if(rn <= stuffluk / 5.5 + up1)
 			LUKrate = UnityEngine.Random.Range(1.7f,2);
 		else if(rn <= stuffluk + up2)
 			LUKrate = UnityEngine.Random.Range(1.3f,1.5f);

@@ -88,6 +88,16 @@ public class CraftingTests
 	}
 
 	[Fact]
+	public void TheCraftersBossSkillRaisesTheChanceOfTheTopLuckRoll()
+	{
+		Play.NewGame();
+		AF.User.tutorial = 100;
+		AF.User.bossskills[2] = 3;
+		// At level 3 about one roll in 20 is 1.7 or more.
+		Assert.True(Enumerable.Range(0, 2000).Count(i => AF.fomula.LukRateCalculate(2) >= 1.7f) > 50);
+	}
+
+	[Fact]
 	public void ATabListsTheRecipesOfItsKind()
 	{
 		Workshop("1,1,1,1,0,1,0,0,2,0,0,0,0");
