@@ -295,7 +295,7 @@ public class CraftControl : MonoBehaviour
                 }
                 if (StuffID == 7) //flora
                 {
-                    WaitingTime = (int)(WaitingTime * 0.9f);
+                    WaitingTime = (int)(WaitingTime * 0.9f + 0.5f);
                 }
                 else if (StuffID == 48) //ren
                 {
@@ -830,8 +830,7 @@ public class CraftControl : MonoBehaviour
         }
         int EXP = int.Parse(AF.User.Stuff[StuffID][AtrributeID * 2 + 2]);
         int AttributePoint = int.Parse(AF.User.Stuff[StuffID][AtrributeID * 2 + 1]);
-        // 999 is the cap; once reached no experience is stored. The loop clamps at 999 but keeps
-        // subtracting level costs while experience lasts.
+        // 999 is the cap; once reached no experience is stored. The loop stops at 999.
         if (AttributePoint >= 999)
         {
             yield break;
@@ -846,6 +845,7 @@ public class CraftControl : MonoBehaviour
             if (AttributePoint >= 999)
             {
                 AttributePoint = 999;
+                break;
             }
         }
         AF.User.Stuff[StuffID][AtrributeID * 2 + 2] = NewEXP.ToString();

@@ -844,14 +844,14 @@ public class CraftUIControl : MonoBehaviour
                         showNew = true;
                     }
                 }
-                if (AF.User.Advanture[32 + AdvCode] != null && choice == 3)
-                {
-                    if (AF.User.Advanture[32 + AdvCode][0] == 0.ToString())
-                    {
-                        showNew = true;
-                    }
-                }
 
+            }
+            if (AF.User.Advanture[32 + AdvCode] != null && choice == 3)
+            {
+                if (AF.User.Advanture[32 + AdvCode][0] == 0.ToString())
+                {
+                    showNew = true;
+                }
             }
         }
         if (showNew)

@@ -67,6 +67,7 @@ public class ForgeAnimator : MonoBehaviour {
         {
             CharacterAnimator CA = GetComponent<CraftControl>().stuff.GetComponent<CharacterAnimator>();
             CA.LeftHandWeapon.GetComponentInChildren<SpriteRenderer>().color = Color.white;
+            CA.LeftleftHandWeapon.GetComponentInChildren<SpriteRenderer>().sortingOrder = CA.GetComponent<SpriteRenderer>().sortingOrder;
             CA.Animate_start(1.0f, "idle");
 
         }
