@@ -128,6 +128,7 @@ public class AdvantureResult : MonoBehaviour {
 			int Value = totalJP + ExpNow;
 			//display results UI
 			Rolls [i] = 0;
+			ExpValue [i] = 0;
 			Attribute [i].color = Color.white;
 			Attribute [i].text = attributeValue.ToString ();
 
