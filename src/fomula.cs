@@ -662,10 +662,10 @@ public class fomula : MonoBehaviour {
 		else
 			week = magic - 1;
 		
-		// These are the target's own lists, so the scaling below writes into EC.MDEFmin and
-		// EC.MDEFmax.
-		List<int> Mmin = EC.MDEFmin;
-		List<int> Mmax = EC.MDEFmax;
+		// Copies of the target's lists, so the scaling below holds for this hit only and the
+		// stored EC.MDEFmin and EC.MDEFmax stay as they are.
+		List<int> Mmin = new List<int>(EC.MDEFmin);
+		List<int> Mmax = new List<int>(EC.MDEFmax);
 		
 		if (EC.Stuff)   //素材防禦力加成
 		{
@@ -740,7 +740,7 @@ public class fomula : MonoBehaviour {
 					temp = 0;
 				// Each element's result is weighted by its share of the total min defence. For
 				// example, mins of 10 and 30 weight 25% and 75%.
-				damage += (int)(temp * ((float)EC.MDEFmin[i] / (float)CalMDEF));  //魔攻傷害 = (魔攻 - 魔防（亂數）) * 屬性魔防比率
+				damage += (int)(temp * ((float)Mmin[i] / (float)CalMDEF));  //魔攻傷害 = (魔攻 - 魔防（亂數）) * 屬性魔防比率
 			}
 		}
 		// The element boosts and resistances below multiply in sequence, and each rounds half up.
@@ -848,8 +848,8 @@ public class fomula : MonoBehaviour {
 		else
 			week = magic - 1;
 		
-		List<int> Mmin = EC.MDEFmin;
-		List<int> Mmax = EC.MDEFmax;
+		List<int> Mmin = new List<int>(EC.MDEFmin);
+		List<int> Mmax = new List<int>(EC.MDEFmax);
 		
 		if (EC.Stuff)   //素材防禦力加成
 		{
@@ -916,7 +916,7 @@ public class fomula : MonoBehaviour {
 					temp = MATK - UnityEngine.Random.Range(Mmin[i],Mmax[i]);
 				if(temp < 0)
 					temp = 0;
-				damage += (int)(temp * ((float)EC.MDEFmin[i] / (float)CalMDEF));  //魔攻傷害 = (魔攻 - 魔防（亂數）) * 屬性魔防比率
+				damage += (int)(temp * ((float)Mmin[i] / (float)CalMDEF));  //魔攻傷害 = (魔攻 - 魔防（亂數）) * 屬性魔防比率
 			}
 		}
 

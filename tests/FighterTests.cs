@@ -67,4 +67,24 @@ public class FighterTests
 		Assert.Equal(2, src.Statu[29]);
 		Assert.Equal(new List<int> { 12 }, src.skills);
 	}
+
+	[Fact]
+	public void MagicDefenceScaledForAHitStaysAsStored()
+	{
+		StuffClass caster = new StuffClass();
+		caster.ATKmin0 = caster.ATKmax0 = 20;
+		caster.magic0 = 3;
+		caster.MATKmin0 = caster.MATKmax0 = 30;
+		// A material target, whose magic defence counts half for each hit.
+		StuffClass target = new StuffClass();
+		target.Stuff = true;
+		target.MDEFmin[0] = target.MDEFmax[0] = 10;
+		fomula f = new GameObject("fomula").AddComponent<fomula>();
+
+		Assert.Equal(25, f.MagicDamageCalculat(caster, target, 3, 30));
+		Assert.Equal(25, f.MagicDamageCalculat(caster, target, 3, 30));
+		Assert.Equal(45, f.DamageCalculate(caster, target, false, true));
+		Assert.Equal(45, f.DamageCalculate(caster, target, false, true));
+		Assert.Equal(new[] { 10, 10 }, new[] { target.MDEFmin[0], target.MDEFmax[0] });
+	}
 }
