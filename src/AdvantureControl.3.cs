@@ -225,13 +225,13 @@ public partial class AdvantureControl : MonoBehaviour
                     {
                         damage += AF.fomula.DamageCalculate(Provider, Receiver, critical, false);
                     }
-                    // The skill 269 check passes Mystuff and Stuff even when the Provider is the
-                    // enemy. It runs before this hand's damage is applied.
+                    // The skill 269 check runs on the Provider, before this hand's damage is
+                    // applied.
                     if (Provider.HP <= 0)
                     {
                         if (Provider.skills.Contains(269))
                         {
-                            yield return StartCoroutine(CheckSkill269(Mystuff, Stuff));
+                            yield return StartCoroutine(CheckSkill269(Provider, ProvGO));
                         }
                     }
                     if (Provider.HP <= 0)

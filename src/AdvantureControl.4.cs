@@ -391,7 +391,7 @@ public partial class AdvantureControl : MonoBehaviour
             }
             else if (skillID == 121)
             {
-                for (int i = 0; i < 2; i++)
+                for (int i = 0; i < 1; i++)
                 {
                     // Only nonzero affinity slots change, so a caster with no affinity stays at 0
                     // and gets message 144.

@@ -363,7 +363,7 @@ public  partial class AdvantureControl : MonoBehaviour
             if (randomnum < 30)
             {
                 InstanPartical(AF.item.Partical_Advanture[51], ReceGO.transform.position + new Vector3(0, 15, 0));
-                StartCoroutine(PutStatusIntoSC(Receiver, 3, UnityEngine.Random.Range(2, 5)));
+                StartCoroutine(PutStatusIntoSC(Receiver, 0, UnityEngine.Random.Range(2, 5)));
             }
         }
 
@@ -428,7 +428,7 @@ public  partial class AdvantureControl : MonoBehaviour
         //恶魔之环
         if (Provider.skills.Contains(347))
         {
-            yield return StartCoroutine(ShowSkill(247, Provider, ProvGO));
+            yield return StartCoroutine(ShowSkill(347, Provider, ProvGO));
             int thisDamage = (int)(Provider.HP * 0.5f);
             yield return StartCoroutine(ShowGetHurt(ProvGO, Provider, Provider, false, thisDamage, false));
             damage = (int)(damage * 2f);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -86,5 +87,33 @@ public class FighterTests
 		Assert.Equal(45, f.DamageCalculate(caster, target, false, true));
 		Assert.Equal(45, f.DamageCalculate(caster, target, false, true));
 		Assert.Equal(new[] { 10, 10 }, new[] { target.MDEFmin[0], target.MDEFmax[0] });
+	}
+
+	[Fact]
+	public void APoisonStrikerPoisonsTheEnemyItHits()
+	{
+		// Tomas on the stable with the poison striker skill and so little attack that each fight
+		// lasts many hits.
+		Play.NewGame();
+		AF.User.tutorial = 100;
+		AF.User.money = 5000;
+		AF.User.ShopItem[0] = "0,0,0,0,1,1,0,0,0,0,2,0,0".Split(',').ToList();
+		AF.User.Stuff[2][1] = "3000";
+		AF.User.Stuff[2][3] = AF.User.Stuff[2][7] = "0";
+		AF.User.Stuff[2][13] = "229";
+		AF.User.Onuse[10] = "301,1,0,1,2,0,0,0,2,62".Split(',').ToList();
+		AF.MC.UnlockAdvanture(0);
+		Play.Reload(3f);
+		// Runs follow one another until a fight comes up; a meal's status lands on Tomas.
+		AF.MC.AdvantureAuto = true;
+		Play.Do("click horse0", "click Area0", "click GoAdventureAuto");
+
+		string info = "";
+		for (int i = 0; i < 6000 && !(info.EndsWith(" status.") && !info.StartsWith("Tomas")); i++)
+		{
+			EngineLoop.Run(0.1f);
+			info = Play.Text("Lane0Info") ?? "";
+		}
+		Assert.EndsWith(" got Poison status.", info);
 	}
 }
