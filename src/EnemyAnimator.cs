@@ -30,6 +30,9 @@ public class EnemyAnimator : MonoBehaviour
 
     private IEnumerator coroutine;
 
+    // The attack's lunge left is still to be undone.
+    private bool lunged;
+
     public bool BigBoss;
 
     public bool Mimico;
@@ -251,7 +254,7 @@ public class EnemyAnimator : MonoBehaviour
 
     /// <summary>
     /// Lunges 2 units left and returns. If another animation starts during the half-second hold,
-    /// the +2 is never applied and the enemy stays shifted left.
+    /// CloseCurrentCoroutine moves the enemy back instead.
     /// </summary>
     IEnumerator AniIE_attack()
     {
@@ -261,9 +264,11 @@ public class EnemyAnimator : MonoBehaviour
             yield return new WaitForSeconds(speed * 1f);
             SI.sprite = Sprite_left[0];
             transform.position += new Vector3(-2, 0, 0);
+            lunged = true;
             yield return new WaitForSeconds(speed * .5f);
             SI.sprite = Sprite_left[1];
             transform.position += new Vector3(2, 0, 0);
+            lunged = false;
         }
         else
         {
@@ -271,12 +276,14 @@ public class EnemyAnimator : MonoBehaviour
             yield return new WaitForSeconds(speed * 1f);
             SR.sprite = Sprite_left[0];
             transform.position += new Vector3(-2, 0, 0);
+            lunged = true;
 
             SO.enabled = true;
             SO.color = Color.red;
             yield return new WaitForSeconds(speed * .5f);
             SR.sprite = Sprite_left[1];
             transform.position += new Vector3(2, 0, 0);
+            lunged = false;
             SO.enabled = false;
         }
     }
@@ -368,5 +375,10 @@ public class EnemyAnimator : MonoBehaviour
     private void CloseCurrentCoroutine()
     {
         StopAllCoroutines();
+        if (lunged)
+        {
+            transform.position += new Vector3(2, 0, 0);
+            lunged = false;
+        }
     }
 }

@@ -90,6 +90,26 @@ public class FighterTests
 	}
 
 	[Fact]
+	public void AnEnemyStoppedMidLungeStandsBackInItsPlace()
+	{
+		GameObject g = new GameObject("Wolf");
+		EnemyAnimator ea = g.AddComponent<EnemyAnimator>();
+		ea.SR = g.AddComponent<SpriteRenderer>();
+		ea.SO = g.AddComponent<SpriteOutline>();
+		ea.Sprite_front = ea.Sprite_left = ea.Sprite_right = ea.Sprite_back = new List<Sprite> { new Sprite(), new Sprite(), new Sprite() };
+		ea.RegulatSpeed = 1f;
+		EngineLoop.Run(0.1f);
+		Vector3 home = g.transform.position;
+
+		ea.Animate_start(1f, "attack");
+		EngineLoop.Run(1.2f);
+		ea.Animate_start(1f, "skill_start");
+		EngineLoop.Run(2f);
+		Assert.Equal(home.x, g.transform.position.x);
+		Object.Destroy(g);
+	}
+
+	[Fact]
 	public void APoisonStrikerPoisonsTheEnemyItHits()
 	{
 		// Tomas on the stable with the poison striker skill and so little attack that each fight
