@@ -84,7 +84,7 @@ public class AudioControl : MonoBehaviour {
 				return;
 			}
 			if (B > 0) {
-				if (AdvAudioChoice == 4) {
+				if (AdvAudioChoice == 2) {
 					return;
 				}
 				SetAudio ("AdvBoss");

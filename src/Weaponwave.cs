@@ -24,10 +24,12 @@ public class Weaponwave : MonoBehaviour {
 	public void act(float inputspeed){
 		speed = inputspeed;
 		action = true;
+		StopAllCoroutines ();
 		StartCoroutine (timer ());
 	}
 
 	public void defalt(){
+		StopAllCoroutines ();
 		if (shield) {
 			transform.localRotation = Quaternion.identity;
 			transform.localPosition = ShieldPosition;
