@@ -37,6 +37,7 @@ public class MapSelfMove : MonoBehaviour
                 {
                     MapMove = false;
                     OldPosition = NewPosition;
+                    transform.position = NewPosition;
                     SetMapMove();
                 }
         }

@@ -54,6 +54,20 @@ public class SettingsTests
 	}
 
 	[Fact]
+	public void TheTitleMapAlsoDriftsAlongAnEdgeToANeighbouringCorner()
+	{
+		Title();
+		Transform map = Host.Find("TitleMap").transform;
+		bool alongEdge = false;
+		for (int i = 0; i < 200 && !alongEdge; i++)
+		{
+			EngineLoop.Run(1f);
+			alongEdge = System.Math.Abs(System.Math.Abs(map.position.x) - System.Math.Abs(map.position.y)) > 16;
+		}
+		Assert.True(alongEdge);
+	}
+
+	[Fact]
 	public void BackOnTheTitleTheSlotListNamesTheSave()
 	{
 		Title();
