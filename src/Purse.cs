@@ -104,6 +104,11 @@ public class Purse : MonoBehaviour {
 
         yield return new WaitForSeconds(0.5f);
 
+        // The autosave may have started during the wait; its save ends before this one starts.
+        while (AF.User.saving) {
+            yield return null;
+        }
+
         AF.User.saving = true;
 
         AF.User.SaveAll();
