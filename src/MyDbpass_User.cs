@@ -76,7 +76,7 @@ public class MyDbpass_User : MonoBehaviour
         }
         catch
         {
-            db.CloseSqlConnection();
+            CloseDB();
             db = new DbAccess("URI=file:" + FilePath + DBnameUser);
         }
     }
@@ -994,6 +994,7 @@ public class MyDbpass_User : MonoBehaviour
     /// </summary>
     public void SaveAll()
     {
+        CloseDB();
         OpenDB();
         saving = true;
         WriteMaterial();
