@@ -441,10 +441,12 @@ public class ShowControl : MonoBehaviour
             BossID = 1;
         }
         User.WriteString("user_data", "PlayerName", 0, inputfield.text);
-        // If the name did not persist, the method returns without advancing the page and without
-        // calling CloseDB.
+        // If the name did not persist, the method returns without advancing the page.
         if (!User.Exist("user_data", "PlayerName", 0))
+        {
+            User.CloseDB();
             return;
+        }
         User.WriteInt("user_data", "money", 0, 0);
         Pages[0].SetActive(false);
         Pages[1].SetActive(true);
@@ -482,6 +484,7 @@ public class ShowControl : MonoBehaviour
     }
     public void Skip()
     {
+        StopAllCoroutines();
         close();
     }
 }

@@ -72,7 +72,7 @@ public class StartControl : MonoBehaviour
 		}
 		catch
 		{
-
+			SC.DB.CloseDB();
 		}
 		house.sprite=sprites[n];
 		StartCoroutine(ShowButton());
