@@ -121,6 +121,7 @@ public class FighterTests
 		AF.User.Stuff[2][1] = "3000";
 		AF.User.Stuff[2][3] = AF.User.Stuff[2][7] = "0";
 		AF.User.Stuff[2][13] = "229";
+		AF.User.StuffSkill[229] = Enumerable.Repeat("999", 58).ToList();
 		AF.User.Onuse[10] = "301,1,0,1,2,0,0,0,2,62".Split(',').ToList();
 		AF.MC.UnlockAdvanture(0);
 		Play.Reload(3f);
