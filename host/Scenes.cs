@@ -1,7 +1,6 @@
 // The scenes, built in code as the scene files did: each builder creates the GameObjects, adds the
 // game's components, sets their inspector fields and wires the buttons. Art is left blank.
 using System;
-using System.Reflection;
 using UnityEngine;
 
 public static partial class Scenes
@@ -27,11 +26,5 @@ public static partial class Scenes
 		if (parent != null)
 			g.transform.SetParent(parent.transform);
 		return g;
-	}
-
-	/// <summary>Sets an inspector field that the script keeps private.</summary>
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 	}
 }
