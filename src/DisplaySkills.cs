@@ -54,15 +54,15 @@ public class DisplaySkills : MonoBehaviour
 								}
 								// An enemy met in several records is listed once, keyed by enemy
 								// ID.
-								bool Didi = false;
+								bool alreadyListed = false;
 								foreach(EnemyDisplayClass tt in SearchList)
 								{
 									if (tt.enmeyID == ta.enmeyID)
 									{
-										Didi = true;
+										alreadyListed = true;
 									}
 								}
-								if (!Didi)
+								if (!alreadyListed)
 								{
 									SearchList.Add(ta);
 								}
@@ -92,15 +92,15 @@ public class DisplaySkills : MonoBehaviour
 									ta.enmeyID = AF.Sys.ReadInt("Advanture", "boss" + (j - 20).ToString(), (k + 32));
 									ta.magic = AF.Sys.ReadInt("enemy", "magic", ta.enmeyID);
 								}
-								bool Didi = false;
+								bool alreadyListed = false;
 								foreach (EnemyDisplayClass tt in SearchList)
 								{
 									if (tt.enmeyID == ta.enmeyID)
 									{
-										Didi = true;
+										alreadyListed = true;
 									}
 								}
-								if (!Didi)
+								if (!alreadyListed)
 								{
 									SearchList.Add(ta);
 								}
