@@ -22,7 +22,7 @@ public class DisplayAvailableGear : MonoBehaviour {
 				Destroy(t);
 			}
 			Buttons = new List<GameObject>();
-			int i = 0;
+			int fullRows = 0;
 			int objectsCount = 0;
 			List<int> SearchList = new List<int>();
 			List<int> SearchList2 = new List<int>();
@@ -45,16 +45,16 @@ public class DisplayAvailableGear : MonoBehaviour {
 				b.GetComponent<DisplayingGearButton>().GearID = SearchList[j];
 				b.GetComponent<DisplayingGearButton>().Auto.gameObject.SetActive(false);
 
-				// i counts full rows of 7; 21 items give i=3 and a visible scrollbar, 14 give i=2
+				// fullRows counts full rows of 7; 21 items give 3 and a visible scrollbar, 14 give 2
 				// and none.
 				objectsCount++;
 				if (objectsCount == 7)
 				{
 					objectsCount = 0;
-					i++;
+					fullRows++;
 				}
 			}
-			if (i > 2)
+			if (fullRows > 2)
 			{
 				Scrollbar.SetActive(true);
 			}
@@ -71,7 +71,7 @@ public class DisplayAvailableGear : MonoBehaviour {
 			Destroy(t);
 		}
 		Buttons = new List<GameObject> ();
-		int i = 0;
+		int fullRows = 0;
 			int objectsCount = 0;
 			int start = AF.GearCode[GearCode];
 			int end = AF.GearCode[(GearCode) + 1];
@@ -125,7 +125,7 @@ public class DisplayAvailableGear : MonoBehaviour {
 						if (objectsCount == 7)
 						{
 							objectsCount = 0;
-							i++;
+							fullRows++;
 						}
 					}
 				}
@@ -183,18 +183,18 @@ public class DisplayAvailableGear : MonoBehaviour {
 						if (objectsCount == 7)
 						{
 							objectsCount = 0;
-							i++;
+							fullRows++;
 						}
 					}
 
 				}
 			}
-			if (i > 2)
+			if (fullRows > 2)
 			{
 				Scrollbar.SetActive(true);
 				// Exactly three full rows and no partial row, 21 buttons, fit without a scrollbar;
 				// 22 buttons show it.
-				if ((i == 3)&&(objectsCount == 0))
+				if ((fullRows == 3)&&(objectsCount == 0))
 				{
 					Scrollbar.SetActive(false);
 				}

@@ -20,7 +20,7 @@ public class DisplaySkills : MonoBehaviour
 			Destroy(t);
 		}
 		Buttons = new List<GameObject>();
-		int i = 0;
+		int fullRows = 0;
 		int objectsCount = 0;
 
 		//방어스킬 표시
@@ -180,11 +180,11 @@ public class DisplaySkills : MonoBehaviour
 				b.GetComponent<DisplaySkillButton>().SkillID = SearchList[j].enmeyID;
 
 				objectsCount++;
-				// Two buttons per row; i counts full rows.
+				// Two buttons per row; fullRows counts full rows.
 				if (objectsCount == 2)
 				{
 					objectsCount = 0;
-					i++;
+					fullRows++;
 				}
 			}
 		}
@@ -214,7 +214,7 @@ public class DisplaySkills : MonoBehaviour
 					if (objectsCount == 2)
 					{
 						objectsCount = 0;
-						i++;
+						fullRows++;
 					}
 				}
 			}
@@ -240,7 +240,7 @@ public class DisplaySkills : MonoBehaviour
 							if (objectsCount == 2)
 							{
 								objectsCount = 0;
-								i++;
+								fullRows++;
 							}
 						}
 					}
@@ -251,7 +251,7 @@ public class DisplaySkills : MonoBehaviour
 		}
 
 		// The scrollbar appears past six full rows: 13 buttons show it, 12 do not.
-		if ((i > 6)||((i == 6)&&(objectsCount != 0)))
+		if ((fullRows > 6)||((fullRows == 6)&&(objectsCount != 0)))
 		{
 			Scrollbar.SetActive(true);
 		}
