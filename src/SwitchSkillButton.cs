@@ -32,7 +32,7 @@ public class SwitchSkillButton : MonoBehaviour {
 		}
 		int skillID=int.Parse(AF.User.Stuff[stuffID][13+SkillPosition]);
 		int exp=0;
-		string stri=null;
+		string expText=null;
 		if(AF.User.StuffSkill[skillID]!=null){
 			exp=int.Parse(AF.User.StuffSkill[skillID][stuffID]);
 		}else{
@@ -40,12 +40,12 @@ public class SwitchSkillButton : MonoBehaviour {
 		}
 		// 999 exp means mastered; the color tag is rich text in the message box.
 		if(exp==999){
-			stri="<color=#ffff00ff>"+AF.MC.GetString(28)+"</color>";
+			expText="<color=#ffff00ff>"+AF.MC.GetString(28)+"</color>";
 		}else{
-			stri="EXP "+exp+" / "+AF.Sys.ReadInt("Skill","exp",skillID);
+			expText="EXP "+exp+" / "+AF.Sys.ReadInt("Skill","exp",skillID);
 		}
 		AF.MC.ShowOverallUI(AF.Sys.ReadString("Skill","name"+AF.Lang[AF.LanguageSetting],skillID),
-			AF.Sys.ReadString("Skill","detail"+AF.Lang[AF.LanguageSetting],skillID)+"\n"+stri,
+			AF.Sys.ReadString("Skill","detail"+AF.Lang[AF.LanguageSetting],skillID)+"\n"+expText,
 			AF.Sys.ReadString("Language",AF.Language[AF.LanguageSetting],18));
 	}
 }
