@@ -245,12 +245,12 @@ public class UI_Skill : MonoBehaviour {
 			}
 
 			if(AF.User.Onuse[StuffID*5]!=null){
-				int loc=int.Parse(AF.User.Onuse[StuffID*5][0]);
-				if(loc>=AF.GearCode[7]){//裝飾品
+				int gearID=int.Parse(AF.User.Onuse[StuffID*5][0]);
+				if(gearID>=AF.GearCode[7]){//裝飾品
 					if(!AF.UI_s.UnEquipGear(StuffID,0)){
 						return;
 					}
-				}else if(int.Parse(AF.Sys.Gear[loc][16])==2){
+				}else if(int.Parse(AF.Sys.Gear[gearID][16])==2){
 					if(!AF.UI_s.UnEquipGear(StuffID,0)){
 						return;//檢查我有沒有已裝備的右手，無法解除就return;
 					}
