@@ -208,9 +208,9 @@ public class UI_Skill : MonoBehaviour {
 		for(int i=0;i<3;i++){
 			try{
 				if(AF.User.EnemyAvailable[DisplayingSkillID][1+i]==1.ToString()){
-					int v=AF.Sys.ReadInt("enemy","item"+i,DisplayingSkillID);
-					enemy_images[i+1].sprite=AF.item.GearList[v];
-					enemy_texts[3+i].text=AF.Sys.Gear[v][1+AF.LanguageSetting];
+					int dropID=AF.Sys.ReadInt("enemy","item"+i,DisplayingSkillID);
+					enemy_images[i+1].sprite=AF.item.GearList[dropID];
+					enemy_texts[3+i].text=AF.Sys.Gear[dropID][1+AF.LanguageSetting];
 				}else{
 					enemy_images[i+1].sprite=AF.item.sprite_unknow;
 					enemy_texts[3+i].text=AF.MC.GetString(91);
