@@ -16,28 +16,28 @@ public class SwitchGearButton : MonoBehaviour {
 		if(code>1){
 			gearTable=code+3;
 		}else{
-			List<int> g=new List<int>();
+			List<int> skills=new List<int>();
 			// Columns 13 to 17 of a Stuff row hold the five equipped skill IDs, with the string
 			// "999" marking an empty skill slot.
 			for(int i=0;i<5;i++){
 				if(AF.User.Stuff[stuffID][13+i]!=999.ToString()){
-					g.Add(int.Parse(AF.User.Stuff[stuffID][13+i]));
+					skills.Add(int.Parse(AF.User.Stuff[stuffID][13+i]));
 				}
 			}//找覺醒什麼裝備
 			// For slot 0, skill 203 takes priority over 204 when both are equipped.
 			if(code==0){
-				if(g.Contains(203)){
+				if(skills.Contains(203)){
 					gearTable=9;
 				}
-				else if(g.Contains(204)){
+				else if(skills.Contains(204)){
 					gearTable=4;
 				}
 				else{
 					gearTable=1;
 				}
 			}else if(code==1){
-				if(g.Contains(201)){
-					if(g.Contains(202)){
+				if(skills.Contains(201)){
+					if(skills.Contains(202)){
 						gearTable=4;
 					}else{
 						gearTable=3;
@@ -47,7 +47,7 @@ public class SwitchGearButton : MonoBehaviour {
 				}
 				// Checked after the 201/202 tests so that skill 203 overrides whatever mode they
 				// chose for slot 1.
-				if(g.Contains(203)){
+				if(skills.Contains(203)){
 					gearTable=10;
 				}
 			}else{
