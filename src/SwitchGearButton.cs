@@ -163,17 +163,17 @@ public class SwitchGearButton : MonoBehaviour {
 		c.Grow.text=AF.MC.GetString(314+(int.Parse(AF.Sys.Gear[gearID][12])))+" "+AF.Sys.ReadString("Language",AF.Language[AF.LanguageSetting],11)+" lv"+AF.Sys.Gear[gearID][11];
 		int sk=int.Parse(AF.Sys.Gear[gearID][13]);
 		c.SkillSprite.sprite=AF.item.Skills[sk];
-		int v=0;
-		// Finds which SkillCode band the skill ID falls in; v stays 0 when sk lies outside bands 0
+		int labelRow=0;
+		// Finds which SkillCode band the skill ID falls in; labelRow stays 0 when sk lies outside bands 0
 		// to 3.
 		for(int i=0;i<4;i++){
 			if(sk>=AF.SkillCode[i]&&sk<AF.SkillCode[i+1]){
-				v=12+i;
+				labelRow=12+i;
 			}
 		}
 		// Skills from 500 up use a separate category label instead of the band label.
 		if(sk<500){
-			c.Skill.text=AF.Sys.ReadString("Language",AF.Language[AF.LanguageSetting],v) + "\n" +AF.Sys.ReadString("Skill","name"+AF.Lang[AF.LanguageSetting],sk);
+			c.Skill.text=AF.Sys.ReadString("Language",AF.Language[AF.LanguageSetting],labelRow) + "\n" +AF.Sys.ReadString("Skill","name"+AF.Lang[AF.LanguageSetting],sk);
 		}else{
 			c.Skill.text=AF.Sys.ReadString("Language",AF.Language[AF.LanguageSetting],346) + "\n" +AF.Sys.ReadString("Skill","name"+AF.Lang[AF.LanguageSetting],sk);
 		}
