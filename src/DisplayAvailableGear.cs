@@ -215,8 +215,7 @@ public class DisplayAvailableGear : MonoBehaviour {
 		List<int> SearchList = new List<int>();
 		foreach (GameObject b in Buttons)
 		{
-			int tID  = b.GetComponent<DisplayingGearButton> ().GearID;
-			SearchList.Add(tID);
+			SearchList.Add(b.GetComponent<DisplayingGearButton> ().GearID);
 		}
 		bool[] Available = AF.MC.CheckCraftAvailable (SearchList);
 		for (int j = 0; j < Buttons.Count; j++)

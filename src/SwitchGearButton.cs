@@ -127,8 +127,7 @@ public class SwitchGearButton : MonoBehaviour {
 		}
 		// magic 0 means no element; other values index MagicColor at magic-1, so magic must be at
 		// least 1 there.
-		int m=_g.magic;
-		if(m==0){
+		if(_g.magic==0){
 			c.GearMATK.text=" ";
 			c.Display.GetComponent<SpriteOutline>().enabled=false;
 		}else{
