@@ -23,17 +23,17 @@ public class DisplayStuffs : MonoBehaviour {
         List<List<int>> FilterActive = new List<List<int>>(); // 0 :ID, 1:kindID, 2:which const.
         // Shop items 0 to 3 each have five worker slots in fields 6 to 10; a "0" slot is
         // unassigned.
-        for (int I = 0; I<=4;I++)
+        for (int code = 0; code<=4;code++)
         {
-            for (int i=0;i<=3;i++)
+            for (int id=0;id<=3;id++)
             {
-                if (AF.User.ShopItem[i] != null)
-                if (AF.User.ShopItem[i][6 + I] != (0).ToString())
+                if (AF.User.ShopItem[id] != null)
+                if (AF.User.ShopItem[id][6 + code] != (0).ToString())
                 {
                     List<int> tempList = new List<int>();
-                    tempList.Add(int.Parse(AF.User.ShopItem[i][6 + I]));
-                    tempList.Add(I);
-                    tempList.Add(i);
+                    tempList.Add(int.Parse(AF.User.ShopItem[id][6 + code]));
+                    tempList.Add(code);
+                    tempList.Add(id);
 
                     FilterActive.Add(tempList);
                 }
@@ -54,13 +54,13 @@ public class DisplayStuffs : MonoBehaviour {
                 tempClass.VIT = int.Parse(AF.User.Stuff[i][9]);
                 // A worker in several slots keeps the last match found, as the loop does not stop
                 // early.
-                foreach (List<int> subI in FilterActive)
+                foreach (List<int> entry in FilterActive)
                 {
-                    if (subI[0] == i)
+                    if (entry[0] == i)
                     {
                         tempClass.Work = true;
-                        tempClass.ItemCode = subI[1];
-                        tempClass.ItemID = subI[2];
+                        tempClass.ItemCode = entry[1];
+                        tempClass.ItemID = entry[2];
                     }
                 }
 
