@@ -157,16 +157,16 @@ public class StuffDrag : MonoBehaviour {
 			if (OnDrag == false) {
 				OnDrag = true;
 
-				GameObject o = Instantiate (AF.item.Shock, this.transform.position + new Vector3 (0, 35, 0), Quaternion.identity) as GameObject;
+				GameObject shock = Instantiate (AF.item.Shock, this.transform.position + new Vector3 (0, 35, 0), Quaternion.identity) as GameObject;
 				gameObject.GetComponent<SpriteRenderer> ().sortingOrder = 5;
-				AF.MC.PlayAudio (o.GetComponent<AudioSource> ());
+				AF.MC.PlayAudio (shock.GetComponent<AudioSource> ());
 
-				o.transform.parent = gameObject.transform;
+				shock.transform.parent = gameObject.transform;
 				oldItem.GetComponent<CraftControl> ().StopWorking ();
 
 				GameObject[] LPs = GameObject.FindGameObjectsWithTag ("LP");
-				foreach (GameObject S in LPs) {
-					S.GetComponent<BoxCollider2D> ().enabled = true;
+				foreach (GameObject lp in LPs) {
+					lp.GetComponent<BoxCollider2D> ().enabled = true;
 				}
 				// Change animation
 				GetComponent<CharacterAnimator>().Animate_start(1,"surprise");
@@ -195,8 +195,8 @@ public class StuffDrag : MonoBehaviour {
 
 		// LP colliders are turned off again so they only catch collisions while a drag is active.
 		GameObject[] LPs=GameObject.FindGameObjectsWithTag("LP");
-		foreach(GameObject S in LPs){
-			S.GetComponent<BoxCollider2D>().enabled=false;
+		foreach(GameObject lp in LPs){
+			lp.GetComponent<BoxCollider2D>().enabled=false;
 		}
 			
 		if (oldItem == newItem) {
@@ -212,8 +212,8 @@ public class StuffDrag : MonoBehaviour {
 
 					LocateStuff (oldItem);
 				} else {
-					GameObject o = newItem.GetComponent<CraftControl> ().stuff;
-					locateTwostuff (newItem, oldItem, o);
+					GameObject otherStuff = newItem.GetComponent<CraftControl> ().stuff;
+					locateTwostuff (newItem, oldItem, otherStuff);
 				}
 			} else {
 				oldItem.GetComponent<CraftControl> ().stuff = null;
