@@ -41,30 +41,30 @@ public class DisplaySkills : MonoBehaviour
 						{
 							if (int.Parse(AF.User.Advanture[((k * 4) + SkillCode)][j]) > 0)
 							{
-								EnemyDisplayClass ta = new EnemyDisplayClass();
+								EnemyDisplayClass enemy = new EnemyDisplayClass();
 								if ((j >= 15)&&(j <= 19))
 								{
-									ta.enmeyID = AF.Sys.ReadInt("Advanture", "e" + (j - 15).ToString(), (k * 4) + SkillCode);
-									ta.magic = AF.Sys.ReadInt("enemy", "magic", ta.enmeyID);
+									enemy.enmeyID = AF.Sys.ReadInt("Advanture", "e" + (j - 15).ToString(), (k * 4) + SkillCode);
+									enemy.magic = AF.Sys.ReadInt("enemy", "magic", enemy.enmeyID);
 								}
 								else
 								{
-									ta.enmeyID = AF.Sys.ReadInt("Advanture", "boss" + (j - 20).ToString(), (k * 4) + SkillCode);
-									ta.magic = AF.Sys.ReadInt("enemy", "magic", ta.enmeyID);
+									enemy.enmeyID = AF.Sys.ReadInt("Advanture", "boss" + (j - 20).ToString(), (k * 4) + SkillCode);
+									enemy.magic = AF.Sys.ReadInt("enemy", "magic", enemy.enmeyID);
 								}
 								// An enemy met in several records is listed once, keyed by enemy
 								// ID.
 								bool alreadyListed = false;
-								foreach(EnemyDisplayClass tt in SearchList)
+								foreach(EnemyDisplayClass listed in SearchList)
 								{
-									if (tt.enmeyID == ta.enmeyID)
+									if (listed.enmeyID == enemy.enmeyID)
 									{
 										alreadyListed = true;
 									}
 								}
 								if (!alreadyListed)
 								{
-									SearchList.Add(ta);
+									SearchList.Add(enemy);
 								}
 							}
 						}
@@ -81,28 +81,28 @@ public class DisplaySkills : MonoBehaviour
 						{
 							if (int.Parse(AF.User.Advanture[(k + 32)][j]) > 0)
 							{
-								EnemyDisplayClass ta = new EnemyDisplayClass();
+								EnemyDisplayClass enemy = new EnemyDisplayClass();
 								if ((j >= 15) && (j <= 19))
 								{
-									ta.enmeyID = AF.Sys.ReadInt("Advanture", "e" + (j - 15).ToString(), (k + 32));
-									ta.magic = AF.Sys.ReadInt("enemy", "magic", ta.enmeyID);
+									enemy.enmeyID = AF.Sys.ReadInt("Advanture", "e" + (j - 15).ToString(), (k + 32));
+									enemy.magic = AF.Sys.ReadInt("enemy", "magic", enemy.enmeyID);
 								}
 								else
 								{
-									ta.enmeyID = AF.Sys.ReadInt("Advanture", "boss" + (j - 20).ToString(), (k + 32));
-									ta.magic = AF.Sys.ReadInt("enemy", "magic", ta.enmeyID);
+									enemy.enmeyID = AF.Sys.ReadInt("Advanture", "boss" + (j - 20).ToString(), (k + 32));
+									enemy.magic = AF.Sys.ReadInt("enemy", "magic", enemy.enmeyID);
 								}
 								bool alreadyListed = false;
-								foreach (EnemyDisplayClass tt in SearchList)
+								foreach (EnemyDisplayClass listed in SearchList)
 								{
-									if (tt.enmeyID == ta.enmeyID)
+									if (listed.enmeyID == enemy.enmeyID)
 									{
 										alreadyListed = true;
 									}
 								}
 								if (!alreadyListed)
 								{
-									SearchList.Add(ta);
+									SearchList.Add(enemy);
 								}
 							}
 						}
@@ -112,34 +112,34 @@ public class DisplaySkills : MonoBehaviour
 			// Codes 0 to 3 always add one fixed enemy: 0, 1, 100 or 101.
 			if (SkillCode == 0)
 			{
-				EnemyDisplayClass ta = new EnemyDisplayClass();
-				ta.enmeyID = 0;
-				ta.magic = AF.Sys.ReadInt("enemy", "magic", ta.enmeyID);
-				SearchList.Add(ta);
+				EnemyDisplayClass enemy = new EnemyDisplayClass();
+				enemy.enmeyID = 0;
+				enemy.magic = AF.Sys.ReadInt("enemy", "magic", enemy.enmeyID);
+				SearchList.Add(enemy);
 			}
 			else if (SkillCode == 1)
 			{
 
-				EnemyDisplayClass ta = new EnemyDisplayClass();
-				ta.enmeyID = 1;
-				ta.magic = AF.Sys.ReadInt("enemy", "magic", ta.enmeyID);
-				SearchList.Add(ta);
+				EnemyDisplayClass enemy = new EnemyDisplayClass();
+				enemy.enmeyID = 1;
+				enemy.magic = AF.Sys.ReadInt("enemy", "magic", enemy.enmeyID);
+				SearchList.Add(enemy);
 			}
 			else if (SkillCode == 2)
 			{
 
-				EnemyDisplayClass ta = new EnemyDisplayClass();
-				ta.enmeyID = 100;
-				ta.magic = AF.Sys.ReadInt("enemy", "magic", ta.enmeyID);
-				SearchList.Add(ta);
+				EnemyDisplayClass enemy = new EnemyDisplayClass();
+				enemy.enmeyID = 100;
+				enemy.magic = AF.Sys.ReadInt("enemy", "magic", enemy.enmeyID);
+				SearchList.Add(enemy);
 			}
 			else if (SkillCode == 3)
 			{
 
-				EnemyDisplayClass ta = new EnemyDisplayClass();
-				ta.enmeyID = 101;
-				ta.magic = AF.Sys.ReadInt("enemy", "magic", ta.enmeyID);
-				SearchList.Add(ta);
+				EnemyDisplayClass enemy = new EnemyDisplayClass();
+				enemy.enmeyID = 101;
+				enemy.magic = AF.Sys.ReadInt("enemy", "magic", enemy.enmeyID);
+				SearchList.Add(enemy);
 			}
 			// Sorted by magic, then by enemy ID.
 			SearchList = SearchList.OrderBy(x => x.magic).ThenBy(x => x.enmeyID).ToList();
