@@ -16,28 +16,28 @@ public class SwitchGearButton : MonoBehaviour {
 		if(code>1){
 			gearTable=code+3;
 		}else{
-			List<int> g=new List<int>();
+			List<int> skills=new List<int>();
 			// Columns 13 to 17 of a Stuff row hold the five equipped skill IDs, with the string
 			// "999" marking an empty skill slot.
 			for(int i=0;i<5;i++){
 				if(AF.User.Stuff[stuffID][13+i]!=999.ToString()){
-					g.Add(int.Parse(AF.User.Stuff[stuffID][13+i]));
+					skills.Add(int.Parse(AF.User.Stuff[stuffID][13+i]));
 				}
 			}//找覺醒什麼裝備
 			// For slot 0, skill 203 takes priority over 204 when both are equipped.
 			if(code==0){
-				if(g.Contains(203)){
+				if(skills.Contains(203)){
 					gearTable=9;
 				}
-				else if(g.Contains(204)){
+				else if(skills.Contains(204)){
 					gearTable=4;
 				}
 				else{
 					gearTable=1;
 				}
 			}else if(code==1){
-				if(g.Contains(201)){
-					if(g.Contains(202)){
+				if(skills.Contains(201)){
+					if(skills.Contains(202)){
 						gearTable=4;
 					}else{
 						gearTable=3;
@@ -47,7 +47,7 @@ public class SwitchGearButton : MonoBehaviour {
 				}
 				// Checked after the 201/202 tests so that skill 203 overrides whatever mode they
 				// chose for slot 1.
-				if(g.Contains(203)){
+				if(skills.Contains(203)){
 					gearTable=10;
 				}
 			}else{
@@ -127,8 +127,7 @@ public class SwitchGearButton : MonoBehaviour {
 		}
 		// magic 0 means no element; other values index MagicColor at magic-1, so magic must be at
 		// least 1 there.
-		int m=_g.magic;
-		if(m==0){
+		if(_g.magic==0){
 			c.GearMATK.text=" ";
 			c.Display.GetComponent<SpriteOutline>().enabled=false;
 		}else{
@@ -163,17 +162,17 @@ public class SwitchGearButton : MonoBehaviour {
 		c.Grow.text=AF.MC.GetString(314+(int.Parse(AF.Sys.Gear[gearID][12])))+" "+AF.Sys.ReadString("Language",AF.Language[AF.LanguageSetting],11)+" lv"+AF.Sys.Gear[gearID][11];
 		int sk=int.Parse(AF.Sys.Gear[gearID][13]);
 		c.SkillSprite.sprite=AF.item.Skills[sk];
-		int v=0;
-		// Finds which SkillCode band the skill ID falls in; v stays 0 when sk lies outside bands 0
+		int labelRow=0;
+		// Finds which SkillCode band the skill ID falls in; labelRow stays 0 when sk lies outside bands 0
 		// to 3.
 		for(int i=0;i<4;i++){
 			if(sk>=AF.SkillCode[i]&&sk<AF.SkillCode[i+1]){
-				v=12+i;
+				labelRow=12+i;
 			}
 		}
 		// Skills from 500 up use a separate category label instead of the band label.
 		if(sk<500){
-			c.Skill.text=AF.Sys.ReadString("Language",AF.Language[AF.LanguageSetting],v) + "\n" +AF.Sys.ReadString("Skill","name"+AF.Lang[AF.LanguageSetting],sk);
+			c.Skill.text=AF.Sys.ReadString("Language",AF.Language[AF.LanguageSetting],labelRow) + "\n" +AF.Sys.ReadString("Skill","name"+AF.Lang[AF.LanguageSetting],sk);
 		}else{
 			c.Skill.text=AF.Sys.ReadString("Language",AF.Language[AF.LanguageSetting],346) + "\n" +AF.Sys.ReadString("Skill","name"+AF.Lang[AF.LanguageSetting],sk);
 		}

@@ -208,9 +208,9 @@ public class UI_Skill : MonoBehaviour {
 		for(int i=0;i<3;i++){
 			try{
 				if(AF.User.EnemyAvailable[DisplayingSkillID][1+i]==1.ToString()){
-					int v=AF.Sys.ReadInt("enemy","item"+i,DisplayingSkillID);
-					enemy_images[i+1].sprite=AF.item.GearList[v];
-					enemy_texts[3+i].text=AF.Sys.Gear[v][1+AF.LanguageSetting];
+					int dropID=AF.Sys.ReadInt("enemy","item"+i,DisplayingSkillID);
+					enemy_images[i+1].sprite=AF.item.GearList[dropID];
+					enemy_texts[3+i].text=AF.Sys.Gear[dropID][1+AF.LanguageSetting];
 				}else{
 					enemy_images[i+1].sprite=AF.item.sprite_unknow;
 					enemy_texts[3+i].text=AF.MC.GetString(91);
@@ -245,12 +245,12 @@ public class UI_Skill : MonoBehaviour {
 			}
 
 			if(AF.User.Onuse[StuffID*5]!=null){
-				int loc=int.Parse(AF.User.Onuse[StuffID*5][0]);
-				if(loc>=AF.GearCode[7]){//裝飾品
+				int gearID=int.Parse(AF.User.Onuse[StuffID*5][0]);
+				if(gearID>=AF.GearCode[7]){//裝飾品
 					if(!AF.UI_s.UnEquipGear(StuffID,0)){
 						return;
 					}
-				}else if(int.Parse(AF.Sys.Gear[loc][16])==2){
+				}else if(int.Parse(AF.Sys.Gear[gearID][16])==2){
 					if(!AF.UI_s.UnEquipGear(StuffID,0)){
 						return;//檢查我有沒有已裝備的右手，無法解除就return;
 					}
