@@ -77,29 +77,29 @@ public class Setting : MonoBehaviour
 		SFX.value = f_2;
 		language.value = n;
 		// The stored language code must be a valid index into AF.Language, or this throws.
-		string x = AF.Language[n];
-		texts[0].text = Sys.ReadString("Language",  x, 190);
-		texts[1].text = Sys.ReadString("Language", x, 191);
-		texts[2].text = Sys.ReadString("Language",  x, 192);
-		texts[3].text = Sys.ReadString("Language",  x, 193);
-		texts[4].text = Sys.ReadString("Language", x, 194);
+		string languageName = AF.Language[n];
+		texts[0].text = Sys.ReadString("Language",  languageName, 190);
+		texts[1].text = Sys.ReadString("Language", languageName, 191);
+		texts[2].text = Sys.ReadString("Language",  languageName, 192);
+		texts[3].text = Sys.ReadString("Language",  languageName, 193);
+		texts[4].text = Sys.ReadString("Language", languageName, 194);
 		try
 		{
 			if (AF.MC)
 			{
-				texts[5].text = Sys.ReadString("Language", x, 353);
+				texts[5].text = Sys.ReadString("Language", languageName, 353);
 			}
 		}
 		catch {
-			texts[5].text = Sys.ReadString("Language", x, 195);
+			texts[5].text = Sys.ReadString("Language", languageName, 195);
 		}
-			texts[6].text = Sys.ReadString("Language",  x, 196);
-		texts[7].text = Sys.ReadString("Language",  x, 197);
+			texts[6].text = Sys.ReadString("Language",  languageName, 196);
+		texts[7].text = Sys.ReadString("Language",  languageName, 197);
 		try
 		{
-			SwitchButtonTexts[0].text = Sys.ReadString("Language", x, 332);
-			SwitchButtonTexts[1].text = Sys.ReadString("Language", x, 333);
-			SwitchButtonTexts[2].text = Sys.ReadString("Language", x, 345);
+			SwitchButtonTexts[0].text = Sys.ReadString("Language", languageName, 332);
+			SwitchButtonTexts[1].text = Sys.ReadString("Language", languageName, 333);
+			SwitchButtonTexts[2].text = Sys.ReadString("Language", languageName, 345);
 		}
 		catch  { }
 		Resolution.options.Clear();
@@ -113,7 +113,7 @@ public class Setting : MonoBehaviour
 		}
 		Resolution.options.Add(new Dropdown.OptionData()
 		{
-			text = Sys.ReadString("Language",  x, 199) 
+			text = Sys.ReadString("Language",  languageName, 199) 
 		});
 		// Set after the options are rebuilt so the index lands on the new labels.
 		Resolution.value = OldResolution;
@@ -133,20 +133,20 @@ public class Setting : MonoBehaviour
 		// Writes the choice at once, so closing without Confirm still keeps the new language.
 		PlayerPrefs.SetInt("language", language.value);
 		int n = PlayerPrefs.GetInt("language");
-		string x = AF.Language[n];
-		texts[0].text = Sys.ReadString("Language", x, 190);
-		texts[1].text = Sys.ReadString("Language", x, 191);
-		texts[2].text = Sys.ReadString("Language", x, 192);
-		texts[3].text = Sys.ReadString("Language", x, 193);
-		texts[4].text = Sys.ReadString("Language", x, 194);
-		texts[5].text = Sys.ReadString("Language", x, AF.MC ? 353 : 195);
-		texts[6].text = Sys.ReadString("Language", x, 196);
-		texts[7].text = Sys.ReadString("Language", x, 197);
+		string languageName = AF.Language[n];
+		texts[0].text = Sys.ReadString("Language", languageName, 190);
+		texts[1].text = Sys.ReadString("Language", languageName, 191);
+		texts[2].text = Sys.ReadString("Language", languageName, 192);
+		texts[3].text = Sys.ReadString("Language", languageName, 193);
+		texts[4].text = Sys.ReadString("Language", languageName, 194);
+		texts[5].text = Sys.ReadString("Language", languageName, AF.MC ? 353 : 195);
+		texts[6].text = Sys.ReadString("Language", languageName, 196);
+		texts[7].text = Sys.ReadString("Language", languageName, 197);
 		try
 		{
-			SwitchButtonTexts[0].text = Sys.ReadString("Language", x, 332);
-			SwitchButtonTexts[1].text = Sys.ReadString("Language", x, 333);
-			SwitchButtonTexts[2].text = Sys.ReadString("Language", x, 345);
+			SwitchButtonTexts[0].text = Sys.ReadString("Language", languageName, 332);
+			SwitchButtonTexts[1].text = Sys.ReadString("Language", languageName, 333);
+			SwitchButtonTexts[2].text = Sys.ReadString("Language", languageName, 345);
 		}
 		catch { }
 		Resolution.options.Clear();
@@ -159,7 +159,7 @@ public class Setting : MonoBehaviour
 		}
 		Resolution.options.Add(new Dropdown.OptionData()
 		{
-			text = Sys.ReadString("Language", x, 199)
+			text = Sys.ReadString("Language", languageName, 199)
 		});
 		Resolution.value = PlayerPrefs.GetInt("fullScreen");
 		Resolution.RefreshShownValue();

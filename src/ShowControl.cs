@@ -37,16 +37,16 @@ public class ShowControl : MonoBehaviour
     {
         int GL = PlayerPrefs.GetInt("language");
         Lang = AF.Lang[GL];
-        string Ch = AF.Language[GL];
+        string languageName = AF.Language[GL];
         Sys.ConnectDB();
         User.DBnameUser = DBname[PlayerPrefs.GetInt("Player")];
         for (int i = 0; i < texts.Count; i++)
         {
             // Label strings come from consecutive Language rows starting at 209, one per entry in
             // texts, so texts must stay in that row order.
-            texts[i].text = Sys.ReadString("Language", Ch, 209 + i);
+            texts[i].text = Sys.ReadString("Language", languageName, 209 + i);
         }
-        t.text = Sys.ReadString("Language", Ch, 173);
+        t.text = Sys.ReadString("Language", languageName, 173);
         // Hides the skip button's parent until the story actually starts in Stage.
         t.transform.parent.gameObject.SetActive(false);
         ResetAudio();

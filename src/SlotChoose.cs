@@ -20,13 +20,13 @@ public class SlotChoose : MonoBehaviour
 	public void Reset()
 	{
 		int n = PlayerPrefs.GetInt("language");
-		string x = AF.Language[n];
+		string languageName = AF.Language[n];
 		for (int i = 0; i < 3; i++)
 		{
 			DB.DBnameUser = MyDBName[i];
 			DB.ConnectDB();
 			// Placeholder label, kept if the read below throws.
-			SlotNames[i].text = DBsys.ReadString("Language", x, 344);
+			SlotNames[i].text = DBsys.ReadString("Language", languageName, 344);
 			try
 			{
 				// A PlayerName in row 0 marks the slot as holding a save. Otherwise the empty-slot
@@ -37,7 +37,7 @@ public class SlotChoose : MonoBehaviour
 				}
 				else
 				{
-					SlotNames[i].text = DBsys.ReadString("Language", x, 203);
+					SlotNames[i].text = DBsys.ReadString("Language", languageName, 203);
 				}
 			}
 			catch
@@ -45,17 +45,17 @@ public class SlotChoose : MonoBehaviour
 
 			}
 			DB.CloseDB();
-			ButtonText0[i].text = DBsys.ReadString("Language", x, 204);
-			ButtonText1[i].text = DBsys.ReadString("Language", x, 205);
+			ButtonText0[i].text = DBsys.ReadString("Language", languageName, 204);
+			ButtonText1[i].text = DBsys.ReadString("Language", languageName, 205);
 		}
-		ButtonText0[3].text = DBsys.ReadString("Language", x, 202);
+		ButtonText0[3].text = DBsys.ReadString("Language", languageName, 202);
 	}
 	public void Delete(int ID)
 	{
 		Choose.SetActive(true);
 		int n = PlayerPrefs.GetInt("language");
-		string x = AF.Language[n];
-		Choose.GetComponent < SaveDelete > ().reset(ID, DBsys.ReadString("Language", x, 206), DBsys.ReadString("Language", x, 207), DBsys.ReadString("Language", x, 208));
+		string languageName = AF.Language[n];
+		Choose.GetComponent < SaveDelete > ().reset(ID, DBsys.ReadString("Language", languageName, 206), DBsys.ReadString("Language", languageName, 207), DBsys.ReadString("Language", languageName, 208));
 	}
 	public void DeleteFromDB(int ID)
 	{

@@ -109,10 +109,10 @@ public class StartControl : MonoBehaviour
 	{
 
 		int n = PlayerPrefs.GetInt("language");
-		string x = AF.Language[n];
-		texts[0].text = DBsys.ReadString("Language", x, 200);
-			texts[1].text = DBsys.ReadString("Language", x, 201);
-			texts[2].text = DBsys.ReadString("Language", x, 202);
+		string languageName = AF.Language[n];
+		texts[0].text = DBsys.ReadString("Language", languageName, 200);
+			texts[1].text = DBsys.ReadString("Language", languageName, 201);
+			texts[2].text = DBsys.ReadString("Language", languageName, 202);
 	}
 	public void PlayMusic(AudioSource ac)
 	{
