@@ -71,10 +71,10 @@ public class Setting : MonoBehaviour
 		// "fullScreen" stores the dropdown index, not a flag. 0 to 5 pick a windowed size and 6
 		// picks full screen. Close compares against this to decide whether to reapply.
 		OldResolution = PlayerPrefs.GetInt("fullScreen");
-		float f_1 = PlayerPrefs.GetFloat("music");
-		float f_2 = PlayerPrefs.GetFloat("sfx");
-		Music.value = f_1;
-		SFX.value = f_2;
+		float musicVolume = PlayerPrefs.GetFloat("music");
+		float sfxVolume = PlayerPrefs.GetFloat("sfx");
+		Music.value = musicVolume;
+		SFX.value = sfxVolume;
 		language.value = n;
 		// The stored language code must be a valid index into AF.Language, or this throws.
 		string languageName = AF.Language[n];
