@@ -58,7 +58,7 @@ public static partial class Scenes
 		show.Image.gameObject.AddComponent<Animator>();
 		GameObject skip = Obj("Skip", show.Canvas);
 		skip.AddComponent<Button>().onClick.AddListener(show.Skip);
-		show.t = MenuText("SkipText", skip);
+		show.skipText = MenuText("SkipText", skip);
 
 		// Page 0: the name and the gender; the frame on the chosen gender is the one shown.
 		GameObject namePage = Obj("NamePage", show.Canvas);

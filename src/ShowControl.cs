@@ -30,7 +30,7 @@ public class ShowControl : MonoBehaviour
     public List<Text> texts;
     public Petchoose PC;
     public AudioSource BGmusic, Button, Explore0, Explore1;
-    public Text t;
+    public Text skipText;
     public GameObject Loading;
     // Use this for initialization
     void Start ()
@@ -46,9 +46,9 @@ public class ShowControl : MonoBehaviour
             // texts, so texts must stay in that row order.
             texts[i].text = Sys.ReadString("Language", languageName, 209 + i);
         }
-        t.text = Sys.ReadString("Language", languageName, 173);
+        skipText.text = Sys.ReadString("Language", languageName, 173);
         // Hides the skip button's parent until the story actually starts in Stage.
-        t.transform.parent.gameObject.SetActive(false);
+        skipText.transform.parent.gameObject.SetActive(false);
         ResetAudio();
     }
 	
@@ -154,7 +154,7 @@ public class ShowControl : MonoBehaviour
     /// </summary>
     IEnumerator Stage()
     {
-        t.transform.parent.gameObject.SetActive(true);
+        skipText.transform.parent.gameObject.SetActive(true);
         CreateText(0);
         Particals[0].SetActive(true);
         SetMapMove();
