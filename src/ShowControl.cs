@@ -282,8 +282,7 @@ public class ShowControl : MonoBehaviour
         Particals[2].SetActive(true);
         // BossID is set only by SelectSex. If neither gender frame was active, it stays 0 and
         // Boss[0] is used.
-        int bossID = BossID;
-        boss = Instantiate(Boss[bossID], new Vector3(5, -23, 0), Quaternion.identity) as GameObject;
+        boss = Instantiate(Boss[BossID], new Vector3(5, -23, 0), Quaternion.identity) as GameObject;
         // The boss starts fully transparent so that showboss can fade it in.
         boss.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
         showboss = true;
@@ -456,8 +455,7 @@ public class ShowControl : MonoBehaviour
     public void SelectPet()
     {
         User.OpenDB();
-        int num = PC.PetID;
-        User.WriteInt("user_data", "Pet", 0, num);
+        User.WriteInt("user_data", "Pet", 0, PC.PetID);
         Pages[1].SetActive(false);
         // The canvas "enter" animation plays alongside Stage; Stage runs independently of the
         // database, which is closed right after.
