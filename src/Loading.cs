@@ -13,36 +13,36 @@ public class Loading : MonoBehaviour
 	public Image bar;
 	public Image Slame;
 	public List < Sprite > slamesprites;
-	public bool b;
-	private float i;
+	public bool filling;
+	private float progress;
 	void Update()
 	{
-		if (b && i < 1f)
+		if (filling && progress < 1f)
 		{
-			i += Time.deltaTime;
-			if (i >= 1f)
+			progress += Time.deltaTime;
+			if (progress >= 1f)
 			{
-				i = 1f;
-				b = false;
+				progress = 1f;
+				filling = false;
 			}
-			// The width runs from 0 to 231 and the height stays 14. For example, at i = 0.5 the
+			// The width runs from 0 to 231 and the height stays 14. For example, at progress = 0.5 the
 			// bar is 115.5 wide.
-			bar.GetComponent < RectTransform > ().sizeDelta = new Vector2((i) * 231, 14);
+			bar.GetComponent < RectTransform > ().sizeDelta = new Vector2((progress) * 231, 14);
 		}
 	}
-	public void Onload(string s)
+	public void Onload(string sceneName)
 	{
 		bar.GetComponent < RectTransform > ().sizeDelta = new Vector2(0, 14);
 		StartCoroutine(animator());
-		StartCoroutine(Load(s));
+		StartCoroutine(Load(sceneName));
 	}
-	IEnumerator Load(string s)
+	IEnumerator Load(string sceneName)
 	{
-		b = true;
+		filling = true;
 		// 0.95 s is just under the one-second fill, so the bar is nearly full when the scene
 		// switches.
 		yield return new WaitForSeconds(0.95f);
-		SceneManager.LoadScene(s);
+		SceneManager.LoadScene(sceneName);
 	}
 	IEnumerator animator()
 	{
