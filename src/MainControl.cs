@@ -36,18 +36,18 @@ public class MainControl : MonoBehaviour
         ResetRandomMission2();
     }
 
-    public void ShowTutorial(int a, int b)
+    public void ShowTutorial(int firstStep, int lastStep)
     {
-        StartCoroutine(ShowTutorialIE(a, b));
+        StartCoroutine(ShowTutorialIE(firstStep, lastStep));
     }
 
-    IEnumerator ShowTutorialIE(int a, int b)
+    IEnumerator ShowTutorialIE(int firstStep, int lastStep)
     {
-        for (int i = a; i <= b; i++)
+        for (int i = firstStep; i <= lastStep; i++)
         {
             // Tutorial runs that start at 7 or end at 34 show each step first and then wait 3
             // seconds; other runs wait 5 seconds before each step.
-            if(a == 7||b==34)
+            if(firstStep == 7||lastStep==34)
             {
                 AF.MC.SetTutorUI(i);
                 yield return new WaitForSeconds(3);
@@ -59,7 +59,7 @@ public class MainControl : MonoBehaviour
             }
         }
         // Finishing the run that ends at step 34 closes the tutorial by setting it to 99.
-        if(b==34)
+        if(lastStep==34)
         {
             AF.User.tutorial = 99;
         }
