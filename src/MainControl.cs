@@ -71,8 +71,8 @@ public class MainControl : MonoBehaviour
     /// </summary>
     void RollEvent()
     {
-        int a = AF.User.tutorial;
-        if (a == 0)
+        int stage = AF.User.tutorial;
+        if (stage == 0)
         {
             // At stage 0 with money already held, the intro mission is skipped and the stage 1
             // panel is shown.
@@ -98,58 +98,58 @@ public class MainControl : MonoBehaviour
                 AF.UI_s.tutorial(0);
             }
         }
-        else if (a == 1)
+        else if (stage == 1)
         {
             AF.UI_s.tutorial(0);
             SetTutorUI(2);
         }
-        else if (a == 2)
+        else if (stage == 2)
         {
             AF.UI_s.tutorial(1);
             SetTutorUI(3);
         }
-        else if (a == 3)
+        else if (stage == 3)
         {
             AF.UI_s.tutorial(2);
             SetTutorUI(5);
         }
-        else if (a == 4)
+        else if (stage == 4)
         {
             AF.UI_s.tutorial(3);
             SetTutorUI(11);
             SetTutorUI(10);
         }
-        else if (a == 5)
+        else if (stage == 5)
         {
             AF.UI_s.tutorial(0);
             SetTutorUI(12);
         }
-        else if (a == 6)
+        else if (stage == 6)
         {
             AF.UI_s.tutorial(4);
             SetTutorUI(13);
         }
-        else if (a == 7)
+        else if (stage == 7)
         {
             AF.UI_s.tutorial(1);
             SetTutorUI(15);
         }
-        else if (a == 8)
+        else if (stage == 8)
         {
             AF.UI_s.tutorial(1);
             SetTutorUI(15);
         }
-        else if (a == 9)
+        else if (stage == 9)
         {
             AF.UI_s.tutorial(5);
             SetTutorUI(23);
         }
-        else if (a == 10)
+        else if (stage == 10)
         {
             AF.UI_s.tutorial(3);
             SetTutorUI(32);
         }
-        else if (a == 11)
+        else if (stage == 11)
         {
             ShowTutorial(33,34);
             AF.User.tutorial = 99;
