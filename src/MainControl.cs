@@ -204,10 +204,9 @@ public class MainControl : MonoBehaviour
     {
         // Negative balances are clamped to 0 before saving, display and stats.
         if (value < 0) { value = 0; }
-        int v = value;
-        AF.User.money = v;
-        AF.UI_s.money.text = v.ToString();
-        AF.ach.SetStatMoney(v);
+        AF.User.money = value;
+        AF.UI_s.money.text = value.ToString();
+        AF.ach.SetStatMoney(value);
     }
     // Update is called once per frame
     void Update()
@@ -1528,9 +1527,7 @@ public class MainControl : MonoBehaviour
             if (CI.GetComponent<CraftControl>().stuff != null)
             {
                 CTC.StuffID = CI.GetComponent<CraftControl>().StuffID;
-                List<int> HStuff = new List<int>();
-                HStuff = AF.StuffDB.StuffSkills(CTC.StuffID);
-                CTC.StuffSkills = HStuff;
+                CTC.StuffSkills = AF.StuffDB.StuffSkills(CTC.StuffID);
             }
             else
             {
@@ -1542,9 +1539,7 @@ public class MainControl : MonoBehaviour
         }
         foreach(var CI in CraftItems)
         {
-            CraftSkillImprove CSI = new CraftSkillImprove();
-            CSI = CheckImprove(CI.GetComponent<CraftControl>());
-            CI.GetComponent<CraftControl>().csi = CSI;
+            CI.GetComponent<CraftControl>().csi = CheckImprove(CI.GetComponent<CraftControl>());
         }
     }
 
