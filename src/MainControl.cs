@@ -852,7 +852,7 @@ public class MainControl : MonoBehaviour
         bool[] a = new bool[gearID.Count];
         for (int i = 0; i < gearID.Count; i++)
         {
-            List<string> stuff = AF.Sys.Gear[gearID[i]];
+            List<string> gear = AF.Sys.Gear[gearID[i]];
             List<int> materialtype = new List<int>();
             // Reads columns 17, 19 and 21 as material ids and 18, 20 and 22 as their amounts. An
             // empty column is skipped, which shifts the pairing of the ones after it.
@@ -860,9 +860,9 @@ public class MainControl : MonoBehaviour
             {
                 try
                 {
-                    if (!string.IsNullOrEmpty(stuff[j]))
+                    if (!string.IsNullOrEmpty(gear[j]))
                     {
-                        materialtype.Add(int.Parse(stuff[j]));
+                        materialtype.Add(int.Parse(gear[j]));
                     }
                 }
                 catch
@@ -873,7 +873,7 @@ public class MainControl : MonoBehaviour
             bool enough = true;
             for (int j = 0; j < materialtype.Count; j++)
             {
-                if (AF.User.Material[materialtype[j]] < int.Parse(stuff[18 + j * 2]))
+                if (AF.User.Material[materialtype[j]] < int.Parse(gear[18 + j * 2]))
                 {
                     enough = false;
                     break;
@@ -886,19 +886,19 @@ public class MainControl : MonoBehaviour
 
     public bool CheckCraftAvialableAndReduceTheMaterial(int gearID)
     {
-        List<string> stuff = AF.Sys.Gear[gearID];
+        List<string> gear = AF.Sys.Gear[gearID];
         List<int> materialtype = new List<int>();
         for (int j = 17; j < 22; j += 2)
         {
-            if (!string.IsNullOrEmpty(stuff[j]))
+            if (!string.IsNullOrEmpty(gear[j]))
             {
-                materialtype.Add(int.Parse(stuff[j]));
+                materialtype.Add(int.Parse(gear[j]));
             }
         }
         bool enough = true;
         for (int j = 0; j < materialtype.Count; j++)
         {
-            if (AF.User.Material[materialtype[j]] < int.Parse(stuff[18 + j * 2]))
+            if (AF.User.Material[materialtype[j]] < int.Parse(gear[18 + j * 2]))
             {
                 enough = false;
                 break;
@@ -909,7 +909,7 @@ public class MainControl : MonoBehaviour
         {
             for (int i = 0; i < materialtype.Count; i++)
             {
-                AF.User.Material[materialtype[i]] -= int.Parse(stuff[18 + i * 2]);
+                AF.User.Material[materialtype[i]] -= int.Parse(gear[18 + i * 2]);
             }
             return true;
         }
