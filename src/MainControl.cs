@@ -415,22 +415,22 @@ public class MainControl : MonoBehaviour
             }
         }
 
-        string ss;
+        string requirement;
         // Negative ids are the two random side orders, whose requirement and reward strings live
         // in PlayerPrefs rather than the mission database.
         if (MissionID == -1)
         {
-            ss = PlayerPrefs.GetString("RMRequirement");
+            requirement = PlayerPrefs.GetString("RMRequirement");
         }
         else if (MissionID == -2)
         {
-            ss = PlayerPrefs.GetString("RMRequirement2");
+            requirement = PlayerPrefs.GetString("RMRequirement2");
         }
         else
         {
-            ss = AF.Sys.ReadString("Mission", "required", MissionID);
+            requirement = AF.Sys.ReadString("Mission", "required", MissionID);
         }
-        string[] mater = ss.Split('@');
+        string[] mater = requirement.Split('@');
         // The first '@' token picks how the requirement is paid: 'C' takes money, 'G' takes
         // materials, 'W' removes stored items, while 'Z', 'S' and 'K' take nothing here.
         char[] cm = mater[0].ToCharArray();
@@ -539,20 +539,20 @@ public class MainControl : MonoBehaviour
 
         }
 
-        string skks;
+        string reward;
         if (MissionID == -1)
         {
-            skks = PlayerPrefs.GetString("RMPrice");
+            reward = PlayerPrefs.GetString("RMPrice");
         }
         else if (MissionID == -2)
         {
-            skks = PlayerPrefs.GetString("RMPrice2");
+            reward = PlayerPrefs.GetString("RMPrice2");
         }
         else
         {
-            skks = AF.Sys.ReadString("Mission", "reward", MissionID);
+            reward = AF.Sys.ReadString("Mission", "reward", MissionID);
         }
-        string[] add = skks.Split('@');
+        string[] add = reward.Split('@');
         string info = null;
         bool stuffget = false;
         for (int i = 0; i < add.Length; i++)
