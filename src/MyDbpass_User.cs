@@ -824,18 +824,18 @@ public class MyDbpass_User : MonoBehaviour
 
     // WRITE ALL
 
-    void WriteDB(string tablename, List<string>[] stinglis)
+    void WriteDB(string tablename, List<string>[] rows)
     {
         List<string[]> values = new List<string[]>();
-        for (int m = 0; m < stinglis.Length; m++)
+        for (int m = 0; m < rows.Length; m++)
         {
-            if (stinglis[m] != null)
+            if (rows[m] != null)
             {
-                string[] tmps = new string[stinglis[m].Count + 1];
+                string[] tmps = new string[rows[m].Count + 1];
                 tmps[0] = m.ToString();
-                for (int i = 0; i < stinglis[m].Count; i++)
+                for (int i = 0; i < rows[m].Count; i++)
                 {
-                    tmps[i + 1] = stinglis[m][i];
+                    tmps[i + 1] = rows[m][i];
                 }
                 values.Add(tmps);
             }
