@@ -339,7 +339,7 @@ public class MyDbpass_User : MonoBehaviour
     {
         db.InsertColumn(TableName, ColName, "int");
     }
-    List<string> ReadTableColumnName(string TableName)
+    List<string> ReadTableNames(string TableName)
     {
         List<string> t = new List<string>();
         SqliteDataReader sqliteDataReader = db.ReadTableName();
@@ -591,7 +591,7 @@ public class MyDbpass_User : MonoBehaviour
     /// CraftingNumber, 5 DecorationLock, 6 storage, 7 BOSS, 8 Pet, 9-16 AdvChoice0-7, 17-22
     /// BossSkills0-5, 23-30 decoration_0-7.
     /// </summary>
-    void ReadMoney()
+    void ReadUserData()
     {
         advchoice = new int[8];
         bossskills = new int[6];
@@ -899,7 +899,7 @@ public class MyDbpass_User : MonoBehaviour
         db.InsertIntoMany("Mission", values);
     }
 
-    void WriteMoney()
+    void WriteUserData()
     {
         // Labels and values pair up by position, so both arrays must change together. ID,
         // PlayerName, BOSS and Pet are not in this list, so PetID and BossID are not written back
@@ -974,7 +974,7 @@ public class MyDbpass_User : MonoBehaviour
     public void ReadAll()
     {
         ReadMaterial();
-        ReadMoney();
+        ReadUserData();
         ReadStorage();
         ReadCraftingList();
         ReadStuff();
@@ -998,7 +998,7 @@ public class MyDbpass_User : MonoBehaviour
         OpenDB();
         saving = true;
         WriteMaterial();
-        WriteMoney();
+        WriteUserData();
         WriteStorage();
         WriteCraftingList();
         WriteStuff();
