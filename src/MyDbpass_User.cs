@@ -300,9 +300,7 @@ public class MyDbpass_User : MonoBehaviour
 
     DataTable ReadTable(string TableName)
     {
-        DataTable datatable = new DataTable();
-        datatable = db.ReadTableIntoDT(TableName);
-        return datatable;
+        return db.ReadTableIntoDT(TableName);
     }
     void WriteList(string TableName, string[] ColumeNames, string[] Values, int IDnumber)
     {
