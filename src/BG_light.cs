@@ -7,14 +7,14 @@ using UnityEngine;
 public class BG_light : MonoBehaviour {
 	Vector3 OriginalScale;
 
-	float a = 0;
+	float lerp = 0;
 	Vector3 OldScale;
 	Vector3 NewScale;
 	bool act=false;
 
 	bool colorAct=false;
 	float OriginA;
-	float newa;
+	float targetAlpha;
 	SpriteRenderer SR;
 
 	bool Upsize=false;
@@ -23,9 +23,9 @@ public class BG_light : MonoBehaviour {
 		OriginalScale = transform.localScale;
 		SR=GetComponent<SpriteRenderer> ();
 		OriginA = SR.color.a;
-		newa = OriginA;
+		targetAlpha = OriginA;
 
-		a = 0;
+		lerp = 0;
 		act = false;
 		colorAct = false;
 
@@ -50,32 +50,32 @@ public class BG_light : MonoBehaviour {
 	}
 
 	void ResetColor(){
-		newa = OriginA+Random.Range (-0.1f, 0.1f);
+		targetAlpha = OriginA+Random.Range (-0.1f, 0.1f);
 		colorAct = true;
 	}
 
 	void Update(){
 		if (act) {
 			// Each half pulse lasts 0.25 s (4 per second).
-			a += 4f * Time.deltaTime;
-			transform.localScale = Vector3.Lerp (OldScale, NewScale, a);
-			if (a >= 1) {
+			lerp += 4f * Time.deltaTime;
+			transform.localScale = Vector3.Lerp (OldScale, NewScale, lerp);
+			if (lerp >= 1) {
 				act = false;
-				a = 0;
+				lerp = 0;
 				ResetSize ();
 			}
 		}
 		if (colorAct) {
-			if (newa > SR.color.a) {
+			if (targetAlpha > SR.color.a) {
 				// Alpha moves 0.01 per second, so reaching a target 0.1 away takes about 10 s.
 				SR.color += new Color (0, 0, 0, 0.01f * Time.deltaTime);
-				if (SR.color.a >= newa) {
+				if (SR.color.a >= targetAlpha) {
 					colorAct = false;
 					ResetColor ();
 				}
 			} else {
 				SR.color -= new Color (0, 0, 0, 0.01f * Time.deltaTime);
-				if (SR.color.a <= newa) {
+				if (SR.color.a <= targetAlpha) {
 					colorAct = false;
 					ResetColor ();
 				}
