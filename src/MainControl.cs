@@ -814,12 +814,12 @@ public class MainControl : MonoBehaviour
         //build new dictionary when the tiles is empty
         if (AF.User.CraftGearCodeAvailable[type] == null)
         {
-            List<string> a = new List<string>();
+            List<string> codeFlags = new List<string>();
             for (int i = 0; i <= 3; i++)
             {
-                a.Add(0.ToString());
+                codeFlags.Add(0.ToString());
             }
-            AF.User.CraftGearCodeAvailable[type] = a;
+            AF.User.CraftGearCodeAvailable[type] = codeFlags;
         }
         if (AF.User.CraftGearCodeAvailable[type][code] == 0.ToString())
         {
@@ -849,7 +849,7 @@ public class MainControl : MonoBehaviour
 
     public bool[] CheckCraftAvailable(List<int> gearID)
     {
-        bool[] a = new bool[gearID.Count];
+        bool[] available = new bool[gearID.Count];
         for (int i = 0; i < gearID.Count; i++)
         {
             List<string> gear = AF.Sys.Gear[gearID[i]];
@@ -879,9 +879,9 @@ public class MainControl : MonoBehaviour
                     break;
                 }
             }
-            a[i] = enough;
+            available[i] = enough;
         }
-        return a;
+        return available;
     }
 
     public bool CheckCraftAvialableAndReduceTheMaterial(int gearID)
