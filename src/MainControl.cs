@@ -36,18 +36,18 @@ public class MainControl : MonoBehaviour
         ResetRandomMission2();
     }
 
-    public void ShowTutorial(int a, int b)
+    public void ShowTutorial(int firstStep, int lastStep)
     {
-        StartCoroutine(ShowTutorialIE(a, b));
+        StartCoroutine(ShowTutorialIE(firstStep, lastStep));
     }
 
-    IEnumerator ShowTutorialIE(int a, int b)
+    IEnumerator ShowTutorialIE(int firstStep, int lastStep)
     {
-        for (int i = a; i <= b; i++)
+        for (int i = firstStep; i <= lastStep; i++)
         {
             // Tutorial runs that start at 7 or end at 34 show each step first and then wait 3
             // seconds; other runs wait 5 seconds before each step.
-            if(a == 7||b==34)
+            if(firstStep == 7||lastStep==34)
             {
                 AF.MC.SetTutorUI(i);
                 yield return new WaitForSeconds(3);
@@ -59,7 +59,7 @@ public class MainControl : MonoBehaviour
             }
         }
         // Finishing the run that ends at step 34 closes the tutorial by setting it to 99.
-        if(b==34)
+        if(lastStep==34)
         {
             AF.User.tutorial = 99;
         }
@@ -71,8 +71,8 @@ public class MainControl : MonoBehaviour
     /// </summary>
     void RollEvent()
     {
-        int a = AF.User.tutorial;
-        if (a == 0)
+        int stage = AF.User.tutorial;
+        if (stage == 0)
         {
             // At stage 0 with money already held, the intro mission is skipped and the stage 1
             // panel is shown.
@@ -98,58 +98,58 @@ public class MainControl : MonoBehaviour
                 AF.UI_s.tutorial(0);
             }
         }
-        else if (a == 1)
+        else if (stage == 1)
         {
             AF.UI_s.tutorial(0);
             SetTutorUI(2);
         }
-        else if (a == 2)
+        else if (stage == 2)
         {
             AF.UI_s.tutorial(1);
             SetTutorUI(3);
         }
-        else if (a == 3)
+        else if (stage == 3)
         {
             AF.UI_s.tutorial(2);
             SetTutorUI(5);
         }
-        else if (a == 4)
+        else if (stage == 4)
         {
             AF.UI_s.tutorial(3);
             SetTutorUI(11);
             SetTutorUI(10);
         }
-        else if (a == 5)
+        else if (stage == 5)
         {
             AF.UI_s.tutorial(0);
             SetTutorUI(12);
         }
-        else if (a == 6)
+        else if (stage == 6)
         {
             AF.UI_s.tutorial(4);
             SetTutorUI(13);
         }
-        else if (a == 7)
+        else if (stage == 7)
         {
             AF.UI_s.tutorial(1);
             SetTutorUI(15);
         }
-        else if (a == 8)
+        else if (stage == 8)
         {
             AF.UI_s.tutorial(1);
             SetTutorUI(15);
         }
-        else if (a == 9)
+        else if (stage == 9)
         {
             AF.UI_s.tutorial(5);
             SetTutorUI(23);
         }
-        else if (a == 10)
+        else if (stage == 10)
         {
             AF.UI_s.tutorial(3);
             SetTutorUI(32);
         }
-        else if (a == 11)
+        else if (stage == 11)
         {
             ShowTutorial(33,34);
             AF.User.tutorial = 99;
@@ -204,10 +204,9 @@ public class MainControl : MonoBehaviour
     {
         // Negative balances are clamped to 0 before saving, display and stats.
         if (value < 0) { value = 0; }
-        int v = value;
-        AF.User.money = v;
-        AF.UI_s.money.text = v.ToString();
-        AF.ach.SetStatMoney(v);
+        AF.User.money = value;
+        AF.UI_s.money.text = value.ToString();
+        AF.ach.SetStatMoney(value);
     }
     // Update is called once per frame
     void Update()
@@ -416,22 +415,22 @@ public class MainControl : MonoBehaviour
             }
         }
 
-        string ss;
+        string requirement;
         // Negative ids are the two random side orders, whose requirement and reward strings live
         // in PlayerPrefs rather than the mission database.
         if (MissionID == -1)
         {
-            ss = PlayerPrefs.GetString("RMRequirement");
+            requirement = PlayerPrefs.GetString("RMRequirement");
         }
         else if (MissionID == -2)
         {
-            ss = PlayerPrefs.GetString("RMRequirement2");
+            requirement = PlayerPrefs.GetString("RMRequirement2");
         }
         else
         {
-            ss = AF.Sys.ReadString("Mission", "required", MissionID);
+            requirement = AF.Sys.ReadString("Mission", "required", MissionID);
         }
-        string[] mater = ss.Split('@');
+        string[] mater = requirement.Split('@');
         // The first '@' token picks how the requirement is paid: 'C' takes money, 'G' takes
         // materials, 'W' removes stored items, while 'Z', 'S' and 'K' take nothing here.
         char[] cm = mater[0].ToCharArray();
@@ -540,20 +539,20 @@ public class MainControl : MonoBehaviour
 
         }
 
-        string skks;
+        string reward;
         if (MissionID == -1)
         {
-            skks = PlayerPrefs.GetString("RMPrice");
+            reward = PlayerPrefs.GetString("RMPrice");
         }
         else if (MissionID == -2)
         {
-            skks = PlayerPrefs.GetString("RMPrice2");
+            reward = PlayerPrefs.GetString("RMPrice2");
         }
         else
         {
-            skks = AF.Sys.ReadString("Mission", "reward", MissionID);
+            reward = AF.Sys.ReadString("Mission", "reward", MissionID);
         }
-        string[] add = skks.Split('@');
+        string[] add = reward.Split('@');
         string info = null;
         bool stuffget = false;
         for (int i = 0; i < add.Length; i++)
@@ -815,12 +814,12 @@ public class MainControl : MonoBehaviour
         //build new dictionary when the tiles is empty
         if (AF.User.CraftGearCodeAvailable[type] == null)
         {
-            List<string> a = new List<string>();
+            List<string> codeFlags = new List<string>();
             for (int i = 0; i <= 3; i++)
             {
-                a.Add(0.ToString());
+                codeFlags.Add(0.ToString());
             }
-            AF.User.CraftGearCodeAvailable[type] = a;
+            AF.User.CraftGearCodeAvailable[type] = codeFlags;
         }
         if (AF.User.CraftGearCodeAvailable[type][code] == 0.ToString())
         {
@@ -850,10 +849,10 @@ public class MainControl : MonoBehaviour
 
     public bool[] CheckCraftAvailable(List<int> gearID)
     {
-        bool[] a = new bool[gearID.Count];
+        bool[] available = new bool[gearID.Count];
         for (int i = 0; i < gearID.Count; i++)
         {
-            List<string> stuff = AF.Sys.Gear[gearID[i]];
+            List<string> gear = AF.Sys.Gear[gearID[i]];
             List<int> materialtype = new List<int>();
             // Reads columns 17, 19 and 21 as material ids and 18, 20 and 22 as their amounts. An
             // empty column is skipped, which shifts the pairing of the ones after it.
@@ -861,9 +860,9 @@ public class MainControl : MonoBehaviour
             {
                 try
                 {
-                    if (!string.IsNullOrEmpty(stuff[j]))
+                    if (!string.IsNullOrEmpty(gear[j]))
                     {
-                        materialtype.Add(int.Parse(stuff[j]));
+                        materialtype.Add(int.Parse(gear[j]));
                     }
                 }
                 catch
@@ -874,32 +873,32 @@ public class MainControl : MonoBehaviour
             bool enough = true;
             for (int j = 0; j < materialtype.Count; j++)
             {
-                if (AF.User.Material[materialtype[j]] < int.Parse(stuff[18 + j * 2]))
+                if (AF.User.Material[materialtype[j]] < int.Parse(gear[18 + j * 2]))
                 {
                     enough = false;
                     break;
                 }
             }
-            a[i] = enough;
+            available[i] = enough;
         }
-        return a;
+        return available;
     }
 
     public bool CheckCraftAvialableAndReduceTheMaterial(int gearID)
     {
-        List<string> stuff = AF.Sys.Gear[gearID];
+        List<string> gear = AF.Sys.Gear[gearID];
         List<int> materialtype = new List<int>();
         for (int j = 17; j < 22; j += 2)
         {
-            if (!string.IsNullOrEmpty(stuff[j]))
+            if (!string.IsNullOrEmpty(gear[j]))
             {
-                materialtype.Add(int.Parse(stuff[j]));
+                materialtype.Add(int.Parse(gear[j]));
             }
         }
         bool enough = true;
         for (int j = 0; j < materialtype.Count; j++)
         {
-            if (AF.User.Material[materialtype[j]] < int.Parse(stuff[18 + j * 2]))
+            if (AF.User.Material[materialtype[j]] < int.Parse(gear[18 + j * 2]))
             {
                 enough = false;
                 break;
@@ -910,7 +909,7 @@ public class MainControl : MonoBehaviour
         {
             for (int i = 0; i < materialtype.Count; i++)
             {
-                AF.User.Material[materialtype[i]] -= int.Parse(stuff[18 + i * 2]);
+                AF.User.Material[materialtype[i]] -= int.Parse(gear[18 + i * 2]);
             }
             return true;
         }
@@ -1528,9 +1527,7 @@ public class MainControl : MonoBehaviour
             if (CI.GetComponent<CraftControl>().stuff != null)
             {
                 CTC.StuffID = CI.GetComponent<CraftControl>().StuffID;
-                List<int> HStuff = new List<int>();
-                HStuff = AF.StuffDB.StuffSkills(CTC.StuffID);
-                CTC.StuffSkills = HStuff;
+                CTC.StuffSkills = AF.StuffDB.StuffSkills(CTC.StuffID);
             }
             else
             {
@@ -1542,9 +1539,7 @@ public class MainControl : MonoBehaviour
         }
         foreach(var CI in CraftItems)
         {
-            CraftSkillImprove CSI = new CraftSkillImprove();
-            CSI = CheckImprove(CI.GetComponent<CraftControl>());
-            CI.GetComponent<CraftControl>().csi = CSI;
+            CI.GetComponent<CraftControl>().csi = CheckImprove(CI.GetComponent<CraftControl>());
         }
     }
 

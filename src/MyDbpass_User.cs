@@ -300,9 +300,7 @@ public class MyDbpass_User : MonoBehaviour
 
     DataTable ReadTable(string TableName)
     {
-        DataTable datatable = new DataTable();
-        datatable = db.ReadTableIntoDT(TableName);
-        return datatable;
+        return db.ReadTableIntoDT(TableName);
     }
     void WriteList(string TableName, string[] ColumeNames, string[] Values, int IDnumber)
     {
@@ -339,7 +337,7 @@ public class MyDbpass_User : MonoBehaviour
     {
         db.InsertColumn(TableName, ColName, "int");
     }
-    List<string> ReadTableColumnName(string TableName)
+    List<string> ReadTableNames(string TableName)
     {
         List<string> t = new List<string>();
         SqliteDataReader sqliteDataReader = db.ReadTableName();
@@ -591,7 +589,7 @@ public class MyDbpass_User : MonoBehaviour
     /// CraftingNumber, 5 DecorationLock, 6 storage, 7 BOSS, 8 Pet, 9-16 AdvChoice0-7, 17-22
     /// BossSkills0-5, 23-30 decoration_0-7.
     /// </summary>
-    void ReadMoney()
+    void ReadUserData()
     {
         advchoice = new int[8];
         bossskills = new int[6];
@@ -824,18 +822,18 @@ public class MyDbpass_User : MonoBehaviour
 
     // WRITE ALL
 
-    void WriteDB(string tablename, List<string>[] stinglis)
+    void WriteDB(string tablename, List<string>[] rows)
     {
         List<string[]> values = new List<string[]>();
-        for (int m = 0; m < stinglis.Length; m++)
+        for (int m = 0; m < rows.Length; m++)
         {
-            if (stinglis[m] != null)
+            if (rows[m] != null)
             {
-                string[] tmps = new string[stinglis[m].Count + 1];
+                string[] tmps = new string[rows[m].Count + 1];
                 tmps[0] = m.ToString();
-                for (int i = 0; i < stinglis[m].Count; i++)
+                for (int i = 0; i < rows[m].Count; i++)
                 {
-                    tmps[i + 1] = stinglis[m][i];
+                    tmps[i + 1] = rows[m][i];
                 }
                 values.Add(tmps);
             }
@@ -899,7 +897,7 @@ public class MyDbpass_User : MonoBehaviour
         db.InsertIntoMany("Mission", values);
     }
 
-    void WriteMoney()
+    void WriteUserData()
     {
         // Labels and values pair up by position, so both arrays must change together. ID,
         // PlayerName, BOSS and Pet are not in this list, so PetID and BossID are not written back
@@ -974,7 +972,7 @@ public class MyDbpass_User : MonoBehaviour
     public void ReadAll()
     {
         ReadMaterial();
-        ReadMoney();
+        ReadUserData();
         ReadStorage();
         ReadCraftingList();
         ReadStuff();
@@ -998,7 +996,7 @@ public class MyDbpass_User : MonoBehaviour
         OpenDB();
         saving = true;
         WriteMaterial();
-        WriteMoney();
+        WriteUserData();
         WriteStorage();
         WriteCraftingList();
         WriteStuff();

@@ -30,25 +30,25 @@ public class ShowControl : MonoBehaviour
     public List<Text> texts;
     public Petchoose PC;
     public AudioSource BGmusic, Button, Explore0, Explore1;
-    public Text t;
+    public Text skipText;
     public GameObject Loading;
     // Use this for initialization
     void Start ()
     {
         int GL = PlayerPrefs.GetInt("language");
         Lang = AF.Lang[GL];
-        string Ch = AF.Language[GL];
+        string languageName = AF.Language[GL];
         Sys.ConnectDB();
         User.DBnameUser = DBname[PlayerPrefs.GetInt("Player")];
         for (int i = 0; i < texts.Count; i++)
         {
             // Label strings come from consecutive Language rows starting at 209, one per entry in
             // texts, so texts must stay in that row order.
-            texts[i].text = Sys.ReadString("Language", Ch, 209 + i);
+            texts[i].text = Sys.ReadString("Language", languageName, 209 + i);
         }
-        t.text = Sys.ReadString("Language", Ch, 173);
+        skipText.text = Sys.ReadString("Language", languageName, 173);
         // Hides the skip button's parent until the story actually starts in Stage.
-        t.transform.parent.gameObject.SetActive(false);
+        skipText.transform.parent.gameObject.SetActive(false);
         ResetAudio();
     }
 	
@@ -154,7 +154,7 @@ public class ShowControl : MonoBehaviour
     /// </summary>
     IEnumerator Stage()
     {
-        t.transform.parent.gameObject.SetActive(true);
+        skipText.transform.parent.gameObject.SetActive(true);
         CreateText(0);
         Particals[0].SetActive(true);
         SetMapMove();
@@ -282,8 +282,7 @@ public class ShowControl : MonoBehaviour
         Particals[2].SetActive(true);
         // BossID is set only by SelectSex. If neither gender frame was active, it stays 0 and
         // Boss[0] is used.
-        int bossID = BossID;
-        boss = Instantiate(Boss[bossID], new Vector3(5, -23, 0), Quaternion.identity) as GameObject;
+        boss = Instantiate(Boss[BossID], new Vector3(5, -23, 0), Quaternion.identity) as GameObject;
         // The boss starts fully transparent so that showboss can fade it in.
         boss.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
         showboss = true;
@@ -456,8 +455,7 @@ public class ShowControl : MonoBehaviour
     public void SelectPet()
     {
         User.OpenDB();
-        int num = PC.PetID;
-        User.WriteInt("user_data", "Pet", 0, num);
+        User.WriteInt("user_data", "Pet", 0, PC.PetID);
         Pages[1].SetActive(false);
         // The canvas "enter" animation plays alongside Stage; Stage runs independently of the
         // database, which is closed right after.
