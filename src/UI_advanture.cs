@@ -85,34 +85,34 @@ public class UI_advanture : MonoBehaviour {
 
 	void OnEnable()
 	{
-		float cy,width;
+		float height,width;
 		//   w/h = 320/480 = 1.5, width=320
 		//   w/h > 1.5,  devicewidth = 320*({For example2560}/640), width = deviceheight / ({For example2560}/640)
 		//   w/h < 1.5,  deviceheight = 480*({For example640}/320), width = 480
 		float ratio = (float)Screen.width / (float)Screen.height;
 		if (ratio == 1.5f){
-			cy = 320;
+			height = 320;
 			width = 480;
 		}
 		else if (ratio < 1.5f){
 			// Narrower than 480x320: width is fixed at 480 and the height grows, e.g. 1080x1920
-			// gives vh 2.25 and cy about 853.
+			// gives vh 2.25 and height about 853.
 			float vh = (float)Screen.width / 480f;
-			cy = (float)Screen.height / vh;
+			height = (float)Screen.height / vh;
 			width = 480;
 		}
 		else{
 			// Wider than 480x320: height is fixed at 320 and the width grows, e.g. 2560x1080 gives
 			// vw 3.375 and width about 758.
 			float vw = (float)Screen.height / 320f;
-			cy = 320;
+			height = 320;
 			width = (float)Screen.width / vw;
 		}
 
-		float HeightUnit = cy/4f;
+		float HeightUnit = height/4f;
 
 		for (int i=0;i<4;i++){
-			// Stacks the four rows from top to bottom around the centre: with cy 320 the rows sit
+			// Stacks the four rows from top to bottom around the centre: with height 320 the rows sit
 			// at y 120, 40, -40 and -120.
 			Images0[i].transform.localPosition = new Vector3(0, HeightUnit/2f*3f-i*HeightUnit, 0);
 			Images1[i].transform.localPosition = new Vector3(0, HeightUnit/2f*3f-i*HeightUnit, 0);
@@ -130,9 +130,9 @@ public class UI_advanture : MonoBehaviour {
 	private IEnumerator ShowHint()
 	{
 		yield return new WaitForSeconds(1f);
-		int hh1 = 35;
-		int hh2 = 59;
-		Hint.text = AF.MC.GetString(281)+"\n"+AF.Sys.ReadString("tutorial",AF.Language[AF.LanguageSetting],Random.Range(hh1,hh2));
+		int firstHint = 35;
+		int hintEnd = 59;
+		Hint.text = AF.MC.GetString(281)+"\n"+AF.Sys.ReadString("tutorial",AF.Language[AF.LanguageSetting],Random.Range(firstHint,hintEnd));
 		yield return new WaitForSeconds(8f);
 		StartCoroutine(ShowHint());
 	}
@@ -143,8 +143,8 @@ public class UI_advanture : MonoBehaviour {
 	/// </summary>
 	public void ResetAdvantureResult(int stuffID,List<int> Inventory,int JP,int itemID,bool win,AdvantureControl AC){
 
-		List<string> text = AF.User.Stuff[stuffID];
-		List<int> JP1 = new List<int>(new int[6]);
+		List<string> stuffData = AF.User.Stuff[stuffID];
+		List<int> attributeJP = new List<int>(new int[6]);
 		List<int> upgrade = new List<int>(new int[6]);
 
 		//increase EXP
@@ -155,20 +155,20 @@ public class UI_advanture : MonoBehaviour {
 				int gearID = int.Parse(AF.User.Onuse[5*stuffID+j][0]);
 				int gearType = int.Parse(AF.Sys.Gear[gearID][12]);
 				int perFormula = int.Parse(AF.Sys.Gear[gearID][11]);
-				JP1[gearType]+=AF.fomula.JP(JP,perFormula);
+				attributeJP[gearType]+=AF.fomula.JP(JP,perFormula);
 			}
 		}
 
 
 		for (int h=0;h<6;h++){
-			int level = int.Parse(text[1+2*h]);
-			int EXP = int.Parse(text[2+2*h]);
-			int thisEXP = JP1[h];
+			int level = int.Parse(stuffData[1+2*h]);
+			int EXP = int.Parse(stuffData[2+2*h]);
+			int thisEXP = attributeJP[h];
 			// These three characters get 10% more points in one stat, rounded half up, e.g. 15
 			// becomes 17.
-			if (stuffID == 4 && h == 0){ thisEXP = (int)(JP1[h]*1.1f+0.5f); }
-			else if (stuffID == 6 && h == 1){ thisEXP = (int)(JP1[h]*1.1f+0.5f); }
-			else if (stuffID == 8 && h == 2){ thisEXP = (int)(JP1[h]*1.1f+0.5f); }
+			if (stuffID == 4 && h == 0){ thisEXP = (int)(attributeJP[h]*1.1f+0.5f); }
+			else if (stuffID == 6 && h == 1){ thisEXP = (int)(attributeJP[h]*1.1f+0.5f); }
+			else if (stuffID == 8 && h == 2){ thisEXP = (int)(attributeJP[h]*1.1f+0.5f); }
 			int newEXP = thisEXP + EXP;
 			upgrade[h] = 0;
 			// check stuff skill
@@ -235,8 +235,8 @@ public class UI_advanture : MonoBehaviour {
 				// On a loss each item is kept with chance about rate%; a roll at or below rate
 				// keeps it. Walking backwards keeps the remaining indices valid while removing.
 				for (int f=Inventory.Count-1;f>=0;f--){
-					int rr = Random.Range(0,100);
-					if (rr>rate){
+					int roll = Random.Range(0,100);
+					if (roll>rate){
 						Inventory.RemoveAt(f);
 					}
 				}
@@ -247,28 +247,28 @@ public class UI_advanture : MonoBehaviour {
 		}
 
 
-		List<int> sk = new List<int>();
-		sk = AF.StuffDB.StuffSkills(stuffID);
+		List<int> stuffSkills = new List<int>();
+		stuffSkills = AF.StuffDB.StuffSkills(stuffID);
 		string upgradetext = null;
-		foreach(int ss in sk){
+		foreach(int skillID in stuffSkills){
 			// 999 marks a skill that is already learned, so it stops gaining points.
-			if ( ss != 999 && int.Parse(AF.User.StuffSkill[ss][stuffID]) != 999 ){
-				int JP2 = int.Parse(AF.User.StuffSkill[ss][stuffID]);
-				int JP1max = AF.Sys.ReadInt ("Skill", "exp", ss);
-				JP2 += JP;
-				if (JP2 >= JP1max){
-					CheckSkillAchievement(ss);
+			if ( skillID != 999 && int.Parse(AF.User.StuffSkill[skillID][stuffID]) != 999 ){
+				int skillJP = int.Parse(AF.User.StuffSkill[skillID][stuffID]);
+				int skillJPmax = AF.Sys.ReadInt ("Skill", "exp", skillID);
+				skillJP += JP;
+				if (skillJP >= skillJPmax){
+					CheckSkillAchievement(skillID);
 					if (upgradetext != null){
 						upgradetext += "\n";
 					}
 					upgradetext += AF.User.Stuff [stuffID] [0];
 					upgradetext += AF.MC.GetString(76);
-					upgradetext += AF.Sys.ReadString ("Skill", "name"+AF.Lang[AF.LanguageSetting], ss) + "!";
+					upgradetext += AF.Sys.ReadString ("Skill", "name"+AF.Lang[AF.LanguageSetting], skillID) + "!";
 					
-					AF.User.StuffSkill[ss][stuffID] = 999.ToString();
+					AF.User.StuffSkill[skillID][stuffID] = 999.ToString();
 				}
 				else{
-					AF.User.StuffSkill[ss][stuffID] = JP2.ToString();
+					AF.User.StuffSkill[skillID][stuffID] = skillJP.ToString();
 				}
 			}
 		}
@@ -294,8 +294,8 @@ public class UI_advanture : MonoBehaviour {
 			if (AF.User.StuffEnemy[bosscode] != null && int.Parse(AF.User.StuffEnemy[bosscode][stuffID]) > 0 && AF.User.Advanture[AC.AdvID+1] == null){
 				AF.MC.UnlockAdvanture(AC.AdvID+1);
 				string ach = "<color=#00ff00ff>["+AF.MC.GetString(350)+"]</color>";
-				string gg = AF.MC.GetString(182) + "<color=#00ff00ff>"+AF.Sys.ReadString("Advanture","name"+AF.Lang[AF.LanguageSetting],(AC.AdvID+1)) + "</color>"+ach;
-				AF.MC.ShowOverallUI(AF.MC.GetString(179), gg, AF.MC.GetString(74));
+				string message = AF.MC.GetString(182) + "<color=#00ff00ff>"+AF.Sys.ReadString("Advanture","name"+AF.Lang[AF.LanguageSetting],(AC.AdvID+1)) + "</color>"+ach;
+				AF.MC.ShowOverallUI(AF.MC.GetString(179), message, AF.MC.GetString(74));
 			}
 		}
 		//unload advanture
@@ -323,10 +323,10 @@ public class UI_advanture : MonoBehaviour {
 				// unit from stock.
 				if (AF.User.ShopItem[itemID][11] == 0.ToString()){
 					if (AF.User.ShopItem[itemID][12] != 0.ToString()){
-						int aa = int.Parse(AF.User.ShopItem[itemID][12]);
-						if (AF.User.Material[aa]>0){
-							AF.User.Material[aa]--;
-							AF.User.ShopItem[itemID][11] = aa.ToString();
+						int assistItem = int.Parse(AF.User.ShopItem[itemID][12]);
+						if (AF.User.Material[assistItem]>0){
+							AF.User.Material[assistItem]--;
+							AF.User.ShopItem[itemID][11] = assistItem.ToString();
 						}
 					}
 				}
@@ -403,7 +403,7 @@ public class UI_advanture : MonoBehaviour {
 	public void DisplayInventory(List<int> Inventory){
 		
 		bool from1stgame = false;
-		int cardff = 0;
+		int cardCount = 0;
 		for (int k=0;k<Inventory.Count;k++){
 			// Item 112 is sold for money instead of being added to stock, except during tutorial
 			// step 99.
@@ -411,7 +411,7 @@ public class UI_advanture : MonoBehaviour {
 				if (AF.User.tutorial == 99){
 				}
 				else{
-					cardff++;
+					cardCount++;
 				}
 			}
 			else{
@@ -419,10 +419,10 @@ public class UI_advanture : MonoBehaviour {
 			}
 		}
 		
-		if (cardff>0){
+		if (cardCount>0){
 			// Each card sells for a separate random price from 10000 to 99999, multiplied by the
 			// number of cards.
-			int cardprice = Random.Range(10000,100000) * cardff;
+			int cardprice = Random.Range(10000,100000) * cardCount;
 			AF.MC.setmoney(AF.MC.getmoney()+ cardprice);
 		}
 		
