@@ -107,9 +107,9 @@ public class AdvantureResult : MonoBehaviour {
 		for (i = 0; i < 5; i++) {
 			if (AF.User.Onuse [5 * stuffID + i] != null) {
 				int GearID = int.Parse (AF.User.Onuse [5 * stuffID + i] [0]);
-				int ad = int.Parse (AF.Sys.Gear [GearID] [12]);
+				int gearType = int.Parse (AF.Sys.Gear [GearID] [12]);
 				int level = int.Parse (AF.Sys.Gear [GearID] [11]);
-				ItemJP [ad] += AF.fomula.JP (JP, level);
+				ItemJP [gearType] += AF.fomula.JP (JP, level);
 			}
 		}
 		for (i = 0; i < 6; i++) {
@@ -213,10 +213,10 @@ public class AdvantureResult : MonoBehaviour {
 			// With a 0% chance nothing is displayed or added, so all loot is lost.
 			if (percentage != 0) {
 				// Walks backwards so RemoveAt does not shift unvisited entries; a roll of 0..99
-				// keeps an item when p <= percentage, so 25 keeps 26 of 100.
+				// keeps an item when roll <= percentage, so 25 keeps 26 of 100.
 				for(int i2=Inventory.Count-1;i2>=0;i2--){
-					int p = Random.Range (0, 100);
-					if (p >percentage ) {
+					int roll = Random.Range (0, 100);
+					if (roll >percentage ) {
 						Inventory.RemoveAt (i2);
 					}
 				}
@@ -228,31 +228,31 @@ public class AdvantureResult : MonoBehaviour {
 		//stuff skill JP
 		List<int> Skills = new List<int> ();
 		Skills = AF.StuffDB.StuffSkills (stuffID);
-		string achievements=null;
-		foreach (int ach in Skills) {
+		string learnedText=null;
+		foreach (int skillID in Skills) {
 			// 999 in StuffSkill marks a skill as already learned; reaching the skill's exp
 			// threshold sets it to 999.
-			if (ach != 999 && int.Parse (AF.User.StuffSkill [ach] [stuffID]) != 999) {
-				int add = int.Parse (AF.User.StuffSkill [ach] [stuffID]);
-				int exp = AF.Sys.ReadInt ("Skill", "exp", ach);
-				add += JP;
-				if (add >= exp) {
-					CheckSkillAchievement (ach);
+			if (skillID != 999 && int.Parse (AF.User.StuffSkill [skillID] [stuffID]) != 999) {
+				int skillJP = int.Parse (AF.User.StuffSkill [skillID] [stuffID]);
+				int skillJPmax = AF.Sys.ReadInt ("Skill", "exp", skillID);
+				skillJP += JP;
+				if (skillJP >= skillJPmax) {
+					CheckSkillAchievement (skillID);
 					// Joins each learned skill onto its own line for one shared popup.
-					if (achievements != null) {
-						achievements += "\n";
+					if (learnedText != null) {
+						learnedText += "\n";
 					}
-					achievements += AF.User.Stuff [stuffID] [0];
-					achievements += AF.MC.GetString (76);
-					achievements += AF.Sys.ReadString ("Skill", "name" + AF.Lang [AF.LanguageSetting], ach) + "!";
-					AF.User.StuffSkill [ach] [stuffID] = 999.ToString ();
+					learnedText += AF.User.Stuff [stuffID] [0];
+					learnedText += AF.MC.GetString (76);
+					learnedText += AF.Sys.ReadString ("Skill", "name" + AF.Lang [AF.LanguageSetting], skillID) + "!";
+					AF.User.StuffSkill [skillID] [stuffID] = 999.ToString ();
 				} else {
-					AF.User.StuffSkill [ach] [stuffID] = add.ToString ();
+					AF.User.StuffSkill [skillID] [stuffID] = skillJP.ToString ();
 				}
 			}
 		}
-		if (achievements != null) {
-			AF.MC.ShowOverallUI(AF.MC.GetString(77), achievements, AF.MC.GetString(18));
+		if (learnedText != null) {
+			AF.MC.ShowOverallUI(AF.MC.GetString(77), learnedText, AF.MC.GetString(18));
 		}
 		increase = true;
 
@@ -295,8 +295,8 @@ public class AdvantureResult : MonoBehaviour {
 		CraftControl cc = ac.GetComponent<CraftControl> ();
 		// A restart pays the material cost again and refuses when money falls short, leaving
 		// the panel open and the run not yet closed.
-		int saleMaterial = AF.fomula.CostCalculate (cc.StuffID, 0);
-		if (!TriggerEvent && AF.MC.getmoney () < saleMaterial) {
+		int cost = AF.fomula.CostCalculate (cc.StuffID, 0);
+		if (!TriggerEvent && AF.MC.getmoney () < cost) {
 			AF.MC.ShowOverallUI (AF.MC.GetString(45), AF.MC.GetString(174), AF.MC.GetString(18));
 			return;
 		}
@@ -309,7 +309,7 @@ public class AdvantureResult : MonoBehaviour {
 			AF.EC.Act (10);
 			gameObject.SetActive (false);
 		} else {
-			AF.MC.setmoney (AF.MC.getmoney () - saleMaterial);
+			AF.MC.setmoney (AF.MC.getmoney () - cost);
 			// If the item holds no material in column 11, one from column 12 is taken from
 			// storage, if any is left.
 			if (AF.User.ShopItem [ItemID] [11] == 0.ToString ()) {
@@ -332,7 +332,7 @@ public class AdvantureResult : MonoBehaviour {
         ItemResult.text = AF.MC.GetString(73);
         int count = 0;
         int line = 0;
-		int Tprob = 0;
+		int cardCount = 0;
         for (int i = 0; i < Inventory.Count; i++)
         {
 			// Item 112 is never added as material: during tutorial 99 it sets TriggerEvent,
@@ -342,18 +342,18 @@ public class AdvantureResult : MonoBehaviour {
 					TriggerEvent = true;
 					continue;
 				} else {
-					Tprob++;
+					cardCount++;
 				}	
 				continue;
 			}
-            GameObject dbp = (GameObject)Instantiate(itemPrefab, Vector3.zero, Quaternion.identity);
-            items.Add(dbp);
-            dbp.GetComponent<ItemResultShowName>().itemID = Inventory[i];
+            GameObject itemIcon = (GameObject)Instantiate(itemPrefab, Vector3.zero, Quaternion.identity);
+            items.Add(itemIcon);
+            itemIcon.GetComponent<ItemResultShowName>().itemID = Inventory[i];
 
-            dbp.transform.SetParent(ItemResult.gameObject.transform);
+            itemIcon.transform.SetParent(ItemResult.gameObject.transform);
             // Icons are placed on a grid 26 units apart, twelve per row.
-            dbp.transform.position = new Vector3(-145f + 26f * count, -50f - 26f * line, 0);
-            dbp.transform.FindChild("Image").GetComponent<Image>().sprite = AF.item.GearList[Inventory[i]];
+            itemIcon.transform.position = new Vector3(-145f + 26f * count, -50f - 26f * line, 0);
+            itemIcon.transform.FindChild("Image").GetComponent<Image>().sprite = AF.item.GearList[Inventory[i]];
             AF.User.Material[Inventory[i]]++;
             count++;
             if (count > 11)
@@ -362,8 +362,8 @@ public class AdvantureResult : MonoBehaviour {
                 line++;
             }
         }
-		if (Tprob > 0) {
-			int moneyAdd = UnityEngine.Random.Range (10000, 100000)*Tprob;
+		if (cardCount > 0) {
+			int moneyAdd = UnityEngine.Random.Range (10000, 100000)*cardCount;
 			AF.MC.setmoney (AF.MC.getmoney () + moneyAdd);
 			AF.MC.ShowOverallUI (AF.MC.GetString (97), AF.MC.GetString (98) + moneyAdd.ToString () + "G", AF.MC.GetString (74));
 		}
