@@ -107,9 +107,9 @@ public class EnemyAnimator : MonoBehaviour
                         {
                             // Runs 1 to 4 turns. Each turn holds four facings for delay 4, so one
                             // turn lasts 16 × speed × RegulatSpeed seconds.
-                            int randontime = UnityEngine.Random.Range(1, 5);
+                            int turnCount = UnityEngine.Random.Range(1, 5);
                             int delay = 4;
-                            for (int i = 0; i < randontime; i++)
+                            for (int i = 0; i < turnCount; i++)
                             {
                                 SI.sprite = Sprite_front[1];
                                 yield return new WaitForSeconds(speed * RegulatSpeed * delay);
@@ -128,8 +128,8 @@ public class EnemyAnimator : MonoBehaviour
                         {
                             // Blinks 3 or 4 times with a fixed 2 s per frame, unaffected by speed
                             // or RegulatSpeed.
-                            int randont = UnityEngine.Random.Range(3, 5);
-                            for (int i = 0; i < randont; i++)
+                            int blinkCount = UnityEngine.Random.Range(3, 5);
+                            for (int i = 0; i < blinkCount; i++)
                             {
                                 SI.sprite = Sprite_front[2];
                                 yield return new WaitForSeconds(2);
@@ -184,9 +184,9 @@ public class EnemyAnimator : MonoBehaviour
                     //正常
                     case 0:
                         {
-                            int randontime = UnityEngine.Random.Range(1, 5);
+                            int turnCount = UnityEngine.Random.Range(1, 5);
                             int delay = 4;
-                            for (int i = 0; i < randontime; i++)
+                            for (int i = 0; i < turnCount; i++)
                             {
                                 SR.sprite = Sprite_front[1];
                                 yield return new WaitForSeconds(speed * RegulatSpeed * delay);
@@ -203,8 +203,8 @@ public class EnemyAnimator : MonoBehaviour
                     // 眨眼
                     case 1:
                         {
-                            int randont = UnityEngine.Random.Range(3, 5);
-                            for (int i = 0; i < randont; i++)
+                            int blinkCount = UnityEngine.Random.Range(3, 5);
+                            for (int i = 0; i < blinkCount; i++)
                             {
                                 SR.sprite = Sprite_front[2];
                                 yield return new WaitForSeconds(2);
