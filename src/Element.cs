@@ -14,7 +14,7 @@ public class Element : MonoBehaviour {
     public void DisplayElementAndMaterial(int element)
     {
         ElementCode = element;
-        int eigen = int.Parse(AF.Sys.Gear[GearID][11]);
+        int elementBase = int.Parse(AF.Sys.Gear[GearID][11]);
         choice = element;
         if (choice < 0)
             choice = 5;
@@ -22,7 +22,7 @@ public class Element : MonoBehaviour {
             choice =0;
         // Each base (field 11) owns six element entries from 1001; base 2 with choice 3 gives
         // 1010.
-        ElementID = 1001 + (eigen-1) * 6 + choice;
+        ElementID = 1001 + (elementBase-1) * 6 + choice;
         display.text = AF.Sys.Gear[ElementID][1+AF.LanguageSetting];
         display.color = AF.MagicColor[choice] / 255f;
         displayMaterial();
