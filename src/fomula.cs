@@ -528,41 +528,41 @@ public class fomula : MonoBehaviour {
 		M_normal = 1;
 		M_special = 0;
 
-		float du = 0;
-		float ds = 0;
+		float normalChance = 0;
+		float specialChance = 0;
 		switch(ItemLevel)
 		{
 		case 0:		//初級
-			du = 0.1f;
-			ds = 0.05f;
+			normalChance = 0.1f;
+			specialChance = 0.05f;
 			break;
 		case 1:		//中級
-			du = 0.2f;
-			ds = 0.1f;
+			normalChance = 0.2f;
+			specialChance = 0.1f;
 			break;
 		case 2:		//高級
-			du = 0.4f;
-			ds = 0.1f;
+			normalChance = 0.4f;
+			specialChance = 0.1f;
 			break;
 		case 3:		//高級
-			du = 0.2f;
-			ds = 0.2f;
+			normalChance = 0.2f;
+			specialChance = 0.2f;
 			break;
 		default:
 			break;
 		}
-		// Integer ATK over 400 scales the chance. For example, LUKrate 1, du 0.2, ATK 400 and
+		// Integer ATK over 400 scales the chance. For example, LUKrate 1, normalChance 0.2, ATK 400 and
 		// FurnaceDouble 1 give a 20% chance of a second normal unit. A value of 1 or more always
 		// succeeds.
-		du = LUKrate * du * ATK / 400 * cc.csi.FurnaceDouble;
-		ds = LUKrate * ds * ATK / 400 * cc.csi.FurnaceSave;
+		normalChance = LUKrate * normalChance * ATK / 400 * cc.csi.FurnaceDouble;
+		specialChance = LUKrate * specialChance * ATK / 400 * cc.csi.FurnaceSave;
 
 		float rn = UnityEngine.Random.Range(0f,1f);
-		if(rn < du)
+		if(rn < normalChance)
 			M_normal += 1;
 		// Each of the two bonuses is rolled independently.
 		rn = UnityEngine.Random.Range(0f,1f);
-		if(rn < ds)
+		if(rn < specialChance)
 			M_special += 1;
 	}
 
@@ -656,11 +656,11 @@ public class fomula : MonoBehaviour {
 		int damage = 0;
 		// magic arrives 1-based. The weak element pairs 0 with 1, 2 with 3, and 4 with 5.
 		magic --;
-		int week = 0;  //克制類型
+		int weak = 0;  //克制類型
 		if (magic % 2 == 0)
-			week = magic + 1;
+			weak = magic + 1;
 		else
-			week = magic - 1;
+			weak = magic - 1;
 		
 		// Copies of the target's lists, so the scaling below holds for this hit only and the
 		// stored EC.MDEFmin and EC.MDEFmax stay as they are.
@@ -732,7 +732,7 @@ public class fomula : MonoBehaviour {
 				// multiplies it by EffectNum (2, or 4 with skill 246).
 				if(i == magic)
 					temp = (MATK + SC.Attribute[3] - UnityEngine.Random.Range(Mmin[i],Mmax[i]) - EC.Attribute[3]) /2;
-				else if(i == week)
+				else if(i == weak)
 					temp = (MATK + SC.Attribute[3] - UnityEngine.Random.Range(Mmin[i],Mmax[i]) - EC.Attribute[3]) * EffectNum;
 				else
 					temp = MATK + SC.Attribute[3] - UnityEngine.Random.Range(Mmin[i],Mmax[i]) - EC.Attribute[3];
@@ -842,11 +842,11 @@ public class fomula : MonoBehaviour {
 	{
 		int damage = 0;
 		magic --;
-		int week = 0;  //克制類型
+		int weak = 0;  //克制類型
 		if (magic % 2 == 0)
-			week = magic + 1;
+			weak = magic + 1;
 		else
-			week = magic - 1;
+			weak = magic - 1;
 		
 		List<int> Mmin = new List<int>(EC.MDEFmin);
 		List<int> Mmax = new List<int>(EC.MDEFmax);
@@ -910,7 +910,7 @@ public class fomula : MonoBehaviour {
 				int temp = 0;
 				if(i == magic)
 					temp = (MATK  - UnityEngine.Random.Range(Mmin[i],Mmax[i])) / 2;
-				else if(i == week)
+				else if(i == weak)
 					temp = (MATK  - UnityEngine.Random.Range(Mmin[i],Mmax[i])) * EffectNum;
 				else
 					temp = MATK - UnityEngine.Random.Range(Mmin[i],Mmax[i]);
