@@ -40,16 +40,16 @@ public partial class AdvantureControl : MonoBehaviour {
             }
         }
         for(int k = 0 ; k <Loop ; k ++){
-            int c= Random.Range(0,100);
+            int roll= Random.Range(0,100);
             // Mystuff.Attribute[4]/500 is integer division, so the multiplier is 1 below 500, 2
             // from 500 to 999, and so on. With a rate of 20 and attribute 600 the threshold
             // becomes 40.
-            if(c<Rate_List[2]*(Mystuff.Attribute[4]/500+1)){//item3
+            if(roll<Rate_List[2]*(Mystuff.Attribute[4]/500+1)){//item3
                 Item_List.Add(AF.Sys.ReadInt("enemy","item" +2.ToString(),EnemyID));
                 if(AF.User.EnemyAvailable[EnemyID][3] == 0.ToString()){
                     AF.User.EnemyAvailable[EnemyID][3] =1.ToString();
                 }
-            }else if(c<(Rate_List[2]+Rate_List[1])*(Mystuff.Attribute[4]/500+1)){
+            }else if(roll<(Rate_List[2]+Rate_List[1])*(Mystuff.Attribute[4]/500+1)){
                 Item_List.Add(AF.Sys.ReadInt("enemy","item" +1.ToString(),EnemyID));//item2
                 
                 if(AF.User.EnemyAvailable[EnemyID][2] == 0.ToString()){
@@ -71,7 +71,7 @@ public partial class AdvantureControl : MonoBehaviour {
 		switch(item)
 		{
 		case "tree":
-        List<int> Rate_List = new List<int>(AF.TreeDropRate); // from AF
+        List<int> treeRates = new List<int>(AF.TreeDropRate); // from AF
 				if( this.assistItem==740)
 				{
 					Loop = 4;
@@ -82,18 +82,18 @@ public partial class AdvantureControl : MonoBehaviour {
 				}
 				else if( this.assistItem==742)
 				{
-					Rate_List[1] +=25;
-					Rate_List[2] +=25;
+					treeRates[1] +=25;
+					treeRates[2] +=25;
 				}
 				//Item
 				for(int k = 0 ; k <Loop ; k ++){
-					int c= Random.Range(0,100);
+					int roll= Random.Range(0,100);
 					// Tiers are tested rarest first, index 2 then index 1. Changing this order
 					// changes which roll range maps to which item.
-					if(c<Rate_List[2]*(Mystuff.Attribute[4]/500+1)){
+					if(roll<treeRates[2]*(Mystuff.Attribute[4]/500+1)){
 						Item_List.Add(int.Parse(AdvantureData[12]));
 						AF.User.Advanture[this.AdvID][3] = (int.Parse(AF.User.Advanture[this.AdvID][3]) +1).ToString();
-					}else if(c<(Rate_List[2]+Rate_List[1])*(Mystuff.Attribute[4]/500+1)){
+					}else if(roll<(treeRates[2]+treeRates[1])*(Mystuff.Attribute[4]/500+1)){
 						Item_List.Add(int.Parse(AdvantureData[11]));
 						AF.User.Advanture[this.AdvID][2] = (int.Parse(AF.User.Advanture[this.AdvID][2]) +1).ToString();
 					}else {
@@ -103,7 +103,7 @@ public partial class AdvantureControl : MonoBehaviour {
 				}
 				break;
 		case "mine":
-        List<int> Rate_List1 = new List<int>(AF.MineDropRate); // from AF
+        List<int> mineRates = new List<int>(AF.MineDropRate); // from AF
 				if( this.assistItem==737)
 				{
 					Loop = 4;
@@ -114,16 +114,16 @@ public partial class AdvantureControl : MonoBehaviour {
 				}
 				else if( this.assistItem==739)
 				{
-					Rate_List1[1] +=25;
-					Rate_List1[2] +=25;
+					mineRates[1] +=25;
+					mineRates[2] +=25;
 				}
 
 				for(int k = 0 ; k <Loop ; k ++){
-					int c= Random.Range(0,100);
-					if(c<Rate_List1[2]*(Mystuff.Attribute[4]/500+1)){
+					int roll= Random.Range(0,100);
+					if(roll<mineRates[2]*(Mystuff.Attribute[4]/500+1)){
 						Item_List.Add(int.Parse(AdvantureData[15]));
 						AF.User.Advanture[this.AdvID][6] =(int.Parse(AF.User.Advanture[this.AdvID][6]) +1).ToString();
-					}else if(c<(Rate_List1[2]+Rate_List1[1])*(Mystuff.Attribute[4]/500+1)){
+					}else if(roll<(mineRates[2]+mineRates[1])*(Mystuff.Attribute[4]/500+1)){
 						Item_List.Add(int.Parse(AdvantureData[14]));
 						AF.User.Advanture[this.AdvID][5] =(int.Parse(AF.User.Advanture[this.AdvID][5]) +1).ToString();
 					}else {
@@ -133,7 +133,7 @@ public partial class AdvantureControl : MonoBehaviour {
 				}
 				break;
 		case "chest":
-        List<int> Rate_List2 = new List<int>(AF.ChestDropRate); // from AF
+        List<int> chestRates = new List<int>(AF.ChestDropRate); // from AF
 
 				if( this.assistItem==743)
 				{
@@ -145,29 +145,29 @@ public partial class AdvantureControl : MonoBehaviour {
 				}
 				else if( this.assistItem==745)
 				{
-					Rate_List2[1] +=25;
-					Rate_List2[2] +=25;
+					chestRates[1] +=25;
+					chestRates[2] +=25;
 				}
 
 				for(int k = 0 ; k <Loop ; k ++){
-					int c= Random.Range(0,100);
-					if(c<Rate_List2[2]*(Mystuff.Attribute[4]/500+1)){
+					int roll= Random.Range(0,100);
+					if(roll<chestRates[2]*(Mystuff.Attribute[4]/500+1)){
 						// Random.Range with int arguments excludes the upper bound, so this yields
 						// 13 or 14 only.
-						int Ri = Random.Range(13,15);
-						// The data column is 9+Ri, so Ri 13-14 reads AdvantureData[22..23], Ri
-						// 10-12 reads [19..21] and Ri 7-9 reads [16..18]. The same Ri also picks
+						int column = Random.Range(13,15);
+						// The data column is 9+column, so column 13-14 reads AdvantureData[22..23], column
+						// 10-12 reads [19..21] and column 7-9 reads [16..18]. The same column also picks
 						// the counter column in AF.User.Advanture.
-						Item_List.Add(int.Parse(AdvantureData[9+Ri]));
-						AF.User.Advanture[this.AdvID][Ri] =(int.Parse(AF.User.Advanture[this.AdvID][Ri]) +1).ToString(); 
-					}else if(c<(Rate_List2[2]+Rate_List2[1])*(Mystuff.Attribute[4]/500+1)){
-						int Ri = Random.Range(10,13);
-						Item_List.Add(int.Parse(AdvantureData[9+Ri]));
-						AF.User.Advanture[this.AdvID][Ri] =(int.Parse(AF.User.Advanture[this.AdvID][Ri]) +1).ToString(); 
+						Item_List.Add(int.Parse(AdvantureData[9+column]));
+						AF.User.Advanture[this.AdvID][column] =(int.Parse(AF.User.Advanture[this.AdvID][column]) +1).ToString(); 
+					}else if(roll<(chestRates[2]+chestRates[1])*(Mystuff.Attribute[4]/500+1)){
+						int column = Random.Range(10,13);
+						Item_List.Add(int.Parse(AdvantureData[9+column]));
+						AF.User.Advanture[this.AdvID][column] =(int.Parse(AF.User.Advanture[this.AdvID][column]) +1).ToString(); 
 					}else {
-						int Ri = Random.Range(7,10);
-						Item_List.Add(int.Parse(AdvantureData[9+Ri]));
-						AF.User.Advanture[this.AdvID][Ri] =(int.Parse(AF.User.Advanture[this.AdvID][Ri]) +1).ToString(); 
+						int column = Random.Range(7,10);
+						Item_List.Add(int.Parse(AdvantureData[9+column]));
+						AF.User.Advanture[this.AdvID][column] =(int.Parse(AF.User.Advanture[this.AdvID][column]) +1).ToString(); 
 					}
 				}
 				break;
@@ -222,8 +222,8 @@ public partial class AdvantureControl : MonoBehaviour {
                                 }
                                 // A false result shows message 107 with the status name instead of
                                 // applying it.
-                                bool t3= AF.RS.PutStatusIntoStuffClass(ref Mystuff,ExtraStatu,Last);
-                        if(!t3){
+                                bool statusPut= AF.RS.PutStatusIntoStuffClass(ref Mystuff,ExtraStatu,Last);
+                        if(!statusPut){
                             yield return StartCoroutine(ShowText(Mystuff.Name+AF.MC.GetString(107) + AF.Sys.ReadString("Status",AF.Language[AF.LanguageSetting],ExtraStatu)));
                         }
                     }
@@ -231,33 +231,33 @@ public partial class AdvantureControl : MonoBehaviour {
                     yield return StartCoroutine(ShowText(AF.Sys.ReadString("Food","name"+AF.Lang[AF.LanguageSetting],GOs[position].GetComponent<FoodID>().ID) + AF.MC.GetString(103)));
                     yield return StartCoroutine(ShowText(Mystuff.Name + AF.MC.GetString(104)));
                     yield return StartCoroutine(ShowText(Mystuff.Name+AF.MC.GetString(141)+ AF.Sys.ReadString("Status",AF.Language[AF.LanguageSetting],ExtraStatu) + AF.MC.GetString(142)));
-                    bool t4 =AF.RS.PutStatusIntoStuffClass(ref Mystuff,ExtraStatu,UnityEngine.Random.Range(2,5));
-                    if(!t4){
+                    bool statusPut =AF.RS.PutStatusIntoStuffClass(ref Mystuff,ExtraStatu,UnityEngine.Random.Range(2,5));
+                    if(!statusPut){
                         yield return StartCoroutine(ShowText(Mystuff.Name+AF.MC.GetString(107) + AF.Sys.ReadString("Status",AF.Language[AF.LanguageSetting],ExtraStatu)));
                     }
                 }
     }
 
     private void AdditemIntoInventory(List<int> iID){
-        string t = Mystuff.Name+AF.MC.GetString(141);
-        foreach(int b in iID){
+        string message = Mystuff.Name+AF.MC.GetString(141);
+        foreach(int gearID in iID){
             // Read the count before Add so each new item is placed at its slot index. Slot a sits
             // 16 units to the right of the locator.
             int a  = Inventory.Count ;
-            Inventory.Add(b);
+            Inventory.Add(gearID);
 
             // The item is spawned 100 units to the right and then lerped back left by 100, so it
             // slides into its slot.
             GameObject Item = Instantiate(Item_prefab,UA.ItemLocator[this.itemID].transform.position +new Vector3((float)16*a,0,0) +new Vector3(100,0,0),Quaternion.identity) ;
             Item.transform.parent = UA.AdvantureBase[this.itemID].transform;
-            Item.GetComponent<SpriteRenderer>().sprite = AF.item.GearList[b];
-            Vector3 t2 = Item.transform.localPosition;
-            Item.GetComponent<Self_localLerp>().act(t2,t2-new Vector3(100,0,0),1);
+            Item.GetComponent<SpriteRenderer>().sprite = AF.item.GearList[gearID];
+            Vector3 startPosition = Item.transform.localPosition;
+            Item.GetComponent<Self_localLerp>().act(startPosition,startPosition-new Vector3(100,0,0),1);
             ItemDisplay.Add(Item);
             // Gear name columns start at 1, offset by the language setting.
-            t = t +AF.Sys.Gear[b][1+AF.LanguageSetting] +" " ;
+            message = message +AF.Sys.Gear[gearID][1+AF.LanguageSetting] +" " ;
         }
-        StartCoroutine(ShowText(t));
+        StartCoroutine(ShowText(message));
     }
 
     /// <summary>
