@@ -249,176 +249,176 @@ public partial class AdvantureControl : MonoBehaviour {
     /// boss columns 24 and 25 (see CreateObjects).
     /// </summary>
     private void LocateAdvObjects(ref List<int> AdvObjects) {
-        // This single roll from 0 to 99 decides the final slot against boss chances b and g.
+        // This single roll from 0 to 99 decides the final slot against boss0Chance and boss1Chance.
         // Skills 309 and 310 and StuffID 42 raise those chances by 20 points each.
-        int a = UnityEngine.Random.Range(0, 100);
-        int b = int.Parse(AdvantureData[26]);
-        int g = int.Parse(AdvantureData[27]);
+        int roll = UnityEngine.Random.Range(0, 100);
+        int boss0Chance = int.Parse(AdvantureData[26]);
+        int boss1Chance = int.Parse(AdvantureData[27]);
 
-        int h = int.Parse(AdvantureData[24]);
-        int i = int.Parse(AdvantureData[25]);
+        int boss0ID = int.Parse(AdvantureData[24]);
+        int boss1ID = int.Parse(AdvantureData[25]);
 
         if (Mystuff.skills.Contains(309)) {
-            b += 20;
+            boss0Chance += 20;
         }
         if (Mystuff.skills.Contains(310)) {
-            g += 20;
+            boss1Chance += 20;
         }
         if (Mystuff.StuffID == 42) {
-            g += 20;
+            boss1Chance += 20;
         }
 
         for (int j = 0; j < 9; j++) {
             AdvObjectsAdd(ref AdvObjects);
         }
 
-        // The assist items 701 to 725 each match one boss id, or that id + 100, in boss column h
-        // or i. A match forces that boss into slot 10. If nothing matches, no object is added, and
+        // The assist items 701 to 725 each match one boss id, or that id + 100, in boss0ID or
+        // boss1ID. A match forces that boss into slot 10. If nothing matches, no object is added, and
         // the chance roll below fills the slot.
         if (AF.User.tutorial == 99 && AdvID == 29) {
             AdvObjects.Add(5);
         } else if (assistItem >= 701 && assistItem <= 725) {
             if (assistItem == 701) {
-                if (h == 7 || h == 8 || h == 107 || h == 108) {
+                if (boss0ID == 7 || boss0ID == 8 || boss0ID == 107 || boss0ID == 108) {
                     AdvObjects.Add(UnityEngine.Random.Range(5, 7));
                 }
             } else if (assistItem == 702) {
-                if (h == 18 || h == 118) {
+                if (boss0ID == 18 || boss0ID == 118) {
                     AdvObjects.Add(5);
-                } else if (i == 18 || i == 118) {
+                } else if (boss1ID == 18 || boss1ID == 118) {
                     AdvObjects.Add(6);
                 }
             } else if (assistItem == 703) {
-                if (h == 25 || h == 125) {
+                if (boss0ID == 25 || boss0ID == 125) {
                     AdvObjects.Add(5);
-                } else if (i == 25 || i == 125) {
+                } else if (boss1ID == 25 || boss1ID == 125) {
                     AdvObjects.Add(6);
                 }
             } else if (assistItem == 704) {
-                if (h == 42 || h == 142) {
+                if (boss0ID == 42 || boss0ID == 142) {
                     AdvObjects.Add(5);
-                } else if (i == 42 || i == 142) {
+                } else if (boss1ID == 42 || boss1ID == 142) {
                     AdvObjects.Add(6);
                 }
             } else if (assistItem == 705) {
-                if (h == 28 || h == 128) {
+                if (boss0ID == 28 || boss0ID == 128) {
                     AdvObjects.Add(5);
-                } else if (i == 28 || i == 128) {
+                } else if (boss1ID == 28 || boss1ID == 128) {
                     AdvObjects.Add(6);
                 }
             } else if (assistItem >= 706 && assistItem <= 709) {
                 // For 706 to 709 the accepted ids are assistItem - 663 and assistItem - 652. For
                 // 706 that gives 43 and 54, plus 143 and 154.
-                if (h == (assistItem - 663) || h == (assistItem - 663) + 100 || h == (assistItem - 652) || h == (assistItem - 652) + 100) {
+                if (boss0ID == (assistItem - 663) || boss0ID == (assistItem - 663) + 100 || boss0ID == (assistItem - 652) || boss0ID == (assistItem - 652) + 100) {
                     AdvObjects.Add(5);
-                } else if (i == (assistItem - 663) || i == (assistItem - 663) + 100 || i == (assistItem - 652) || i == (assistItem - 652) + 100) {
+                } else if (boss1ID == (assistItem - 663) || boss1ID == (assistItem - 663) + 100 || boss1ID == (assistItem - 652) || boss1ID == (assistItem - 652) + 100) {
                     AdvObjects.Add(6);
                 }
             } else if (assistItem == 710) {
-                if (h == 60 || h == 160) {
+                if (boss0ID == 60 || boss0ID == 160) {
                     AdvObjects.Add(5);
-                } else if (i == 60 || i == 160) {
+                } else if (boss1ID == 60 || boss1ID == 160) {
                     AdvObjects.Add(6);
                 }
             } else if (assistItem == 711) {
-                if (h == 59 || h == 159) {
+                if (boss0ID == 59 || boss0ID == 159) {
                     AdvObjects.Add(5);
-                } else if (i == 59 || i == 159) {
+                } else if (boss1ID == 59 || boss1ID == 159) {
                     AdvObjects.Add(6);
                 }
             } else if (assistItem == 712) {
-                if (h == 65 || h == 165) {
+                if (boss0ID == 65 || boss0ID == 165) {
                     AdvObjects.Add(5);
-                } else if (i == 65 || i == 165) {
+                } else if (boss1ID == 65 || boss1ID == 165) {
                     AdvObjects.Add(6);
                 }
             } else if (assistItem == 713) {
-                if (h == 66 || h == 166) {
+                if (boss0ID == 66 || boss0ID == 166) {
                     AdvObjects.Add(5);
-                } else if (i == 66 || i == 166) {
+                } else if (boss1ID == 66 || boss1ID == 166) {
                     AdvObjects.Add(6);
                 }
             } else if (assistItem == 714) {
-                if (h == 71 || h == 171) {
+                if (boss0ID == 71 || boss0ID == 171) {
                     AdvObjects.Add(5);
-                } else if (i == 71 || i == 171) {
+                } else if (boss1ID == 71 || boss1ID == 171) {
                     AdvObjects.Add(6);
                 }
             } else if (assistItem == 715) {
-                if (h == 77 || h == 177) {
+                if (boss0ID == 77 || boss0ID == 177) {
                     AdvObjects.Add(5);
-                } else if (i == 77 || i == 177) {
+                } else if (boss1ID == 77 || boss1ID == 177) {
                     AdvObjects.Add(6);
                 }
             } else if (assistItem == 716) {
-                if (h == 178) {
+                if (boss0ID == 178) {
                     AdvObjects.Add(5);
-                } else if (i == 178) {
+                } else if (boss1ID == 178) {
                     AdvObjects.Add(6);
                 }
             } else if (assistItem == 717) {
-                if (h == 13 || h == 113) {
+                if (boss0ID == 13 || boss0ID == 113) {
                     AdvObjects.Add(5);
-                } else if (i == 13 || i == 113) {
+                } else if (boss1ID == 13 || boss1ID == 113) {
                     AdvObjects.Add(6);
                 }
             } else if (assistItem == 718) {
-                if (h == 14 || h == 114) {
+                if (boss0ID == 14 || boss0ID == 114) {
                     AdvObjects.Add(5);
-                } else if (i == 14 || i == 114) {
+                } else if (boss1ID == 14 || boss1ID == 114) {
                     AdvObjects.Add(6);
                 }
             } else if (assistItem == 719) {
-                if (h == 21 || h == 121) {
+                if (boss0ID == 21 || boss0ID == 121) {
                     AdvObjects.Add(5);
-                } else if (i == 21 || i == 121) {
+                } else if (boss1ID == 21 || boss1ID == 121) {
                     AdvObjects.Add(6);
                 }
             } else if (assistItem == 720) {
-                if (h == 39 || h == 139) {
+                if (boss0ID == 39 || boss0ID == 139) {
                     AdvObjects.Add(5);
-                } else if (i == 39 || i == 139) {
+                } else if (boss1ID == 39 || boss1ID == 139) {
                     AdvObjects.Add(6);
                 }
             } else if (assistItem == 721) {
-                if (h == 35 || h == 135) {
+                if (boss0ID == 35 || boss0ID == 135) {
                     AdvObjects.Add(5);
-                } else if (i == 35 || i == 135) {
+                } else if (boss1ID == 35 || boss1ID == 135) {
                     AdvObjects.Add(6);
                 }
             } else if (assistItem == 722) {
-                if (h == 52 || h == 152) {
+                if (boss0ID == 52 || boss0ID == 152) {
                     AdvObjects.Add(5);
-                } else if (i == 52 || i == 152) {
+                } else if (boss1ID == 52 || boss1ID == 152) {
                     AdvObjects.Add(6);
                 }
             } else if (assistItem == 723) {
-                if (h == 53 || h == 153) {
+                if (boss0ID == 53 || boss0ID == 153) {
                     AdvObjects.Add(5);
-                } else if (i == 53 || i == 153) {
+                } else if (boss1ID == 53 || boss1ID == 153) {
                     AdvObjects.Add(6);
                 }
             } else if (assistItem == 724) {
-                if (h == 72 || h == 172) {
+                if (boss0ID == 72 || boss0ID == 172) {
                     AdvObjects.Add(5);
-                } else if (i == 72 || i == 172) {
+                } else if (boss1ID == 72 || boss1ID == 172) {
                     AdvObjects.Add(6);
                 }
             } else if (assistItem == 725) {
-                if (h == 78) {
+                if (boss0ID == 78) {
                     AdvObjects.Add(5);
-                } else if (i == 78) {
+                } else if (boss1ID == 78) {
                     AdvObjects.Add(6);
                 }
             }
         }
 
-        // Runs only when no boss was forced. With b = 10 and g = 5, a roll from 0 to 9 gives boss
-        // 5, 10 to 14 gives boss 6, and anything else gives a normal draw.
+        // Runs only when no boss was forced. With boss0Chance = 10 and boss1Chance = 5, a roll from
+        // 0 to 9 gives boss 5, 10 to 14 gives boss 6, and anything else gives a normal draw.
         if (AdvObjects.Count < 10) {
-            if (a < b) {
+            if (roll < boss0Chance) {
                 AdvObjects.Add(5);
-            } else if (a < b + g) {
+            } else if (roll < boss0Chance + boss1Chance) {
                 AdvObjects.Add(6);
             } else {
                 AdvObjectsAdd(ref AdvObjects);
