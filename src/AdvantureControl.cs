@@ -433,24 +433,24 @@ public partial class AdvantureControl : MonoBehaviour {
     private void AdvObjectsAdd(ref List<int> AdvObjects) {
         float allRate;
         allRate = enemyrate + minerate + treerate + chestrate + mimicorate + foodrate;
-        float a = UnityEngine.Random.Range(0, allRate);
-        if (a < enemyrate) {
-            int b = UnityEngine.Random.Range(0, 5);
+        float roll = UnityEngine.Random.Range(0, allRate);
+        if (roll < enemyrate) {
+            int enemyColumn = UnityEngine.Random.Range(0, 5);
             // On adventure 0, a character whose attributes 1 to 4 add up to less than 60 meets
             // only enemy column 0 in the first five slots.
             if (AdvID == 0 && AdvObjects.Count < 5) {
                 if (Mystuff.Attribute_o[1] + Mystuff.Attribute_o[2] + Mystuff.Attribute_o[3] + Mystuff.Attribute_o[4] < 60) {
-                    b = 0;
+                    enemyColumn = 0;
                 }
             }
-            AdvObjects.Add(b);
-        } else if (a < enemyrate + minerate) {
+            AdvObjects.Add(enemyColumn);
+        } else if (roll < enemyrate + minerate) {
             AdvObjects.Add(AF.AdvCode[1]);
-        } else if (a < enemyrate + minerate + treerate) {
+        } else if (roll < enemyrate + minerate + treerate) {
             AdvObjects.Add(AF.AdvCode[2]);
-        } else if (a < enemyrate + minerate + treerate + chestrate) {
+        } else if (roll < enemyrate + minerate + treerate + chestrate) {
             AdvObjects.Add(AF.AdvCode[3]);
-        } else if (a < enemyrate + minerate + treerate + chestrate + mimicorate) {
+        } else if (roll < enemyrate + minerate + treerate + chestrate + mimicorate) {
             AdvObjects.Add(AF.AdvCode[4]);
         } else {
             AdvObjects.Add(AF.AdvCode[5]);
@@ -459,18 +459,18 @@ public partial class AdvantureControl : MonoBehaviour {
 
     /// <summary>
     /// Screens at 3:2 or narrower use a fixed offset of -234. Wider screens scale to a 320-unit
-    /// height and take half the scaled width minus 6. For 1920x1080, b is 3.375, the width is
+    /// height and take half the scaled width minus 6. For 1920x1080, scale is 3.375, the width is
     /// 568.9, and the offset is about -278.4.
     /// </summary>
     private void LocateScreenPosition() {
-        float a = UnityEngine.Screen.width / (float)UnityEngine.Screen.height;
-        if (a == 1.5f) {
+        float ratio = UnityEngine.Screen.width / (float)UnityEngine.Screen.height;
+        if (ratio == 1.5f) {
             ScreenPosition = new Vector3(-234, 0, 0);
-        } else if (a < 1.5f) {
+        } else if (ratio < 1.5f) {
             ScreenPosition = new Vector3(-234, 0, 0);
         } else {
-            float b = UnityEngine.Screen.height / 320f;
-            ScreenPosition = new Vector3(-(UnityEngine.Screen.width / (float)b) / 2 + 6, 0, 0);
+            float scale = UnityEngine.Screen.height / 320f;
+            ScreenPosition = new Vector3(-(UnityEngine.Screen.width / (float)scale) / 2 + 6, 0, 0);
         }
     }
 
