@@ -263,7 +263,7 @@ public partial class AdvantureControl : MonoBehaviour
             }
             else if (skillID == 112)
             {
-                heal = (int)(Provider.Attribute[0]);
+                heal = Provider.Attribute[0];
             }
             yield return new WaitForSeconds(0.5f);
             // Heals always land on the caster, even when hitself is false.

@@ -245,7 +245,7 @@ public partial class AdvantureControl : MonoBehaviour
                     }
                     else
                     {
-                        heal += (int)(damage);
+                        heal += damage;
                     }
                     yield return new WaitForSeconds(0.5f);
                     yield return StartCoroutine(ShowHits(ReceGO, critical));

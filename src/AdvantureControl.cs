@@ -470,7 +470,7 @@ public partial class AdvantureControl : MonoBehaviour {
             ScreenPosition = new Vector3(-234, 0, 0);
         } else {
             float scale = UnityEngine.Screen.height / 320f;
-            ScreenPosition = new Vector3(-(UnityEngine.Screen.width / (float)scale) / 2 + 6, 0, 0);
+            ScreenPosition = new Vector3(-(UnityEngine.Screen.width / scale) / 2 + 6, 0, 0);
         }
     }
 

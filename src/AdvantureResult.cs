@@ -346,7 +346,7 @@ public class AdvantureResult : MonoBehaviour {
 				}	
 				continue;
 			}
-            GameObject itemIcon = (GameObject)Instantiate(itemPrefab, Vector3.zero, Quaternion.identity);
+            GameObject itemIcon = Instantiate(itemPrefab, Vector3.zero, Quaternion.identity);
             items.Add(itemIcon);
             itemIcon.GetComponent<ItemResultShowName>().itemID = Inventory[i];
 

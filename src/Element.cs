@@ -30,8 +30,7 @@ public class Element : MonoBehaviour {
 
     public void Button_DisplayElement(int ChangeValue)
     {
-        int temp = choice + ChangeValue;
-        DisplayElementAndMaterial(temp);
+        DisplayElementAndMaterial(choice + ChangeValue);
     }
 
     void displayMaterial()
