@@ -640,8 +640,8 @@ public partial class AdvantureControl : MonoBehaviour
                         }
                         else
                         {
-                            int a = Random.Range(0, 100);
-                            if (a < 60)
+                            int roll = Random.Range(0, 100);
+                            if (roll < 60)
                             {
                                 critical = true;
                             }
@@ -879,8 +879,8 @@ public partial class AdvantureControl : MonoBehaviour
                     }
                     for (int t = 1; t < 3; t++)
                     {
-                        float v = Random.Range(0, 100);
-                        if (v < AF.EnemyDropRate[t])
+                        float roll = Random.Range(0, 100);
+                        if (roll < AF.EnemyDropRate[t])
                         {
                             items.Add(AF.Sys.ReadInt("enemy", "item" + t, Receiver.StuffID));
                             if (AF.User.EnemyAvailable[Receiver.StuffID][1+t] == "0")
