@@ -586,30 +586,30 @@ public  partial class AdvantureControl : MonoBehaviour
         }
 
         //处理多种比率
-        float num1 = stuffC.AttackRate;
-        num1 = num1 + stuffC.SkillRate * fightskill.Count;
+        float totalRate = stuffC.AttackRate;
+        totalRate = totalRate + stuffC.SkillRate * fightskill.Count;
         // With AttackRate 50, SkillRate 10 and three fight skills, the roll is in [0, 80]. Up to
         // 50 gives -1, 50 to 60 the first skill, 60 to 70 the second, above 70 the third.
-        float num2 = UnityEngine.Random.Range(0f, num1);        //这里如果值不对的话需要检查类的初始化
-        if (num2 <= stuffC.AttackRate)
+        float roll = UnityEngine.Random.Range(0f, totalRate);        //这里如果值不对的话需要检查类的初始化
+        if (roll <= stuffC.AttackRate)
         {
             // Only the first five fight skills can ever be picked, because the ranges go up to
             // index 4.
             SkillID = -1;
         }
-        else if (num2 <= stuffC.AttackRate + stuffC.SkillRate * 1)
+        else if (roll <= stuffC.AttackRate + stuffC.SkillRate * 1)
         {
             SkillID = fightskill[0];
         }
-        else if (num2 <= (stuffC.AttackRate + stuffC.SkillRate * 2))
+        else if (roll <= (stuffC.AttackRate + stuffC.SkillRate * 2))
         {
             SkillID = fightskill[1];
         }
-        else if (num2 <= (stuffC.AttackRate + stuffC.SkillRate * 3))
+        else if (roll <= (stuffC.AttackRate + stuffC.SkillRate * 3))
         {
             SkillID = fightskill[2];
         }
-        else if (num2 <= (stuffC.AttackRate + stuffC.SkillRate * 4))
+        else if (roll <= (stuffC.AttackRate + stuffC.SkillRate * 4))
         {
             SkillID = fightskill[3];
         }
@@ -728,33 +728,33 @@ public  partial class AdvantureControl : MonoBehaviour
     {
         if (IsStuff == true)
         {
-            Color onceolor = new Color();
+            Color outlineColor = new Color();
             // The outline color depends on the skill. Skills 104 to 106 use the character's magic
             // color, or white when magic0 is 0. Heal skills are green, and anything unlisted is
             // purple.
             if (skillID == 101 || skillID == 102 || skillID == 103 || skillID == 107)
             {
-                onceolor = Color.white;
+                outlineColor = Color.white;
             }
             else if (skillID == 104 || skillID == 105 || skillID == 106)
             {
                 if (Mystuff.magic0 == 0)
                 {
-                    onceolor = Color.white;
+                    outlineColor = Color.white;
                 }
                 else
                 {
-                    onceolor = AF.MagicColor[Mystuff.magic0 - 1] / 255;
+                    outlineColor = AF.MagicColor[Mystuff.magic0 - 1] / 255;
                 }
             }
-            else if ((skillID >= 108 && skillID <= 112) || skillID == 120) { onceolor = Color.green; }
+            else if ((skillID >= 108 && skillID <= 112) || skillID == 120) { outlineColor = Color.green; }
             else
             {
-                onceolor = new Color(136f / 255, 102f / 255, 170f / 255, 1f);
+                outlineColor = new Color(136f / 255, 102f / 255, 170f / 255, 1f);
             }
             CA.Animate_start(speed, "magic_start");
             Stuff.GetComponent<SpriteOutline>().enabled = true;
-            Stuff.GetComponent<SpriteOutline>().color = onceolor;
+            Stuff.GetComponent<SpriteOutline>().color = outlineColor;
         }
         else
         {
