@@ -171,12 +171,12 @@ public partial class AdvantureControl : MonoBehaviour
     {
         // A critical hit spawns 4 hit effects instead of 2, each 0.2 s apart, so a critical takes
         // 0.8 s instead of 0.4 s.
-        int t = 2;
+        int hitCount = 2;
         if (critical)
         {
-            t = 4;
+            hitCount = 4;
         }
-        for (int i = 0; i < t; i++)
+        for (int i = 0; i < hitCount; i++)
         {
             GameObject hits = Instantiate(AF.item.Hit, receiver.transform.position + new Vector3(0, 15, 0) +
                 new Vector3(Random.Range(-5, 5), Random.Range(-5, 5), 0), Quaternion.identity);
@@ -199,8 +199,8 @@ public partial class AdvantureControl : MonoBehaviour
             Prefabs.Add(g);
             if (skillID == 104 || skillID == 105 || skillID == 106)
             {
-                int a = User.magic0;
-                if (a == 0)//尚未學習其他三個魔法時，使用火球術
+                int magic = User.magic0;
+                if (magic == 0)//尚未學習其他三個魔法時，使用火球術
                 {
                     // Skills 104-106 map onto a magic-specific sprite index. With magic0 == 0 they
                     // become 101-103. Otherwise each magic0 value picks a block of three starting
@@ -210,7 +210,7 @@ public partial class AdvantureControl : MonoBehaviour
                 }
                 else
                 {
-                    skillID = skillID - 104 + (a - 1) * 3
+                    skillID = skillID - 104 + (magic - 1) * 3
                         + 150;
                 }
             }
