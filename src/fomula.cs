@@ -585,7 +585,7 @@ public class fomula : MonoBehaviour {
 		// Status 20 overrides status 18, and status 33 doubles again on top, up to 4 times
 		// defence.
 		if(EC.Statu[20] > 0)
-			BasicDEF = (int)(BasicDEF * 2);
+			BasicDEF = BasicDEF * 2;
 		else if (EC.Statu[18] > 0)
 			BasicDEF = (int)(BasicDEF * 1.5f);  //物理防禦狀態加成
 		if(EC.Statu[33] > 0)
@@ -679,8 +679,8 @@ public class fomula : MonoBehaviour {
 		{
 			for (int i = 0;i < 6;i++)
 			{
-				Mmin[i] = (int)(Mmin[i] * 2);
-				Mmax[i] = (int)(Mmax[i] * 2);
+				Mmin[i] = Mmin[i] * 2;
+				Mmax[i] = Mmax[i] * 2;
 			}
 		}
 		else if (EC.Statu[19] > 0)   //狀態騎縫決越1.5倍
@@ -863,8 +863,8 @@ public class fomula : MonoBehaviour {
 		{
 			for (int i = 0;i < 6;i++)
 			{
-				Mmin[i] = (int)(Mmin[i] * 2);
-				Mmax[i] = (int)(Mmax[i] * 2);
+				Mmin[i] = Mmin[i] * 2;
+				Mmax[i] = Mmax[i] * 2;
 			}
 		}
 		else if (EC.Statu[19] > 0)   //狀態騎縫決越1.5倍
