@@ -32,19 +32,19 @@ public class ShopItemGenerator : MonoBehaviour {
     /// </summary>
     public void Reset() {
         if (ExistItems != null) {
-            foreach (List<GameObject> A in ExistItems) {
-                if (A != null) {
-                    foreach (GameObject B in A) {
-                        Destroy(B);
+            foreach (List<GameObject> category in ExistItems) {
+                if (category != null) {
+                    foreach (GameObject item in category) {
+                        Destroy(item);
                     }
                 }
             }
         }
 
         // Workers carry the Player tag and are destroyed here so they can be placed again.
-        GameObject[] A1 = GameObject.FindGameObjectsWithTag("Player");
-        foreach (GameObject B in A1) {
-            Destroy(B);
+        GameObject[] workers = GameObject.FindGameObjectsWithTag("Player");
+        foreach (GameObject worker in workers) {
+            Destroy(worker);
         }
 
         AllPositions = new List<List<Vector3>>();
@@ -68,8 +68,8 @@ public class ShopItemGenerator : MonoBehaviour {
         AllItems.Add(others);
 
         for (int i = 0; i < AllItems.Count; i++) {
-            List<GameObject> G = new List<GameObject>();
-            ExistItems.Add(G);
+            List<GameObject> items = new List<GameObject>();
+            ExistItems.Add(items);
             CreateItem(i);
         }
 
@@ -88,9 +88,9 @@ public class ShopItemGenerator : MonoBehaviour {
                 if (m == 2 && AF.User.tutorial < 2) {
                     continue;
                 }
-                GameObject G = Instantiate(AllItems[i][m], AllPositions[i][j], Quaternion.identity) as GameObject;
-                G.transform.parent = gameObject.transform;
-                ExistItems[i].Add(G);
+                GameObject scenery = Instantiate(AllItems[i][m], AllPositions[i][j], Quaternion.identity) as GameObject;
+                scenery.transform.parent = gameObject.transform;
+                ExistItems[i].Add(scenery);
                 j += 1;
             }
             return;
@@ -114,28 +114,28 @@ public class ShopItemGenerator : MonoBehaviour {
     /// category*4 + slot, e.g. forge slot 2 is 6.
     /// </summary>
     public void CreateItem(int ItemCode, int itemID, bool Upgrade) {
-        GameObject G = Instantiate(AllItems[ItemCode][int.Parse(AF.User.ShopItem[itemID][ItemCode]) - 1], AllPositions[ItemCode][itemID], Quaternion.identity) as GameObject;
+        GameObject item = Instantiate(AllItems[ItemCode][int.Parse(AF.User.ShopItem[itemID][ItemCode]) - 1], AllPositions[ItemCode][itemID], Quaternion.identity) as GameObject;
         // When the slot does not exist yet, indexing throws and the list is filled up to it
         // first, so each slot keeps its own index.
         try {
             Destroy(ExistItems[ItemCode][itemID]);
-            ExistItems[ItemCode][itemID] = G;
+            ExistItems[ItemCode][itemID] = item;
         } catch {
             while (ExistItems[ItemCode].Count < itemID) ExistItems[ItemCode].Add(null);
-            ExistItems[ItemCode].Add(G);
+            ExistItems[ItemCode].Add(item);
         }
 
         // Objects with no CraftControl throw here and are wired as chests instead.
         try {
-            G.GetComponent<CraftControl>().ItemID = itemID;
-            AF.UI_s.ShopItemButtons[(ItemCode * 4) + itemID].GetComponent<ShopItemButton>().CC = G.GetComponent<CraftControl>();
-            G.GetComponent<CraftControl>().CheckAuto();
+            item.GetComponent<CraftControl>().ItemID = itemID;
+            AF.UI_s.ShopItemButtons[(ItemCode * 4) + itemID].GetComponent<ShopItemButton>().CC = item.GetComponent<CraftControl>();
+            item.GetComponent<CraftControl>().CheckAuto();
         } catch {
-            AF.UI_s.ShopItemButtons[(ItemCode * 4) + itemID].GetComponent<ShopItemButton>().CoC = G.GetComponent<ChestOnclick>();
+            AF.UI_s.ShopItemButtons[(ItemCode * 4) + itemID].GetComponent<ShopItemButton>().CoC = item.GetComponent<ChestOnclick>();
         }
 
         AF.UI_s.ShopItemButtons[(ItemCode * 4) + itemID].transform.position = AllPositions[ItemCode][itemID];
-        G.transform.parent = gameObject.transform;
+        item.transform.parent = gameObject.transform;
 
         if (ItemCode == 5) {
             AF.MC.CheckChestIsFull();
@@ -146,22 +146,22 @@ public class ShopItemGenerator : MonoBehaviour {
         if (ItemCode <= 4) {
             if (Upgrade) {
                 if (AF.User.ShopItem[itemID][ItemCode + 6] != 0.ToString()) {
-                    GameObject[] G1 = GameObject.FindGameObjectsWithTag("Player");
-                    int I = int.Parse(AF.User.ShopItem[itemID][ItemCode + 6]);
-                    foreach (GameObject B in G1) {
-                        if (B.GetComponent<StuffDrag>().StuffID == I) {
-                            B.GetComponent<StuffDrag>().Onuse = G;
-                            B.GetComponent<StuffDrag>().LocateStuff(G);
+                    GameObject[] workers = GameObject.FindGameObjectsWithTag("Player");
+                    int stuffID = int.Parse(AF.User.ShopItem[itemID][ItemCode + 6]);
+                    foreach (GameObject worker in workers) {
+                        if (worker.GetComponent<StuffDrag>().StuffID == stuffID) {
+                            worker.GetComponent<StuffDrag>().Onuse = item;
+                            worker.GetComponent<StuffDrag>().LocateStuff(item);
                         }
                     }
                 }
             } else {
                 if (AF.User.ShopItem[itemID][ItemCode + 6] != 0.ToString()) {
-                    int I = int.Parse(AF.User.ShopItem[itemID][ItemCode + 6]);
-                    GameObject G1 = Instantiate(AF.item.Char_prefab[I], G.transform.position, Quaternion.identity) as GameObject;
-                    G1.GetComponent<StuffDrag>().StuffID = I;
-                    G1.GetComponent<StuffDrag>().Onuse = G;
-                    G1.GetComponent<StuffDrag>().LocateStuff(G);
+                    int stuffID = int.Parse(AF.User.ShopItem[itemID][ItemCode + 6]);
+                    GameObject worker = Instantiate(AF.item.Char_prefab[stuffID], item.transform.position, Quaternion.identity) as GameObject;
+                    worker.GetComponent<StuffDrag>().StuffID = stuffID;
+                    worker.GetComponent<StuffDrag>().Onuse = item;
+                    worker.GetComponent<StuffDrag>().LocateStuff(item);
                 }
             }
         }
@@ -173,9 +173,9 @@ public class ShopItemGenerator : MonoBehaviour {
         }
         int BossID = AF.User.BossID;
         // The boss stands 18 units below the first "others" position.
-        GameObject prefab = Instantiate(AF.item.Char_prefab[BossID], Others_position[0] + new Vector3(0, -18, 0), Quaternion.identity) as GameObject;
+        GameObject boss = Instantiate(AF.item.Char_prefab[BossID], Others_position[0] + new Vector3(0, -18, 0), Quaternion.identity) as GameObject;
 
-        AF.MC.Boss = prefab;
+        AF.MC.Boss = boss;
         AF.MC.Boss.GetComponent<CharacterAnimator>().Animate_start(1, "idle");
     }
 
@@ -184,33 +184,33 @@ public class ShopItemGenerator : MonoBehaviour {
     /// matches, the blank new object is used as the anchor.
     /// </summary>
     public void CreateStuffInShop(int itemID, int ItemCode) {
-        GameObject G = null;
+        GameObject station = null;
 
         if (ItemCode == 4) {
-            GameObject[] G1 = GameObject.FindGameObjectsWithTag("hay");
-            foreach (GameObject B in G1) {
+            GameObject[] stations = GameObject.FindGameObjectsWithTag("hay");
+            foreach (GameObject candidate in stations) {
                 
-                if (B.GetComponent<CraftControl>().ItemID == itemID) {
-                    G = B;
+                if (candidate.GetComponent<CraftControl>().ItemID == itemID) {
+                    station = candidate;
                 }
             }
         } else {
-            GameObject[] G1 = GameObject.FindGameObjectsWithTag("CraftItem");
-            foreach (GameObject B in G1) {
-                if (B.GetComponent<CraftControl>().ItemID == itemID && B.GetComponent<CraftControl>().ItemCode == ItemCode) {
-                    G = B;
+            GameObject[] stations = GameObject.FindGameObjectsWithTag("CraftItem");
+            foreach (GameObject candidate in stations) {
+                if (candidate.GetComponent<CraftControl>().ItemID == itemID && candidate.GetComponent<CraftControl>().ItemCode == ItemCode) {
+                    station = candidate;
                 }
             }
         }
-        if (G == null) {
-            G = new GameObject();
+        if (station == null) {
+            station = new GameObject();
         }
 
-        int I = int.Parse(AF.User.ShopItem[itemID][ItemCode + 6]);
-        GameObject G2 = Instantiate(AF.item.Char_prefab[I], G.transform.position, Quaternion.identity) as GameObject;
-        G2.GetComponent<StuffDrag>().StuffID = I;
-        G2.GetComponent<StuffDrag>().Onuse = G;
-        G2.GetComponent<StuffDrag>().LocateStuff(G);
+        int stuffID = int.Parse(AF.User.ShopItem[itemID][ItemCode + 6]);
+        GameObject worker = Instantiate(AF.item.Char_prefab[stuffID], station.transform.position, Quaternion.identity) as GameObject;
+        worker.GetComponent<StuffDrag>().StuffID = stuffID;
+        worker.GetComponent<StuffDrag>().Onuse = station;
+        worker.GetComponent<StuffDrag>().LocateStuff(station);
     }
 
     /// <summary>
@@ -219,21 +219,21 @@ public class ShopItemGenerator : MonoBehaviour {
     /// </summary>
     public void RedrewStuffFromShop(int stuffID, int itemID, int Itemcode) {
         if (Itemcode == 4) {
-            GameObject[] G1 = GameObject.FindGameObjectsWithTag("hay");
-            foreach (GameObject B in G1) {
-                if (B.GetComponent<CraftControl>().ItemID == itemID) {
-                    B.GetComponent<CraftControl>().stuff.GetComponent<CharacterSpeak>().DestroySpeek();
-                    Destroy(B.GetComponent<CraftControl>().stuff);
+            GameObject[] stations = GameObject.FindGameObjectsWithTag("hay");
+            foreach (GameObject station in stations) {
+                if (station.GetComponent<CraftControl>().ItemID == itemID) {
+                    station.GetComponent<CraftControl>().stuff.GetComponent<CharacterSpeak>().DestroySpeek();
+                    Destroy(station.GetComponent<CraftControl>().stuff);
                 }
             }
         } else {
-            GameObject[] G1 = GameObject.FindGameObjectsWithTag("CraftItem");
-            foreach (GameObject B in G1) {
-                if (B.GetComponent<CraftControl>().ItemID == itemID && B.GetComponent<CraftControl>().ItemCode == Itemcode) {
-                    B.GetComponent<CraftControl>().StopWorking();
-                    B.GetComponent<CraftControl>().stuff.GetComponent<CharacterSpeak>().DestroySpeek();
-                    Destroy(B.GetComponent<CraftControl>().stuff);
-                    B.GetComponent<CraftControl>().stuff = null;
+            GameObject[] stations = GameObject.FindGameObjectsWithTag("CraftItem");
+            foreach (GameObject station in stations) {
+                if (station.GetComponent<CraftControl>().ItemID == itemID && station.GetComponent<CraftControl>().ItemCode == Itemcode) {
+                    station.GetComponent<CraftControl>().StopWorking();
+                    station.GetComponent<CraftControl>().stuff.GetComponent<CharacterSpeak>().DestroySpeek();
+                    Destroy(station.GetComponent<CraftControl>().stuff);
+                    station.GetComponent<CraftControl>().stuff = null;
                 }
             }
         }
