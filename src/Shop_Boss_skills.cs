@@ -16,40 +16,40 @@ public class Shop_Boss_skills : MonoBehaviour {
 	
 	
 	private void Reset(){
-		// Display row i shows skill disID[i], so row 0 is skill 4, row 1 is skill 0, and so on.
-		int[] disID = new int[]{4,0,1,2,3};
+		// Display row i shows skill rowSkill[i], so row 0 is skill 4, row 1 is skill 0, and so on.
+		int[] rowSkill = new int[]{4,0,1,2,3};
 		for(int i=0;i<5;i++){
-			bool check=true;
-			int x=0;
+			bool maxed=true;
+			int nextLevel=0;
 			// A negative level means the skill is not owned; the next level shown is 0, otherwise
 			// level+1.
-			if(AF.User.bossskills[disID[i]]<0){
-				check=false;
+			if(AF.User.bossskills[rowSkill[i]]<0){
+				maxed=false;
 			}else{
-				x = AF.User.bossskills[disID[i]]+1;
+				nextLevel = AF.User.bossskills[rowSkill[i]]+1;
 				// Each skill has four price and text rows (index skill*4+level); a next level of 4
 				// means it is maxed out.
-				if(x==4){
+				if(nextLevel==4){
 					
-					check=true;
+					maxed=true;
 					
 				}else{
-					check=false;
+					maxed=false;
 				}
 			}
 			
 			
-			if(check){
-				Skill_name[i].text = AF.Sys.ReadString("Skill_boss", "name"+AF.Lang[AF.LanguageSetting], (disID[i]*4)+3);
-				Skill_detail[i].text = AF.Sys.ReadString("Skill_boss", "detail"+AF.Lang[AF.LanguageSetting], (disID[i]*4)+3);
+			if(maxed){
+				Skill_name[i].text = AF.Sys.ReadString("Skill_boss", "name"+AF.Lang[AF.LanguageSetting], (rowSkill[i]*4)+3);
+				Skill_detail[i].text = AF.Sys.ReadString("Skill_boss", "detail"+AF.Lang[AF.LanguageSetting], (rowSkill[i]*4)+3);
 				
 				Price[i].text = AF.Sys.ReadString("Shop_item_purchase", "name"+AF.Lang[AF.LanguageSetting], 7);
 				Price[i].transform.parent.GetComponent<Button>().interactable=false;
 			}else{
-				Skill_name[i].text = AF.Sys.ReadString("Skill_boss", "name"+AF.Lang[AF.LanguageSetting], (disID[i]*4)+x);
-				Skill_detail[i].text = AF.Sys.ReadString("Skill_boss", "detail"+AF.Lang[AF.LanguageSetting], (disID[i]*4)+x);
+				Skill_name[i].text = AF.Sys.ReadString("Skill_boss", "name"+AF.Lang[AF.LanguageSetting], (rowSkill[i]*4)+nextLevel);
+				Skill_detail[i].text = AF.Sys.ReadString("Skill_boss", "detail"+AF.Lang[AF.LanguageSetting], (rowSkill[i]*4)+nextLevel);
 				
-				Price[i].text = AF.Sys.ReadInt("Skill_boss", "price", (disID[i]*4)+x).ToString();
+				Price[i].text = AF.Sys.ReadInt("Skill_boss", "price", (rowSkill[i]*4)+nextLevel).ToString();
 				Price[i].transform.parent.GetComponent<Button>().interactable=true;
 			}
 			
@@ -60,14 +60,14 @@ public class Shop_Boss_skills : MonoBehaviour {
 			}
 		}
 		
-		bool afs=true;
+		bool bought=true;
 		// Skill 5 has a single level, read from row 20 (5*4+0).
 		if(AF.User.bossskills[5]<0){
-				afs=false;
+				bought=false;
 			}else{
-				afs=true;
+				bought=true;
 			}
-		if(afs){
+		if(bought){
 				Skill_name[5].text = AF.Sys.ReadString("Skill_boss", "name"+AF.Lang[AF.LanguageSetting],(5*4)+0);
 				Skill_detail[5].text = AF.Sys.ReadString("Skill_boss", "detail"+AF.Lang[AF.LanguageSetting],(5*4)+0);
 				
@@ -81,28 +81,28 @@ public class Shop_Boss_skills : MonoBehaviour {
 				Price[5].transform.parent.GetComponent<Button>().interactable=true;
 			}
 		
-		afs=true;
+		bought=true;
 		// The seventh row is tracked by a string flag in CraftList[10][12] and not by bossskills;
 		// its text and price sit at row 21.
 		if(AF.User.CraftList[10][12]==0.ToString()){
-				afs=false;
+				bought=false;
 			}else{
-				afs=true;
+				bought=true;
 			}
-		if(afs){
-				int disid=6;
-				Skill_name[disid].text = AF.Sys.ReadString("Skill_boss", "name"+AF.Lang[AF.LanguageSetting], 21);
-				Skill_detail[disid].text = AF.Sys.ReadString("Skill_boss", "detail"+AF.Lang[AF.LanguageSetting], 21);
+		if(bought){
+				int row=6;
+				Skill_name[row].text = AF.Sys.ReadString("Skill_boss", "name"+AF.Lang[AF.LanguageSetting], 21);
+				Skill_detail[row].text = AF.Sys.ReadString("Skill_boss", "detail"+AF.Lang[AF.LanguageSetting], 21);
 				
-				Price[disid].text = AF.Sys.ReadString("Shop_item_purchase", "name"+AF.Lang[AF.LanguageSetting], 7);
-				Price[disid].transform.parent.GetComponent<Button>().interactable=false;
+				Price[row].text = AF.Sys.ReadString("Shop_item_purchase", "name"+AF.Lang[AF.LanguageSetting], 7);
+				Price[row].transform.parent.GetComponent<Button>().interactable=false;
 			}else{
-				int disid=6;
-				Skill_name[disid].text = AF.Sys.ReadString("Skill_boss", "name"+AF.Lang[AF.LanguageSetting], 21);
-				Skill_detail[disid].text = AF.Sys.ReadString("Skill_boss", "detail"+AF.Lang[AF.LanguageSetting], 21);
+				int row=6;
+				Skill_name[row].text = AF.Sys.ReadString("Skill_boss", "name"+AF.Lang[AF.LanguageSetting], 21);
+				Skill_detail[row].text = AF.Sys.ReadString("Skill_boss", "detail"+AF.Lang[AF.LanguageSetting], 21);
 				
-				Price[disid].text = AF.Sys.ReadInt("Skill_boss", "price", 21).ToString();
-				Price[disid].transform.parent.GetComponent<Button>().interactable=true;
+				Price[row].text = AF.Sys.ReadInt("Skill_boss", "price", 21).ToString();
+				Price[row].transform.parent.GetComponent<Button>().interactable=true;
 			}
 			
 			
