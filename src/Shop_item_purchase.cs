@@ -21,22 +21,22 @@ public class Shop_item_purchase : MonoBehaviour {
 		// Rows 0 to 4 are shop items, one copy per ShopItem slot. Rows 5 to 8 are storage
 		// expansions for slots 0 to 3.
 		for(int i=0;i<9;i++){
-			bool check=true;
+			bool soldOut=true;
 			if(i<5){
 				Buttons[i].interactable=true;
-				int x=0;
-				// x counts the slots that already own this item. check stays true only if all four
+				int owned=0;
+				// owned counts the slots that already own this item. soldOut stays true only if all four
 				// slots own it.
 				for(int j=0;j<4;j++){
 					if(AF.User.ShopItem[j]==null){
-						check=false;
+						soldOut=false;
 					}else if(AF.User.ShopItem[j][i]==0.ToString()){
-						check=false;
+						soldOut=false;
 					}else{
-						x++;
+						owned++;
 					}
 				}
-				if(check){
+				if(soldOut){
 					Descriptions [i].text = "<size=20>"+AF.Sys.ReadString("Shop_item_purchase", "name"+AF.Lang[AF.LanguageSetting], 7)+"</size>\n"+AF.Sys.ReadString("Shop_item_purchase", "detail"+AF.Lang[AF.LanguageSetting], 7);
 					Prices[i].text = AF.Sys.ReadString("Shop_item_purchase", "name"+AF.Lang[AF.LanguageSetting], 7);
 					Prices[i].transform.parent.GetComponent<Button>().interactable=false;
@@ -45,7 +45,7 @@ public class Shop_item_purchase : MonoBehaviour {
 					Descriptions [i].text = "<size=20>"+AF.Sys.ReadString("Shop_item_purchase", "name"+AF.Lang[AF.LanguageSetting], i)+"</size>\n"+AF.Sys.ReadString("Shop_item_purchase", "detail"+AF.Lang[AF.LanguageSetting], i);
 					// Each extra copy costs more. For example, with 2 copies owned the price is
 					// base*3.
-					Prices[i].text = (AF.Sys.ReadInt("Shop_item_purchase", "price", i)*(x+1)).ToString();
+					Prices[i].text = (AF.Sys.ReadInt("Shop_item_purchase", "price", i)*(owned+1)).ToString();
 				}
 			}else{
 				int lv=-1;
@@ -53,23 +53,23 @@ public class Shop_item_purchase : MonoBehaviour {
 				Buttons[i].interactable=true;
 				if(AF.User.ShopItem[i-5]!=null){
 					if(AF.User.ShopItem[i-5][5]==0.ToString()){
-						check=false;
+						soldOut=false;
 					}else{
 						// Slot field 5 holds the storage level plus 1, so "0" means none bought
 						// and lv runs from 0 to 4.
 						lv = int.Parse(AF.User.ShopItem[i-5][5])-1;
 						if(lv>=4){
-							check=true;
+							soldOut=true;
 						}else{
-							check=false;
+							soldOut=false;
 						}
 					}
 				}else{
-					check=false;
+					soldOut=false;
 				}
 				
 				
-				if(check){
+				if(soldOut){
 					Displays[i-5].sprite = AF.item.GearList[1125];
 					Descriptions [i].text = "<size=20>"+AF.Sys.ReadString("Shop_item_purchase", "name"+AF.Lang[AF.LanguageSetting], 7)+"</size>\n"+AF.Sys.ReadString("Shop_item_purchase", "detail"+AF.Lang[AF.LanguageSetting], 7);
 					Prices[i].text = AF.Sys.ReadString("Shop_item_purchase", "name"+AF.Lang[AF.LanguageSetting], 7);
@@ -130,24 +130,24 @@ public class Shop_item_purchase : MonoBehaviour {
 	
 	public void Purchase(int itemID){
 		if(itemID<5){
-			int x=0;
-			// The loop stops at the first slot that does not own the item, so x is the next free
+			int slot=0;
+			// The loop stops at the first slot that does not own the item, so slot is the next free
 			// slot (0 to 3).
 			for(int i=0;i<4;i++){
-				if(AF.User.ShopItem[x]!=null){
-					if(AF.User.ShopItem[x][itemID]!=0.ToString()){
-						x++;
+				if(AF.User.ShopItem[slot]!=null){
+					if(AF.User.ShopItem[slot][itemID]!=0.ToString()){
+						slot++;
 					}	
 				}
 			}
 			
-			if(x>=4){
+			if(slot>=4){
 				return;
 			}
 			
 			// Money is taken before the slot list is created. Both steps happen in the same call,
 			// so no failure can come between them.
-			int price=AF.Sys.ReadInt("Shop_item_purchase", "price", itemID)*(x+1);
+			int price=AF.Sys.ReadInt("Shop_item_purchase", "price", itemID)*(slot+1);
 			
 			if(AF.MC.getmoney()<price){
 				return;
@@ -155,16 +155,16 @@ public class Shop_item_purchase : MonoBehaviour {
 			AF.MC.setmoney(AF.MC.getmoney() - price);
 			
 			// A new slot gets 13 fields, all set to "0".
-			if(AF.User.ShopItem[x]==null){
-				List<string> disStuffInfo = new List<string>();
+			if(AF.User.ShopItem[slot]==null){
+				List<string> newSlot = new List<string>();
 				for (int j=0;j<13;j++){
-					disStuffInfo.Add(0.ToString());
+					newSlot.Add(0.ToString());
 				}
-				AF.User.ShopItem[x]=disStuffInfo;
+				AF.User.ShopItem[slot]=newSlot;
 			}
 			
-			AF.User.ShopItem[x][itemID]=1.ToString();
-			AF.UI_s.ShopItemGenerator.GetComponent<ShopItemGenerator>().CreateItem(itemID,x,false);
+			AF.User.ShopItem[slot][itemID]=1.ToString();
+			AF.UI_s.ShopItemGenerator.GetComponent<ShopItemGenerator>().CreateItem(itemID,slot,false);
 			
 			
 		}else{
@@ -197,11 +197,11 @@ public class Shop_item_purchase : MonoBehaviour {
 					}
 					AF.MC.setmoney(AF.MC.getmoney() - price);
 					if(AF.User.ShopItem[itemID-5]==null){
-						List<string> disStuffInfo = new List<string>();
+						List<string> newSlot = new List<string>();
 						for (int j=0;j<13;j++){
-							disStuffInfo.Add(0.ToString());
+							newSlot.Add(0.ToString());
 						}
-						AF.User.ShopItem[itemID-5]=disStuffInfo;
+						AF.User.ShopItem[itemID-5]=newSlot;
 					}
 					AF.User.ShopItem[itemID-5][5]=1.ToString();
 					AF.User.storage+=10;
@@ -218,11 +218,11 @@ public class Shop_item_purchase : MonoBehaviour {
 				}
 				AF.MC.setmoney(AF.MC.getmoney() - price);
 				if(AF.User.ShopItem[itemID-5]==null){
-					List<string> disStuffInfo = new List<string>();
+					List<string> newSlot = new List<string>();
 					for (int j=0;j<13;j++){
-						disStuffInfo.Add(0.ToString());
+						newSlot.Add(0.ToString());
 					}
-					AF.User.ShopItem[itemID-5]=disStuffInfo;
+					AF.User.ShopItem[itemID-5]=newSlot;
 				}
 				AF.User.ShopItem[itemID-5][5]=1.ToString();
 				AF.User.storage+=10;
