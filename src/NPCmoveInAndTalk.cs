@@ -3,16 +3,16 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// n counts customers spawned and m counts those that have left. n - m is the queue place of the
-/// next customer.
+/// spawned counts customers spawned and left counts those that have left. spawned - left is the
+/// queue place of the next customer.
 /// </summary>
 public class NPCmoveInAndTalk : MonoBehaviour
 {
 
-    List<NPCClass> Ns;
+    List<NPCClass> customers;
 
-    int n;
-    int m;
+    int spawned;
+    int left;
 
     public bool Available; // 奶茶店开门
 
@@ -23,7 +23,7 @@ public class NPCmoveInAndTalk : MonoBehaviour
 
     void Awake()
     {
-        Ns = new List<NPCClass>();
+        customers = new List<NPCClass>();
         Available = true;
     }
 
@@ -33,7 +33,7 @@ public class NPCmoveInAndTalk : MonoBehaviour
         int id = UnityEngine.Random.Range(100, 164);
         // Places further back stand lower on screen, so they get a higher sorting order and draw
         // in front.
-        int OrderLayer = 5 + n - m;
+        int OrderLayer = 5 + spawned - left;
         GameObject NPC = (GameObject)Instantiate(AF.item.Char_prefab[id], AF.EC.Positions[0] + new Vector3(-30, 0, 0), Quaternion.identity);
 
         NPC.GetComponent<CharacterAnimator>().RenewSpritesLayer("players", OrderLayer);
@@ -43,33 +43,33 @@ public class NPCmoveInAndTalk : MonoBehaviour
         NPCClass NPCclass = NPC.GetComponent<NPCClass>();
         NPCclass.NPCid = id;
         NPCclass.Money = money;
-        NPCclass.Queue = n - m;
+        NPCclass.Queue = spawned - left;
         NPCclass.NPCcontrol = this;
-        Ns.Add(NPCclass);
-        n++;
+        customers.Add(NPCclass);
+        spawned++;
         NPCclass.StandInQueue();
     }
 
 
     public void moveNext()
     {
-        m++;
-        int z = 0;
-        foreach (NPCClass nc in Ns)
+        left++;
+        int moved = 0;
+        foreach (NPCClass nc in customers)
         {
             if (nc.Queue > 0)
             {
                 nc.Queue--;
                 nc.StandInQueue();
-                z++;
+                moved++;
             }
         }
 
-        if (z == 0)
+        if (moved == 0)
         {
-            Ns = new List<NPCClass>();
-            n = 0;
-            m = 0;
+            customers = new List<NPCClass>();
+            spawned = 0;
+            left = 0;
         }
 
     }
@@ -81,24 +81,24 @@ public class NPCmoveInAndTalk : MonoBehaviour
     public void DestroyNPC()
     {
         BackUpMoney = new List<int>();
-        foreach (NPCClass i in Ns)
+        foreach (NPCClass customer in customers)
         {
-            if (i != null)
+            if (customer != null)
             {
-                if (i.CS != null)
+                if (customer.CS != null)
                 {
-                    i.CS.DestroySpeek();
+                    customer.CS.DestroySpeek();
                 }
-                if (!i.delivered)
+                if (!customer.delivered)
                 {
-                    BackUpMoney.Add(i.Money);
+                    BackUpMoney.Add(customer.Money);
                 }
-                Destroy(i.gameObject);
+                Destroy(customer.gameObject);
             }
         }
-        Ns = new List<NPCClass>();
-        n = 0;
-        m = 0;
+        customers = new List<NPCClass>();
+        spawned = 0;
+        left = 0;
     }
 
     /// <summary>
@@ -106,9 +106,9 @@ public class NPCmoveInAndTalk : MonoBehaviour
     /// </summary>
     public void RenewBackUps()
     {
-        foreach (int i in BackUpMoney)
+        foreach (int money in BackUpMoney)
         {
-            ShowNewNPC(i);
+            ShowNewNPC(money);
         }
         BackUpMoney = new List<int>();
     }
