@@ -102,19 +102,19 @@ public class NPCClass : MonoBehaviour
             }
             else
             {
-                GameObject cp = (GameObject)Instantiate(AF.item.CoinPartical, gameObject.transform.position + new Vector3(0, 40, 0), Quaternion.identity);
-                AF.MC.PlayAudio(cp.GetComponent<AudioSource>());
+                GameObject coin = (GameObject)Instantiate(AF.item.CoinPartical, gameObject.transform.position + new Vector3(0, 40, 0), Quaternion.identity);
+                AF.MC.PlayAudio(coin.GetComponent<AudioSource>());
                 AF.MC.setmoney(AF.MC.getmoney() + Money);
                 // When this craft flag is "1", each sale restarts every idle CraftItem whose Auto
                 // is 0 or more.
                 if (AF.User.CraftList[10][12] == 1.ToString())
                 {
-                    GameObject[] g = GameObject.FindGameObjectsWithTag("CraftItem");
-                    foreach (GameObject i in g)
+                    GameObject[] craftItems = GameObject.FindGameObjectsWithTag("CraftItem");
+                    foreach (GameObject craftItem in craftItems)
                     {
-                        if (!i.GetComponent<CraftControl>().crafting && i.GetComponent<CraftControl>().Auto >= 0)
+                        if (!craftItem.GetComponent<CraftControl>().crafting && craftItem.GetComponent<CraftControl>().Auto >= 0)
                         {
-                            i.GetComponent<CraftControl>().StartWorking();
+                            craftItem.GetComponent<CraftControl>().StartWorking();
                         }
                     }
                 }
