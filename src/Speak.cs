@@ -11,7 +11,7 @@ using System.Text.RegularExpressions;
 /// </summary>
 public class Speak : MonoBehaviour
 {
-    GameObject g;
+    GameObject bubble;
     public GameObject Lines;
     string Line;
     float speed;
@@ -22,30 +22,30 @@ public class Speak : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (g != null)
-            g.transform.position = this.transform.position + new Vector3(0, 30, 0);
+        if (bubble != null)
+            bubble.transform.position = this.transform.position + new Vector3(0, 30, 0);
     }
 
     public void Speaking(string line, float Speed, bool SelfDestroy, GameObject Parent)
     {
         speakover = false;
-        g = Instantiate(Lines, this.transform.position + new Vector3(0, 30, 0), Quaternion.identity) as GameObject;
-        Text LineObj = g.GetComponent<LineLocator>().Text.GetComponent<Text>();
+        bubble = Instantiate(Lines, this.transform.position + new Vector3(0, 30, 0), Quaternion.identity) as GameObject;
+        Text LineObj = bubble.GetComponent<LineLocator>().Text.GetComponent<Text>();
         LineObj.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("sfx");
-        g.transform.SetParent(Parent.transform);
+        bubble.transform.SetParent(Parent.transform);
         Line = line;
         speed = Speed;
         selfDestroy = SelfDestroy;
-        g.transform.FindChild("End").gameObject.SetActive(false);
+        bubble.transform.FindChild("End").gameObject.SetActive(false);
         StartCoroutine(speakSteps(SelfDestroy));
     }
 
     IEnumerator speakSteps(bool selfdestroy)
     {
-        Text LineObject = g.GetComponent<LineLocator>().Text.GetComponent<Text>();
+        Text LineObject = bubble.GetComponent<LineLocator>().Text.GetComponent<Text>();
         LineObject.text = null;
         char[] c = Line.ToCharArray();
-        string rich0 = null, rich1 = null;
+        string openTag = null, closeTag = null;
         bool WriteRich = false, WriteRichMiddle = false, coverRich = false, displayrich = false;
         for (int i = 0; i < c.Length; i++)
         {
@@ -53,11 +53,11 @@ public class Speak : MonoBehaviour
             if (c[i] == '<' && c[i + 1] != '/')
             {
                 WriteRich = true;
-                rich0 = null;
-                rich0 += c[i];
-                rich1 = null;
-                rich1 += c[i];
-                rich1 += "/";
+                openTag = null;
+                openTag += c[i];
+                closeTag = null;
+                closeTag += c[i];
+                closeTag += "/";
             }
             else if (c[i] == '<' && c[i + 1] == '/')
             {
@@ -77,7 +77,7 @@ public class Speak : MonoBehaviour
             {
                 if (WriteRichMiddle)
                 {
-                    rich0 += c[i];
+                    openTag += c[i];
                     if (c[i] == '>')
                     {
                         WriteRich = false;
@@ -89,14 +89,14 @@ public class Speak : MonoBehaviour
                 {
                     if (c[i] == '=')
                     {
-                        rich0 += c[i];
-                        rich1 += ">";
+                        openTag += c[i];
+                        closeTag += ">";
                         WriteRichMiddle = true;
                     }
                     else
                     {
-                        rich0 += c[i];
-                        rich1 += c[i];
+                        openTag += c[i];
+                        closeTag += c[i];
                         // A tag without '=' ends at its '>', which closes both tags at once.
                         if (c[i] == '>')
                         {
@@ -116,7 +116,7 @@ public class Speak : MonoBehaviour
                 }
                 else if (displayrich)
                 {
-                    LineObject.text += rich0 + c[i] + rich1;
+                    LineObject.text += openTag + c[i] + closeTag;
                     PlayAudio();
                 }
                 else
@@ -141,12 +141,12 @@ public class Speak : MonoBehaviour
         {
             // Self-destroying bubbles stay on screen for speed*4 seconds after the last character.
             yield return new WaitForSeconds(speed * 4);
-            GameObject.Destroy(g);
+            GameObject.Destroy(bubble);
         }
         else
         {
             LineObject.text += " ";
-            g.transform.FindChild("End").gameObject.SetActive(true);
+            bubble.transform.FindChild("End").gameObject.SetActive(true);
         }
         speakover = true;
     }
@@ -159,30 +159,30 @@ public class Speak : MonoBehaviour
     {
         StopAllCoroutines();
         PlayAudio();
-        Text LineObject = g.GetComponent<LineLocator>().Text.GetComponent<Text>();
+        Text LineObject = bubble.GetComponent<LineLocator>().Text.GetComponent<Text>();
         string[] lines = Regex.Split(Line,"@");
         LineObject.text = null;
         for (int i = 0; i < lines.Length; i++)
         {
             LineObject.text += lines[i];
         }
-        Vector2 sd = g.GetComponent<RectTransform>().sizeDelta;
+        Vector2 sd = bubble.GetComponent<RectTransform>().sizeDelta;
         sd.Set(LineObject.gameObject.GetComponent<RectTransform>().sizeDelta.x, 20);
-        g.GetComponent<RectTransform>().sizeDelta = sd;
+        bubble.GetComponent<RectTransform>().sizeDelta = sd;
         LineObject.text += " ";
-        g.transform.FindChild("End").gameObject.SetActive(true);
+        bubble.transform.FindChild("End").gameObject.SetActive(true);
         speakover = true;
     }
 
     public void DestroySpeek()
     {
         StopAllCoroutines();
-        GameObject.Destroy(g);
+        GameObject.Destroy(bubble);
     }
 
     public void PlayAudio()
     {
-        Text LineObj = g.GetComponent<LineLocator>().Text.GetComponent<Text>();
+        Text LineObj = bubble.GetComponent<LineLocator>().Text.GetComponent<Text>();
         LineObj.GetComponent<AudioSource>().Play();
     }
 }
