@@ -69,8 +69,8 @@ public static partial class Scenes
 		TutorUI tutor = AfPanel("Tutorial", p.canvas).AddComponent<TutorUI>();
 		ui.Tutor_UI = tutor.gameObject;
 		p.mc.Tutor = tutor;
-		tutor.T = AfText("TutorialText", tutor.gameObject);
-		ui.Tutor_UI_text = tutor.T;
+		tutor.TutorText = AfText("TutorialText", tutor.gameObject);
+		ui.Tutor_UI_text = tutor.TutorText;
 		tutor.leftB = AfButton("TutorialBack", tutor.gameObject, () => tutor.ResetTutor(-1)).GetComponent<Button>();
 		tutor.rightB = AfButton("TutorialNext", tutor.gameObject, () => tutor.ResetTutor(1)).GetComponent<Button>();
 		AfButton("TutorialClose", tutor.gameObject, tutor.ShowWarning);

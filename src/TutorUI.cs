@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class TutorUI : MonoBehaviour {
-	public Text T;
+	public Text TutorText;
 	public int ID;
 	int availableID;
 	public Button leftB;
@@ -28,93 +28,93 @@ public class TutorUI : MonoBehaviour {
 		}
 		this.ID=iD;
 		SetAvailable(iD);
-		string s=AF.MC.GetString(216)+"\n";
-		char[] cH=AF.Sys.ReadString("tutorial",AF.Language[AF.LanguageSetting],iD).ToCharArray();
+		string page=AF.MC.GetString(216)+"\n";
+		char[] chars=AF.Sys.ReadString("tutorial",AF.Language[AF.LanguageSetting],iD).ToCharArray();
 
-		int i=0;
-		string cL=null;
-		string cL2=null;
-		bool bMID=false;
-		bool become=false;
+		int lineLength=0;
+		string openTag=null;
+		string closeTag=null;
+		bool inTag=false;
+		bool inTagValue=false;
 		bool newcolor=false;
 		bool endingColor=false;
 
-		for(int c=0;c<cH.Length;c++){
-			// Reads cH[c+1], so a '<' as the very last character would read past the end of the
+		for(int c=0;c<chars.Length;c++){
+			// Reads chars[c+1], so a '<' as the very last character would read past the end of the
 			// array.
-			if(cH[c]=='<'&&cH[c+1]!='/'){
-				bMID=true;
-				become=false;
-				cL="<";
-				cL2="</";
-			}else if(cH[c]=='<'&&cH[c+1]=='/'){
+			if(chars[c]=='<'&&chars[c+1]!='/'){
+				inTag=true;
+				inTagValue=false;
+				openTag="<";
+				closeTag="</";
+			}else if(chars[c]=='<'&&chars[c+1]=='/'){
 				endingColor=true;
 			}else if(endingColor){
-				if(cH[c]=='>'){
+				if(chars[c]=='>'){
 					endingColor=false;
 					newcolor=false;
 				}
-			}else if(bMID){//判斷<color=#xxx>line</color>換行
-				if(become){
-					cL+=cH[c];
-					if(cH[c]=='>'){
-						bMID=false;
+			}else if(inTag){//判斷<color=#xxx>line</color>換行
+				if(inTagValue){
+					openTag+=chars[c];
+					if(chars[c]=='>'){
+						inTag=false;
 						newcolor=true;
 					}
 				}else{
-					if(cH[c]=='='){
-						cL+=cH[c];
-						cL2+=">";
-						become=true;
+					if(chars[c]=='='){
+						openTag+=chars[c];
+						closeTag+=">";
+						inTagValue=true;
 					}else{
-						cL+=cH[c];
-						cL2+=cH[c];
+						openTag+=chars[c];
+						closeTag+=chars[c];
 					}
 				}
 			}else{
 				// '@' characters are dropped from the output.
-				if(cH[c]=='@'){
+				if(chars[c]=='@'){
 					continue;
 				}else if(newcolor){//當出現新顏色時
 					// Every character inside a color span is wrapped on its own, so a line break
 					// can fall anywhere in the span.
-					if(c==cH.Length-1){
-						s=s+cL+cH[c]+cL2+"  ";
+					if(c==chars.Length-1){
+						page=page+openTag+chars[c]+closeTag+"  ";
 					}else{
-						s=s+cL+cH[c]+cL2;
-						i++;
-						if(i>=spacing){
+						page=page+openTag+chars[c]+closeTag;
+						lineLength++;
+						if(lineLength>=spacing){
 							if(AF.LanguageSetting==0){
-								if(cH[c]==' '){
-									s+="\n";
-									i=0;
+								if(chars[c]==' '){
+									page+="\n";
+									lineLength=0;
 								}
 							}else{
-								s+="\n";
-								i=0;
+								page+="\n";
+								lineLength=0;
 							}
 						}
 					}
-				}else if(c==cH.Length-1){
-					s=s+cH[c]+"  ";
+				}else if(c==chars.Length-1){
+					page=page+chars[c]+"  ";
 				}else{
-					s+=cH[c];
-					i++;
-					if(i>=spacing){
+					page+=chars[c];
+					lineLength++;
+					if(lineLength>=spacing){
 						if(AF.LanguageSetting==0){
-							if(cH[c]==' '){
-								s+="\n";
-								i=0;
+							if(chars[c]==' '){
+								page+="\n";
+								lineLength=0;
 							}
 						}else{
-							s+="\n";
-							i=0;
+							page+="\n";
+							lineLength=0;
 						}
 					}
 				}
 			}
 		}
-		T.text=s;
+		TutorText.text=page;
 		SetButtons();
 	}
 	/// <summary>
