@@ -148,25 +148,25 @@ public class MissionDisplay : MonoBehaviour {
         satisfy_string = AF.Sys.ReadLine("Mission", MC.MissionID, 15);
 
         MC.Available = true;
-        string A;
+        string requirement;
         // A row shorter than 11 columns throws; the mission is then marked unavailable with
         // RequiredNumber "!".
         try {
-            A = satisfy_string[10];
+            requirement = satisfy_string[10];
         } catch {
             MC.Available = false;
             MC.RequiredNumber = "!";
             return;
         }
 
-        string[] B = A.Split('@');
+        string[] fields = requirement.Split('@');
 
-        char[] C = B[0].ToCharArray();
+        char[] rule = fields[0].ToCharArray();
 
         // Z rules are state checks with no progress count; they start unavailable and the case
         // number decides what unlocks them.
-        if (C[0] == 'Z') {
-            int num = int.Parse(B[0].Remove(0, 1));
+        if (rule[0] == 'Z') {
+            int num = int.Parse(fields[0].Remove(0, 1));
 
             MC.displayNumber = false;
             MC.Available = false;
@@ -222,8 +222,8 @@ public class MissionDisplay : MonoBehaviour {
                     }
                     break;
             }
-        } else if (C[0] == 'C') {
-            int CoinNumber = int.Parse(B[0].Remove(0, 1));
+        } else if (rule[0] == 'C') {
+            int CoinNumber = int.Parse(fields[0].Remove(0, 1));
             if (AF.MC.getmoney() < CoinNumber) {
                 MC.Available = false;
             }
@@ -232,9 +232,9 @@ public class MissionDisplay : MonoBehaviour {
             MC.ExistNumber = AF.MC.getmoney().ToString();
             MC.RequiredNumber = CoinNumber.ToString();
 
-        } else if (C[0] == 'G') {
-            int ID = int.Parse(B[0].Remove(0, 1));
-            int GoldNumber = int.Parse(B[1].Remove(0, 1));
+        } else if (rule[0] == 'G') {
+            int ID = int.Parse(fields[0].Remove(0, 1));
+            int GoldNumber = int.Parse(fields[1].Remove(0, 1));
             int HaveGold = AF.User.Material[ID];
             if (HaveGold < GoldNumber) {
                 MC.Available = false;
@@ -244,50 +244,50 @@ public class MissionDisplay : MonoBehaviour {
             MC.ExistNumber = HaveGold.ToString();
             MC.RequiredNumber = GoldNumber.ToString();
 
-        } else if (C[0] == 'W') {
-            int ID = int.Parse(B[0].Remove(0, 1));
-            int WeaponNumber = int.Parse(B[1].Remove(0, 1));
+        } else if (rule[0] == 'W') {
+            int ID = int.Parse(fields[0].Remove(0, 1));
+            int WeaponNumber = int.Parse(fields[1].Remove(0, 1));
             int HaveWeapon = 0;
 
 
             for (int i = 0; i < AF.User.Storage.Count; i++) {
                 if (int.Parse(AF.User.Storage[i][0]) == ID) {
 
-                    if (B.Length == 2) {
+                    if (fields.Length == 2) {
                         HaveWeapon += 1;
                     } else {
                         // Starts true and any failed filter clears it, so filters combine with
                         // AND.
-                        bool stop = true;
+                        bool matched = true;
 
-                        for (int j = 2; j < B.Length; j++) {
-                            char[] D = B[j].ToCharArray();
+                        for (int j = 2; j < fields.Length; j++) {
+                            char[] filter = fields[j].ToCharArray();
 
-                            if (D[0] == 'M') {
-                                int mat = int.Parse(B[j].Remove(0, 1));
+                            if (filter[0] == 'M') {
+                                int mat = int.Parse(fields[j].Remove(0, 1));
 
                                 if (int.Parse(AF.User.Storage[i][5]) != mat) {
-                                    stop = false;
+                                    matched = false;
                                 }
 
-                            } else if (D[0] == 'A') {
-                                int att = int.Parse(B[j].Remove(0, 1));
+                            } else if (filter[0] == 'A') {
+                                int att = int.Parse(fields[j].Remove(0, 1));
 
                                 if (int.Parse(AF.User.Storage[i][4]) < att) {
-                                    stop = false;
+                                    matched = false;
                                 }
 
-                            } else if (D[0] == 'I') {
-                                int improve = int.Parse(B[j].Remove(0, 1));
+                            } else if (filter[0] == 'I') {
+                                int improve = int.Parse(fields[j].Remove(0, 1));
 
 
                                 if (int.Parse(AF.User.Storage[i][7]) < improve) {
-                                    stop = false;
+                                    matched = false;
                                 }
                             }
                         }
 
-                        if (stop) {
+                        if (matched) {
                             HaveWeapon += 1;
                         }
                     }
@@ -302,10 +302,10 @@ public class MissionDisplay : MonoBehaviour {
             MC.ExistNumber = HaveWeapon.ToString();
             MC.RequiredNumber = WeaponNumber.ToString();
 
-        } else if (C[0] == 'K') {
-            int EnemyCode = int.Parse(B[0].Remove(0, 1));
-            int kll = int.Parse(B[1].Remove(0, 1));
-            int attribute = int.Parse(B[2].Remove(0, 1));
+        } else if (rule[0] == 'K') {
+            int EnemyCode = int.Parse(fields[0].Remove(0, 1));
+            int killsNeeded = int.Parse(fields[1].Remove(0, 1));
+            int attribute = int.Parse(fields[2].Remove(0, 1));
             int count = 0;
 
             if (attribute == 99) {
@@ -382,17 +382,17 @@ public class MissionDisplay : MonoBehaviour {
             }
 
 
-            if (count < kll) {
+            if (count < killsNeeded) {
                 MC.Available = false;
             }
 
             MC.displayNumber = true;
             MC.ExistNumber = count.ToString();
-            MC.RequiredNumber = kll.ToString();
+            MC.RequiredNumber = killsNeeded.ToString();
 
-        } else if (C[0] == 'S') {
-            int SkillCode = int.Parse(B[0].Remove(0, 1));
-            int SkillNumber = int.Parse(B[1].Remove(0, 1));
+        } else if (rule[0] == 'S') {
+            int SkillCode = int.Parse(fields[0].Remove(0, 1));
+            int SkillNumber = int.Parse(fields[1].Remove(0, 1));
             int SkillNow = 0;
 
             if (AF.User.StuffSkill[SkillCode] != null) {
