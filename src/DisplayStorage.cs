@@ -54,10 +54,10 @@ public class DisplayStorage : MonoBehaviour
 
         Scrollbar.GetComponent<Scrollbar>().value = 1;
 
-        // count is the column (0 to 7) and minus is the row; each slot is 38 units apart, so slot
+        // column runs from 0 to 7 and row counts the rows; each slot is 38 units apart, so slot
         // 9 lands at x -212, y 72.
-        int minus = 0;
-        int count = 0;
+        int row = 0;
+        int column = 0;
         int storageTotalCount = AF.User.Storage.Count;
 
         if (Mode == 8)// Crafting UI
@@ -79,7 +79,7 @@ public class DisplayStorage : MonoBehaviour
 
                     Buttons.Add(newButton);
                     newButton.transform.SetParent(this.transform);
-                    newButton.GetComponent<RectTransform>().position = new Vector3(-212 + count * 38, 110 - 38 * minus, 90);
+                    newButton.GetComponent<RectTransform>().position = new Vector3(-212 + column * 38, 110 - 38 * row, 90);
                     newButton.GetComponent<DisplayingGearButton>().Child.SetActive(false); // No child.
 
                     newButton.GetComponent<DisplayingGearButton>().MyImage.sprite = AF.item.GearList[i];
@@ -94,11 +94,11 @@ public class DisplayStorage : MonoBehaviour
 
                     newButton.GetComponent<DisplayingGearButton>().DS = this;
 
-                    count++;
-                    if (count == 8)
+                    column++;
+                    if (column == 8)
                     {
-                        count = 0;
-                        minus++;
+                        column = 0;
+                        row++;
                     }
                 }
             }
@@ -117,9 +117,9 @@ public class DisplayStorage : MonoBehaviour
             // The sort button takes the first grid cell, so gear starts at column 1 of row 0.
             sort = Instantiate(SortButton, Vector3.zero, Quaternion.identity) as GameObject;
             sort.transform.SetParent(this.transform);
-            sort.GetComponent<RectTransform>().position = new Vector3(-212 + count * 38, 110 - 38 * minus, 90);
+            sort.GetComponent<RectTransform>().position = new Vector3(-212 + column * 38, 110 - 38 * row, 90);
             sort.GetComponent<Sort>().ds = this;
-            count++;
+            column++;
 
             int Nonempty = 0;
             int ButtonID = 0;
@@ -154,15 +154,15 @@ public class DisplayStorage : MonoBehaviour
                     ButtonID++;
                     newButton.GetComponent<DisplayingGearButton>().DS = this;
 
-                    count++;
+                    column++;
                 }
 
-                // The wrap check sits outside the match test, so a skipped entry leaves count
+                // The wrap check sits outside the match test, so a skipped entry leaves column
                 // unchanged and rows still break at 8.
-                if (count == 8)
+                if (column == 8)
                 {
-                    count = 0;
-                    minus++;
+                    column = 0;
+                    row++;
                 }
             }
 
@@ -189,11 +189,11 @@ public class DisplayStorage : MonoBehaviour
                     newButton.GetComponent<DisplayingGearButton>().DS = this;
                     newButton.GetComponent<DisplayingGearButton>().buttonID = ButtonID;
                     ButtonID++;
-                    count++;
-                    if (count == 8)
+                    column++;
+                    if (column == 8)
                     {
-                        count = 0;
-                        minus++;
+                        column = 0;
+                        row++;
                     }
 
                 }
@@ -227,7 +227,7 @@ public class DisplayStorage : MonoBehaviour
 
 
         // More than 6 full rows overflow the view, so only then is the scrollbar shown.
-        if (minus > 6)
+        if (row > 6)
             Scrollbar.SetActive(true);
         else
             Scrollbar.SetActive(false);
