@@ -2,22 +2,22 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class MissionFianal : MonoBehaviour {
-	private bool Start=false;
+	private bool animating=false;
 	/// <summary>
 	/// Starts the title big (scale 5), transparent and with a wide outline, and Update animates it
 	/// to normal.
 	/// </summary>
 	public void Reset(){
-		Start = false;
+		animating = false;
 		GetComponent<RectTransform>().localScale = new Vector2(5, 5);
 		GetComponent<Text> ().color = Color.white-new Color(0, 0, 0,1);
 		GetComponent<Outline>().effectDistance=new Vector2(14,14);
-		Start = true;
+		animating = true;
 
 	}
 
 	void Update () {
-		if (!Start) {
+		if (!animating) {
 			return;
 		}
 		// Alpha rises by 1 per second, so the effect lasts about one second while scale shrinks 4
@@ -32,7 +32,7 @@ public class MissionFianal : MonoBehaviour {
 			GetComponent<RectTransform>().localScale = new Vector2(1,1);
 			GetComponent<Text> ().color = Color.white;
 			GetComponent<Outline>().effectDistance=new Vector2(2,2);
-			Start = false;
+			animating = false;
 		}
 	}
 }
