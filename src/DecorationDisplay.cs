@@ -60,18 +60,18 @@ public class DecorationDisplay : MonoBehaviour
 
 					// Flat index is the sizes of the earlier groups plus j; with group sizes 4 and
 					// 4, entry j=1 of group 1 gives 5.
-					int num = 0;
+					int entry = 0;
 					for (int k = 0; k <= i - 1; k++)
 					{
-						num = num + Decos[k].Count;
+						entry = entry + Decos[k].Count;
 					}
-					num = num + j;
+					entry = entry + j;
 
-					if (AF.User.Decorations[num] != null)
+					if (AF.User.Decorations[entry] != null)
 					{
 						// "1" marks this entry as seen for this DecoID and hides the badge; a "0"
 						// leaves the badge as the prefab set it.
-						if (AF.User.Decorations[num][DecoID] == 1.ToString())
+						if (AF.User.Decorations[entry][DecoID] == 1.ToString())
 						{
 							Decos[i][j].transform.FindChild ("new").gameObject.SetActive (false);
 						}
@@ -91,18 +91,18 @@ public class DecorationDisplay : MonoBehaviour
 			}
 		}
 		// Turns the flat in-use index back into a group and position; with sizes 4 and 4, usage 5
-		// gives l=1 and usage 1. The value must be below the total entry count.
+		// gives group=1 and usage 1. The value must be below the total entry count.
 		int usage = AF.User.decoration[DecoID];
-		int l = 0;
-		while(usage >= Decos[l].Count)
+		int group = 0;
+		while(usage >= Decos[group].Count)
 		{
-			usage = usage - Decos[l].Count;
-			l++;
+			usage = usage - Decos[group].Count;
+			group++;
 		}
 
-		Decos[l][usage].GetComponent<Image>().sprite = Onuse;
-		Decos[l][usage].GetComponent<Image>().color = Color.green;
-		Decos[l][usage].transform.FindChild("new").gameObject.SetActive(false);
+		Decos[group][usage].GetComponent<Image>().sprite = Onuse;
+		Decos[group][usage].GetComponent<Image>().color = Color.green;
+		Decos[group][usage].transform.FindChild("new").gameObject.SetActive(false);
 	}
 
 
