@@ -312,13 +312,12 @@ public class UI_shop : MonoBehaviour {
 	//used in magic stuff page
 	//temp to storage
 	public void PutTempInStorageMagic (Int32 TempID) {
-		Int32 ID = TempID;
 		GearClass gear = new GearClass ();
-		PutTempInGear (ref gear, ID);
+		PutTempInGear (ref gear, TempID);
 
 		PutGearInStorage (gear);
 
-		deleteGearInTemp (ID);
+		deleteGearInTemp (TempID);
 	}
 
 	//used in magic stuff page
