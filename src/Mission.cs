@@ -753,21 +753,21 @@ public class Mission : MonoBehaviour
                     // Areas at index 32 or above get the label in string 350. Below that, i % 4
                     // picks strings 35 to 38. For example, area 14 gives 14 % 4 = 2, so string 37
                     // is used.
-                    int bosstype = i % 4;
-                    string bosss = null;
+                    int difficulty = i % 4;
+                    string difficultyLabel = null;
                     if (i >= 32)
                     {
-                        bosss = AF.MC.GetString(350);
+                        difficultyLabel = AF.MC.GetString(350);
                     }
-                    else if (bosstype <= 1)
+                    else if (difficulty <= 1)
                     {
-                        bosss = AF.MC.GetString(35 + bosstype);
+                        difficultyLabel = AF.MC.GetString(35 + difficulty);
                     }
                     else
                     {
-                        bosss = AF.MC.GetString(35 + bosstype);
+                        difficultyLabel = AF.MC.GetString(35 + difficulty);
                     }
-                    Detail += AF.Sys.ReadString("Advanture", "name" + AF.Lang[AF.LanguageSetting], i) + " " + bosss;
+                    Detail += AF.Sys.ReadString("Advanture", "name" + AF.Lang[AF.LanguageSetting], i) + " " + difficultyLabel;
                 }
 
                 AF.MC.ShowOverallUI(AF.MC.GetString(354), Detail, AF.MC.GetString(18));
@@ -816,21 +816,21 @@ public class Mission : MonoBehaviour
                     {
                         Detail += "\n";
                     }
-                    int bosstype = i % 4;
-                    string bosss = null;
+                    int difficulty = i % 4;
+                    string difficultyLabel = null;
                     if(i >= 32)
                     {
-                        bosss = AF.MC.GetString(350);
+                        difficultyLabel = AF.MC.GetString(350);
                     }
-                    else if(bosstype <= 1)
+                    else if(difficulty <= 1)
                     {
-                        bosss = AF.MC.GetString(35 + bosstype);
+                        difficultyLabel = AF.MC.GetString(35 + difficulty);
                     }
                     else
                     {
-                        bosss = AF.MC.GetString(35 + bosstype);
+                        difficultyLabel = AF.MC.GetString(35 + difficulty);
                     }
-                    Detail += AF.Sys.ReadString("Advanture", "name" + AF.Lang[AF.LanguageSetting], i) + " " + bosss;
+                    Detail += AF.Sys.ReadString("Advanture", "name" + AF.Lang[AF.LanguageSetting], i) + " " + difficultyLabel;
                 }
 
                 List = new List<int>();
@@ -859,30 +859,30 @@ public class Mission : MonoBehaviour
                     {
                         Detail += "\n";
                     }
-                    int bosstype = 0;
+                    int difficulty = 0;
                     // Enemy IDs are banded by value: below 100 uses the 35/36 label, 100 to 199
                     // uses 37/38, and 200 and above uses string 350.
                     if (i >= 200)
                     {
-                        bosstype = 2;
+                        difficulty = 2;
                     }else if (i >= 100)
                     {
-                        bosstype = 1;
+                        difficulty = 1;
                     }
-                    string bosss = null;
-                    if (bosstype == 0)
+                    string difficultyLabel = null;
+                    if (difficulty == 0)
                     {
-                        bosss = AF.MC.GetString(35) + "/" + AF.MC.GetString(36);
+                        difficultyLabel = AF.MC.GetString(35) + "/" + AF.MC.GetString(36);
                     }
-                    else if (bosstype == 1)
+                    else if (difficulty == 1)
                     {
-                        bosss = AF.MC.GetString(37) + "/" + AF.MC.GetString(38);
+                        difficultyLabel = AF.MC.GetString(37) + "/" + AF.MC.GetString(38);
                     }
                     else
                     {
-                        bosss = AF.MC.GetString(350);
+                        difficultyLabel = AF.MC.GetString(350);
                     }
-                    Detail += AF.Sys.ReadString("enemy", "name" + AF.Lang[AF.LanguageSetting], i) + " " + bosss;
+                    Detail += AF.Sys.ReadString("enemy", "name" + AF.Lang[AF.LanguageSetting], i) + " " + difficultyLabel;
                 }
 
                 // Crafting info is added only when the gear has a category. Categories 0, 1 and 2
