@@ -40,10 +40,10 @@ public class DisplayAllAchievements : MonoBehaviour
 		// One row per Achievement ID; the count is queried again on every loop pass.
 		for(int i = 0; i < AF.Sys.Count ("Achievement", "ID"); i++)
 		{
-			GameObject b = (GameObject)Instantiate (prefab, Vector3.zero, Quaternion.identity);
-			b.transform.SetParent (gameObject.transform);
-			GOs.Add (b);
-			b.GetComponent<AchievementPrefab>().Reset(i);
+			GameObject row = (GameObject)Instantiate (prefab, Vector3.zero, Quaternion.identity);
+			row.transform.SetParent (gameObject.transform);
+			GOs.Add (row);
+			row.GetComponent<AchievementPrefab>().Reset(i);
 			objectsCount++;
 		}
 		StartCoroutine(ScrollBarSet());
