@@ -501,16 +501,16 @@ public class CraftControl : MonoBehaviour
         }
 
         SetWorkingAnimate(false);
-        int EXP = 0;
+        int expGearID = 0;
         if (ItemCode == 3)
         {
             gear = new GearClass();
             int ID2 = int.Parse(AF.User.CraftList[0][ItemCode * 4 + ItemID]);
             AF.UI_s.PutTempInGear(ref gear, ID2);
-            EXP = int.Parse(AF.User.Temp[ID2][10]);
+            expGearID = int.Parse(AF.User.Temp[ID2][10]);
             // Temp column 10 holds 1000 plus an enchantment number; every six above 6 adds a
             // prefix level, e.g. 1014 gives magic 14, reduced to 2 with prefix 3.
-            gear.magic = EXP - 1000;
+            gear.magic = expGearID - 1000;
             int prefix = 1;
             // The Temp row is deleted after copying into gear, so this result is either stored or
             // put back to Temp below, never kept in both.
@@ -558,7 +558,7 @@ public class CraftControl : MonoBehaviour
             {
                 if (GearID <= AF.GearCode[12]) //fish+ stone
                 {
-                    EXP = GearID;
+                    expGearID = GearID;
                     int GearNumber = 0;
                     int Mnumber = 0;
                     AF.fomula.MaterialQuantityCalculate(StuffID, int.Parse(AF.User.ShopItem[ItemID][ItemCode]) - 1, Luk, ref GearNumber, ref Mnumber, this);
@@ -625,7 +625,7 @@ public class CraftControl : MonoBehaviour
             gear = new GearClass();
             gear.gearID = GearID;//武器和防具必用
             CheckGearAchievement(gear.gearID); //第一個生產成爲成就！零記錄！
-            EXP = GearID;
+            expGearID = GearID;
             //属性装备
             if ((GearID < AF.GearCode[11] && GearID >= AF.GearCode[10]) || (GearID >= 801 && GearID < 850))
             {
@@ -664,7 +664,7 @@ public class CraftControl : MonoBehaviour
     TheEnd:
         GameObject audio = Instantiate(AF.item.AudioShop[0], LP.transform.position, Quaternion.identity) as GameObject; //就音效不一样
         AF.MC.PlayAudio(audio.GetComponent<AudioSource>());
-        GetEXP(CalculateEXP(EXP), false);
+        GetEXP(CalculateEXP(expGearID), false);
     }
 
     public void CrafteUIDisplay()
