@@ -560,8 +560,8 @@ public class CraftControl : MonoBehaviour
                 {
                     expGearID = GearID;
                     int GearNumber = 0;
-                    int Mnumber = 0;
-                    AF.fomula.MaterialQuantityCalculate(StuffID, int.Parse(AF.User.ShopItem[ItemID][ItemCode]) - 1, Luk, ref GearNumber, ref Mnumber, this);
+                    int byProductNumber = 0;
+                    AF.fomula.MaterialQuantityCalculate(StuffID, int.Parse(AF.User.ShopItem[ItemID][ItemCode]) - 1, Luk, ref GearNumber, ref byProductNumber, this);
                     if (StuffID == 9) // renB fish
                     {
                         if (GearID >= 726 && GearID <= 736)
@@ -585,13 +585,13 @@ public class CraftControl : MonoBehaviour
                     }
                     AF.User.Material[GearID] += GearNumber;
                     CreateItemPlus(GearID, GearNumber, 0, false);
-                    // Gear column 11 names the by-product material that Mnumber is added to.
-                    int idd = int.Parse(AF.Sys.Gear[GearID][11]);
-                    AF.User.Material[idd] += Mnumber;
-                    if (Mnumber > 0)
+                    // Gear column 11 names the by-product material that byProductNumber is added to.
+                    int byProductID = int.Parse(AF.Sys.Gear[GearID][11]);
+                    AF.User.Material[byProductID] += byProductNumber;
+                    if (byProductNumber > 0)
                     {
-                        StartCoroutine(CreateItemPlusDelay(idd, Mnumber, 0, true));
-                        AF.MC.RenewInfo(AF.User.Stuff[StuffID][0] + AF.MC.GetString(86) + GearNumber.ToString() + AF.MC.GetString(88) + AF.Sys.Gear[GearID][1 + AF.LanguageSetting] + AF.MC.GetString(89) + Mnumber.ToString() + AF.MC.GetString(88) + AF.Sys.Gear[idd][1 + AF.LanguageSetting] + "!");
+                        StartCoroutine(CreateItemPlusDelay(byProductID, byProductNumber, 0, true));
+                        AF.MC.RenewInfo(AF.User.Stuff[StuffID][0] + AF.MC.GetString(86) + GearNumber.ToString() + AF.MC.GetString(88) + AF.Sys.Gear[GearID][1 + AF.LanguageSetting] + AF.MC.GetString(89) + byProductNumber.ToString() + AF.MC.GetString(88) + AF.Sys.Gear[byProductID][1 + AF.LanguageSetting] + "!");
                     }
                     else
                     {
