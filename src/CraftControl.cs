@@ -566,9 +566,9 @@ public class CraftControl : MonoBehaviour
                     {
                         if (GearID >= 726 && GearID <= 736)
                         {
-                            int random34 = Random.Range(0, 100);
+                            int roll = Random.Range(0, 100);
                             // Range(0,100) gives 0..99, so "<= 66" passes 67 times in 100.
-                            if (random34 <= 66)
+                            if (roll <= 66)
                             {
                                 GearNumber += 1;
                             }
@@ -576,9 +576,9 @@ public class CraftControl : MonoBehaviour
                     }
                     else if (StuffID == 51 && GearID >= 201 && GearID <= 212) //renE, v2: 30% to get 1 more
                     {
-                        int random43 = Random.Range(0, 100);
+                        int roll = Random.Range(0, 100);
                         // "<= 30" passes 31 times in 100.
-                        if (random43 <= 30)
+                        if (roll <= 30)
                         {
                             GearNumber += 1;
                         }
