@@ -531,14 +531,14 @@ public class CraftControl : MonoBehaviour
             gear.crafter = StuffID;
             AF.fomula.GearNameSetter(ref gear);
             AF.fomula.PriceCalculate(ref gear);
-            string s = AF.fomula.GearNameGenerater(gear);
-            AF.MC.RenewInfoColor(AF.User.Stuff[StuffID][0] + AF.MC.GetString(87) + s + "!", AF.MagicColor[gear.magic - 1] / 255f);
-            int OriginalStorage = AF.User.storage;
-            int StorageNumber = AF.User.Storage.Count;
+            string gearName = AF.fomula.GearNameGenerater(gear);
+            AF.MC.RenewInfoColor(AF.User.Stuff[StuffID][0] + AF.MC.GetString(87) + gearName + "!", AF.MagicColor[gear.magic - 1] / 255f);
+            int storageLimit = AF.User.storage;
+            int storageUsed = AF.User.Storage.Count;
             // storage is the capacity and Storage.Count the used slots; when full the gear is held
             // in Temp and the queue is not advanced, which stalls this station until
             // TryPutTempInStorage finds room.
-            if (OriginalStorage > StorageNumber)    //有地方存
+            if (storageLimit > storageUsed)    //有地方存
             {
                 AF.UI_s.PutGearInStorage(gear);
                 CreateItemPlus(gear.gearID, 1, gear.magic, false);
@@ -638,11 +638,11 @@ public class CraftControl : MonoBehaviour
             gear.crafter = StuffID;
             AF.fomula.GearNameSetter(ref gear);
             AF.fomula.PriceCalculate(ref gear);
-            string s1 = AF.fomula.GearNameGenerater(gear);
-            AF.MC.RenewInfo(AF.User.Stuff[StuffID][0] + AF.MC.GetString(86) + s1 + "!");
-            int OriginalStorage1 = AF.User.storage;
-            int StorageNumber1 = AF.User.Storage.Count;
-            if (OriginalStorage1 > StorageNumber1)    //有地方存
+            string gearName = AF.fomula.GearNameGenerater(gear);
+            AF.MC.RenewInfo(AF.User.Stuff[StuffID][0] + AF.MC.GetString(86) + gearName + "!");
+            int storageLimit = AF.User.storage;
+            int storageUsed = AF.User.Storage.Count;
+            if (storageLimit > storageUsed)    //有地方存
             {
                 AF.UI_s.PutGearInStorage(gear);
                 CreateItemPlus(gear.gearID, 1, 0, false);
@@ -711,9 +711,9 @@ public class CraftControl : MonoBehaviour
         }
         if (AF.UI_s.CheckGearInTemp(ItemID, ItemCode))//有temp
         {
-            int OriginalStorage1 = AF.User.storage;
-            int StorageNumber1 = AF.User.Storage.Count;
-            if (OriginalStorage1 > StorageNumber1)    //有地方存
+            int storageLimit = AF.User.storage;
+            int storageUsed = AF.User.Storage.Count;
+            if (storageLimit > storageUsed)    //有地方存
             {
                 AF.UI_s.PutTempInStorage(ItemID, ItemCode);
                 Reorder_CraftList();
