@@ -607,13 +607,12 @@ public class CraftControl : MonoBehaviour
                     // station that has auto production.
                     if (AF.User.CraftList[10][12] == 1.ToString())//busy day开启
                     {
-                        GameObject[] stuffs = GameObject.FindGameObjectsWithTag("CraftItem");
-                        // This loop variable hides the stuff field inside the loop.
-                        foreach (GameObject stuff in stuffs)//所有的铁砧和休息室
+                        GameObject[] craftItems = GameObject.FindGameObjectsWithTag("CraftItem");
+                        foreach (GameObject craftItem in craftItems)//所有的铁砧和休息室
                         {
-                            if (!stuff.GetComponent<CraftControl>().crafting && stuff.GetComponent<CraftControl>().Auto >= 0)
+                            if (!craftItem.GetComponent<CraftControl>().crafting && craftItem.GetComponent<CraftControl>().Auto >= 0)
                             {
-                                stuff.GetComponent<CraftControl>().StartWorking();
+                                craftItem.GetComponent<CraftControl>().StartWorking();
                             }
                         }
                     }
