@@ -505,16 +505,16 @@ public class CraftControl : MonoBehaviour
         if (ItemCode == 3)
         {
             gear = new GearClass();
-            int ID2 = int.Parse(AF.User.CraftList[0][ItemCode * 4 + ItemID]);
-            AF.UI_s.PutTempInGear(ref gear, ID2);
-            expGearID = int.Parse(AF.User.Temp[ID2][10]);
+            int tempIndex = int.Parse(AF.User.CraftList[0][ItemCode * 4 + ItemID]);
+            AF.UI_s.PutTempInGear(ref gear, tempIndex);
+            expGearID = int.Parse(AF.User.Temp[tempIndex][10]);
             // Temp column 10 holds 1000 plus an enchantment number; every six above 6 adds a
             // prefix level, e.g. 1014 gives magic 14, reduced to 2 with prefix 3.
             gear.magic = expGearID - 1000;
             int prefix = 1;
             // The Temp row is deleted after copying into gear, so this result is either stored or
             // put back to Temp below, never kept in both.
-            AF.UI_s.deleteGearInTemp(ID2);
+            AF.UI_s.deleteGearInTemp(tempIndex);
             while (gear.magic > 6)
             {
                 gear.magic -= 6;
@@ -740,18 +740,18 @@ public class CraftControl : MonoBehaviour
     /// </summary>
     private void CreateItemPlus(int GEARID,int number,int magic,bool special)
     {
-        GameObject gear = Instantiate(AF.UI_s.ItemPlusPrefab, Base.transform.position, Quaternion.identity) as GameObject;
-        gear.transform.SetParent(AF.UI_s.transform);
-        gear.GetComponentInChildren<SpriteRenderer>().sprite = AF.item.GearList[GEARID];
-        gear.GetComponentInChildren<Text>().text = "+ " + number.ToString();
+        GameObject itemPlus = Instantiate(AF.UI_s.ItemPlusPrefab, Base.transform.position, Quaternion.identity) as GameObject;
+        itemPlus.transform.SetParent(AF.UI_s.transform);
+        itemPlus.GetComponentInChildren<SpriteRenderer>().sprite = AF.item.GearList[GEARID];
+        itemPlus.GetComponentInChildren<Text>().text = "+ " + number.ToString();
         if (magic > 0) 
         {
-            gear.GetComponentInChildren<SpriteOutline>().enabled = true;
-            gear.GetComponentInChildren<SpriteOutline>().color = AF.MagicColor[magic-1] / 255f;
+            itemPlus.GetComponentInChildren<SpriteOutline>().enabled = true;
+            itemPlus.GetComponentInChildren<SpriteOutline>().color = AF.MagicColor[magic-1] / 255f;
         }
         if(special)
         {
-            gear.GetComponentInChildren<Text>().color = Color.green;
+            itemPlus.GetComponentInChildren<Text>().color = Color.green;
         }
     }
 
