@@ -114,9 +114,9 @@ public class CraftResult : MonoBehaviour
             }
             // The storage row is copied into a GearClass so the generated name and stats come from
             // the stored item rather than the base table.
-            GearClass stuff = new GearClass();
-            AF.UI_s.PutStorageToGear(GearID, ref stuff);
-            GearName.text = AF.fomula.GearNameGenerater(stuff);
+            GearClass storedGear = new GearClass();
+            AF.UI_s.PutStorageToGear(GearID, ref storedGear);
+            GearName.text = AF.fomula.GearNameGenerater(storedGear);
 
             // Shields cover two id ranges, the GearCode[10] to GearCode[11] band and 801 to 849;
             // both use the same shield text.
@@ -124,20 +124,20 @@ public class CraftResult : MonoBehaviour
             {
                 // For shields ATKmin offsets the string index from 314, so it works as a kind
                 // selector, and ATKmax is the bonus value.
-                GearATK.text = AF.MC.GetString(314 + stuff.ATKmin) + " + " + stuff.ATKmax;
+                GearATK.text = AF.MC.GetString(314 + storedGear.ATKmin) + " + " + storedGear.ATKmax;
             }
             else if (gearID >= AF.GearCode[7])//杖
             {
-                GearATK.text = AF.MC.GetString(323) + " " + stuff.ATKmin + "-" + stuff.ATKmax;
+                GearATK.text = AF.MC.GetString(323) + " " + storedGear.ATKmin + "-" + storedGear.ATKmax;
             }
             else
             {
-                GearATK.text = AF.MC.GetString(324) + " " + stuff.ATKmin + "-" + stuff.ATKmax;
+                GearATK.text = AF.MC.GetString(324) + " " + storedGear.ATKmin + "-" + storedGear.ATKmax;
             }
 
             // Magic 0 means no enchantment, so the outline is turned off; other values index
             // MagicColor from 1, so magic 1 reads MagicColor[0].
-            switch (stuff.magic)
+            switch (storedGear.magic)
             {
                 case 0:
                     GearMATK.text = " ";
@@ -149,36 +149,36 @@ public class CraftResult : MonoBehaviour
                         // For shields mATK_min selects the format: 0 and 1 use string 324, 2 and 3
                         // use 323, and the odd cases add a percent sign. Other values leave the
                         // old text.
-                        switch (stuff.mATK_min)
+                        switch (storedGear.mATK_min)
                         {
                             case 0:
-                                GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], stuff.magic + 4) + " " + AF.MC.GetString(324) + " " + stuff.mATK_max;
+                                GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], storedGear.magic + 4) + " " + AF.MC.GetString(324) + " " + storedGear.mATK_max;
                                 break;
                             case 1:
-                                GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], stuff.magic + 4) + " " + AF.MC.GetString(324) + " " + stuff.mATK_max + "%";
+                                GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], storedGear.magic + 4) + " " + AF.MC.GetString(324) + " " + storedGear.mATK_max + "%";
                                 break;
                             case 2:
-                                GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], stuff.magic + 4) + " " + AF.MC.GetString(323) + " " + stuff.mATK_max;
+                                GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], storedGear.magic + 4) + " " + AF.MC.GetString(323) + " " + storedGear.mATK_max;
                                 break;
                             case 3:
-                                GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], stuff.magic + 4) + " " + AF.MC.GetString(323) + " " + stuff.mATK_max + "%";
+                                GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], storedGear.magic + 4) + " " + AF.MC.GetString(323) + " " + storedGear.mATK_max + "%";
                                 break;
                         }
                     }
                     else if (gearID >= AF.GearCode[7])//杖
                     {
-                        GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], stuff.magic + 4) + " " + AF.MC.GetString(323) + " " + stuff.mATK_min + "-" + stuff.mATK_max;
+                        GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], storedGear.magic + 4) + " " + AF.MC.GetString(323) + " " + storedGear.mATK_min + "-" + storedGear.mATK_max;
                     }
                     else
                     {
-                        GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], stuff.magic + 4) + " " + AF.MC.GetString(324) + " " + stuff.mATK_min + "-" + stuff.mATK_max;
+                        GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], storedGear.magic + 4) + " " + AF.MC.GetString(324) + " " + storedGear.mATK_min + "-" + storedGear.mATK_max;
                     }
                     // MagicColor holds 0 to 255 channel values; dividing by 255 maps them to
                     // Unity's 0 to 1 range.
-                    GearMATK.color = AF.MagicColor[stuff.magic - 1] / 255;
+                    GearMATK.color = AF.MagicColor[storedGear.magic - 1] / 255;
 
                     Display.GetComponent<SpriteOutline>().enabled = true;
-                    Display.GetComponent<SpriteOutline>().color = AF.MagicColor[stuff.magic - 1] / 255;
+                    Display.GetComponent<SpriteOutline>().color = AF.MagicColor[storedGear.magic - 1] / 255;
                     break;
             }
 
@@ -209,7 +209,7 @@ public class CraftResult : MonoBehaviour
             // out.
             Price.text = AF.MC.GetString(16) + int.Parse(AF.User.Storage[GearID][9]);
 
-            Crafter.text = AF.MC.GetString(17) + " " + AF.User.Stuff[stuff.crafter][0];
+            Crafter.text = AF.MC.GetString(17) + " " + AF.User.Stuff[storedGear.crafter][0];
 
             if (DS.Mode == 0)
             {
