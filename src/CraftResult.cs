@@ -407,12 +407,12 @@ public class CraftResult : MonoBehaviour
         }
         else
         {
-            int searchitPlease = ID - 1;
-            if (searchitPlease <= 0)
+            int reopenIndex = ID - 1;
+            if (reopenIndex <= 0)
             {
-                searchitPlease = 0;
+                reopenIndex = 0;
             }
-            AF.UI_s.Storage.GetComponentInChildren<DisplayStorage>().ResetStorage(searchitPlease);
+            AF.UI_s.Storage.GetComponentInChildren<DisplayStorage>().ResetStorage(reopenIndex);
 
         }
         
@@ -479,12 +479,12 @@ public class CraftResult : MonoBehaviour
     /// </summary>
     public void Close()
     {
-        GameObject[] NPCs = GameObject.FindGameObjectsWithTag("Chest");
-        foreach (GameObject NPC in NPCs)
+        GameObject[] chests = GameObject.FindGameObjectsWithTag("Chest");
+        foreach (GameObject chest in chests)
         {
-            if (NPC.GetComponent<ChestOnclick>().Opend)
+            if (chest.GetComponent<ChestOnclick>().Opend)
             {
-                NPC.GetComponent<ChestOnclick>().Close();
+                chest.GetComponent<ChestOnclick>().Close();
             }
         }
         transform.parent.FindChild("Background").GetComponent<Image>().color = new Color(1, 1, 1, 0);
