@@ -184,24 +184,24 @@ public class CraftResult : MonoBehaviour
 
             Grow.text = AF.MC.GetString(314 + int.Parse(AF.Sys.Gear[gearID][12])) + " " + AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], 11) + " lv" + AF.Sys.Gear[gearID][11];
 
-            // t stays 0 unless the skill id falls inside one of the four SkillCode bands,
+            // categoryStringID stays 0 unless the skill id falls inside one of the four SkillCode bands,
             // [SkillCode[i], SkillCode[i+1]); then 12+i picks the category label. Skills outside
             // every band get string 346.
             skillID = int.Parse(AF.Sys.Gear[gearID][13]);
-            int t = 0;
+            int categoryStringID = 0;
             for (int i = 0; i < 4; i++)
             {
                 if (skillID >= AF.SkillCode[i] && skillID < AF.SkillCode[i + 1])
                 {
-                    t = 12 + i;
+                    categoryStringID = 12 + i;
                 }
             }
-            if (t == 0)
+            if (categoryStringID == 0)
             {
-                t = 346;
+                categoryStringID = 346;
             }
 
-            Skill.text = AF.MC.GetString(t)
+            Skill.text = AF.MC.GetString(categoryStringID)
                 + "\n" + AF.Sys.ReadString("Skill", ("name" + AF.Lang[AF.LanguageSetting]), skillID);
             SkillSprite.sprite = AF.item.Skills[skillID];
             Detail.text = AF.Sys.Gear[gearID][5 + AF.LanguageSetting];

@@ -436,30 +436,30 @@ public class CraftUIControl : MonoBehaviour
             }
             GearInfo[2].text = AF.MC.GetString(int.Parse(AF.Sys.Gear[Magic][12]) + 314) + " " + AF.MC.GetString(11) + " lv" + int.Parse(AF.Sys.Gear[Magic][11]); //特性
             skillID = int.Parse(AF.Sys.Gear[Magic][13]);
-            int del = 0;
+            int categoryStringID = 0;
             // Picks the language label by skill id range. Ids of 501 and up use entry 346, and
             // lower ids use entries 12 to 15 by SkillCode thresholds, highest threshold first.
             if (skillID >= 501)
             {
-                del = 346;
+                categoryStringID = 346;
             }
             else if (skillID >= AF.SkillCode[3])
             {
-                del = 15;
+                categoryStringID = 15;
             }
             else if (skillID >= AF.SkillCode[2])
             {
-                del = 14;
+                categoryStringID = 14;
             }
             else if (skillID >= AF.SkillCode[1])
             {
-                del = 13;
+                categoryStringID = 13;
             }
             else
             {
-                del = 12;
+                categoryStringID = 12;
             }
-            GearInfo[3].text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], del) + "\n" + AF.Sys.ReadString("Skill", "name" + AF.Lang[AF.LanguageSetting], skillID);
+            GearInfo[3].text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], categoryStringID) + "\n" + AF.Sys.ReadString("Skill", "name" + AF.Lang[AF.LanguageSetting], skillID);
             GearInfo[4].text = AF.MC.GetString(21) + " " + AF.fomula.CostCalculate(CC.StuffID, 0).ToString();
             //防具道具
             if (Magic >= AF.GearCode[7])
@@ -523,28 +523,28 @@ public class CraftUIControl : MonoBehaviour
                 GearInfo[2].text = AF.MC.GetString(314 + int.Parse(AF.Sys.Gear[gearID][12])) + " " + AF.MC.GetString(11) + " lv" + int.Parse(AF.Sys.Gear[gearID][11]); //特性
                 skillID = int.Parse(AF.Sys.Gear[gearID][13]);
                 SkillImage.sprite = AF.item.Skills[skillID];
-                int del = 0;
+                int categoryStringID = 0;
                 if (skillID >= 501)
                 {
-                    del = 346;
+                    categoryStringID = 346;
                 }
                 else if (skillID >= AF.SkillCode[3])
                 {
-                    del = 15;
+                    categoryStringID = 15;
                 }
                 else if (skillID >= AF.SkillCode[2])
                 {
-                    del = 14;
+                    categoryStringID = 14;
                 }
                 else if (skillID >= AF.SkillCode[1])
                 {
-                    del = 13;
+                    categoryStringID = 13;
                 }
                 else
                 {
-                    del = 12;
+                    categoryStringID = 12;
                 }
-                GearInfo[3].text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], del) + "\n" + AF.Sys.ReadString("Skill", "name" + AF.Lang[AF.LanguageSetting], skillID);
+                GearInfo[3].text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], categoryStringID) + "\n" + AF.Sys.ReadString("Skill", "name" + AF.Lang[AF.LanguageSetting], skillID);
                 GearInfo[4].text = AF.MC.GetString(21) + " " + AF.fomula.CostCalculate(CC.StuffID, gearID).ToString();
                 //防具道具
                 if (gearID >= AF.GearCode[7])
