@@ -412,20 +412,20 @@ public class CraftUIControl : MonoBehaviour
             DisplayingGearID = gearID;
             // For magic, gearID is an index into Storage. Field 0 of that entry is the gear row,
             // and the other fields hold the rolled values shown below.
-            int Magic = int.Parse(AF.User.Storage[gearID][0]);
-            GearSprite.sprite = AF.item.GearList[Magic];
+            int storedGearID = int.Parse(AF.User.Storage[gearID][0]);
+            GearSprite.sprite = AF.item.GearList[storedGearID];
             GearInfo[2].transform.parent.gameObject.SetActive(true);
             GearInfo[3].transform.parent.gameObject.SetActive(true);
-            GearInfo[0].text = AF.Sys.ReadString("Nametitle", "ATK" + AF.Lang[AF.LanguageSetting], int.Parse(AF.User.Storage[gearID][1])) + AF.Sys.Gear[Magic][1 + AF.LanguageSetting];
+            GearInfo[0].text = AF.Sys.ReadString("Nametitle", "ATK" + AF.Lang[AF.LanguageSetting], int.Parse(AF.User.Storage[gearID][1])) + AF.Sys.Gear[storedGearID][1 + AF.LanguageSetting];
             //魔法傷害增幅
-            if ((Magic >= AF.GearCode[10]
-            && Magic < AF.GearCode[11])
-            || (Magic >= 801 && Magic < 850))
+            if ((storedGearID >= AF.GearCode[10]
+            && storedGearID < AF.GearCode[11])
+            || (storedGearID >= 801 && storedGearID < 850))
             {
                 GearInfo[1].text = AF.MC.GetString(int.Parse(AF.User.Storage[gearID][3]) + 314) + " + " + AF.User.Storage[gearID][4] + "\n" + AF.MC.GetString(91);
             }
             //增幅道具條件
-            else if (Magic >= AF.GearCode[7])
+            else if (storedGearID >= AF.GearCode[7])
             {
                 GearInfo[1].text = AF.MC.GetString(323) + " " + AF.User.Storage[gearID][3] + " - " + AF.User.Storage[gearID][4] + "\n" + AF.MC.GetString(343) + " " + AF.Sys.Gear[int.Parse(AF.User.Storage[gearID][0])][10];
             }
@@ -434,8 +434,8 @@ public class CraftUIControl : MonoBehaviour
             {
                 GearInfo[1].text = AF.MC.GetString(324) + " " + AF.User.Storage[gearID][3] + " - " + AF.User.Storage[gearID][4] + "\n" + AF.MC.GetString(342) + " " + AF.Sys.Gear[int.Parse(AF.User.Storage[gearID][0])][10];
             }
-            GearInfo[2].text = AF.MC.GetString(int.Parse(AF.Sys.Gear[Magic][12]) + 314) + " " + AF.MC.GetString(11) + " lv" + int.Parse(AF.Sys.Gear[Magic][11]); //特性
-            skillID = int.Parse(AF.Sys.Gear[Magic][13]);
+            GearInfo[2].text = AF.MC.GetString(int.Parse(AF.Sys.Gear[storedGearID][12]) + 314) + " " + AF.MC.GetString(11) + " lv" + int.Parse(AF.Sys.Gear[storedGearID][11]); //特性
+            skillID = int.Parse(AF.Sys.Gear[storedGearID][13]);
             int categoryStringID = 0;
             // Picks the language label by skill id range. Ids of 501 and up use entry 346, and
             // lower ids use entries 12 to 15 by SkillCode thresholds, highest threshold first.
@@ -462,17 +462,17 @@ public class CraftUIControl : MonoBehaviour
             GearInfo[3].text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], categoryStringID) + "\n" + AF.Sys.ReadString("Skill", "name" + AF.Lang[AF.LanguageSetting], skillID);
             GearInfo[4].text = AF.MC.GetString(21) + " " + AF.fomula.CostCalculate(CC.StuffID, 0).ToString();
             //防具道具
-            if (Magic >= AF.GearCode[7])
+            if (storedGearID >= AF.GearCode[7])
             {
                 GearInfo[5].text = " "; //剩餘使用時間
             }
             else
             {
-                GearInfo[5].text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], 2 + int.Parse(AF.Sys.Gear[Magic][16]));
+                GearInfo[5].text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], 2 + int.Parse(AF.Sys.Gear[storedGearID][16]));
             }
             GearInfo[6].text = AF.MC.GetString(17) + " " + AF.User.Stuff[int.Parse(AF.User.Storage[gearID][8])][0];
             element.SetActive(true);
-            element.GetComponent<Element>().GearID = Magic;
+            element.GetComponent<Element>().GearID = storedGearID;
             element.GetComponent<Element>().DisplayElementAndMaterial(element.GetComponent<Element>().ElementCode);
             SkillImage.sprite = AF.item.Skills[skillID];
         }
