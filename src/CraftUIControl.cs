@@ -566,21 +566,21 @@ public class CraftUIControl : MonoBehaviour
         // A fresh array leaves unused material slots at 0. DisplayMaterialResource reads this
         // array by slot index.
         materialDisplayingID = new int[3];
-        List<string> a = AF.Sys.Gear[gearID];
-        List<int> b = new List<int>();
+        List<string> gearRow = AF.Sys.Gear[gearID];
+        List<int> materialIDs = new List<int>();
         // Material ids sit in columns 17, 19 and 21 of the gear row, and each needed amount is in
-        // the next column. Blank ids are skipped, so b has up to three entries.
+        // the next column. Blank ids are skipped, so materialIDs has up to three entries.
         for (int i = 17; i < 23; i += 2)
         {
-            if (!string.IsNullOrEmpty(a[i]))
+            if (!string.IsNullOrEmpty(gearRow[i]))
             {
-                b.Add(int.Parse(a[i]));
+                materialIDs.Add(int.Parse(gearRow[i]));
             }
         }
 
         for (int i = 0; i < 3; i++)
         {
-            if (i >= b.Count)
+            if (i >= materialIDs.Count)
             {
                 MaterialDis[i].transform.parent.gameObject.SetActive(false);
                 Material[i].text = null;
@@ -588,13 +588,13 @@ public class CraftUIControl : MonoBehaviour
             }
             else
             {
-                materialDisplayingID[i] = b[i];
+                materialDisplayingID[i] = materialIDs[i];
                 MaterialDis[i].transform.parent.gameObject.SetActive(true);
-                Material[i].text = AF.Sys.Gear[b[i]][1 + AF.LanguageSetting];
-                MaterialNeed[i].text = AF.User.Material[b[i]].ToString() + "/" + a[18 + i * 2];
+                Material[i].text = AF.Sys.Gear[materialIDs[i]][1 + AF.LanguageSetting];
+                MaterialNeed[i].text = AF.User.Material[materialIDs[i]].ToString() + "/" + gearRow[18 + i * 2];
                 // Material lines turn grey when the owned amount is below the amount needed.
                 // Example: owning 2 of a material that needs 5 shows "2/5" in grey.
-                if (AF.User.Material[b[i]] < int.Parse(a[18 + i * 2]))
+                if (AF.User.Material[materialIDs[i]] < int.Parse(gearRow[18 + i * 2]))
                 {
                     Material[i].color = Color.gray;
                     MaterialNeed[i].color = Color.gray;
@@ -604,11 +604,11 @@ public class CraftUIControl : MonoBehaviour
                     Material[i].color = Color.white;
                     MaterialNeed[i].color = Color.white;
                 }
-                MaterialDis[i].sprite = AF.item.GearList[b[i]];
+                MaterialDis[i].sprite = AF.item.GearList[materialIDs[i]];
             }
         }
     }
-    public void ResetGearTab(int a, int GearCode)
+    public void ResetGearTab(int order, int GearCode)
     {
         DisplayingGearCode = GearCode;
         for (int i = 0; i <= 8; i++)
@@ -622,7 +622,7 @@ public class CraftUIControl : MonoBehaviour
             catch { }
         }
         // The selected tab is the only one that cannot be pressed, which marks it as current.
-        CraftTab[a].GetComponent<Button>().interactable = false;
+        CraftTab[order].GetComponent<Button>().interactable = false;
         AvailableGearDisplay.Display(GearCode);
     }
     public void SetAllSubFramDisable()
@@ -649,8 +649,8 @@ public class CraftUIControl : MonoBehaviour
         {
             // craftnumber picks the queue row to fill. If that row is already taken, the call does
             // nothing and shows no message.
-            int a = AF.User.craftnumber;         
-            if (AF.User.CraftList[a][ItemCode * 4 + ItemID] != 0.ToString())
+            int lastRow = AF.User.craftnumber;         
+            if (AF.User.CraftList[lastRow][ItemCode * 4 + ItemID] != 0.ToString())
             {
                 return;
             }
