@@ -759,9 +759,9 @@ public class CraftUIControl : MonoBehaviour
                 // pair is skipped.
                 try
                 {
-                    int get = int.Parse(AF.Sys.Gear[int.Parse(AF.User.Temp[gearID][10])][17 + i * 2]);
+                    int materialID = int.Parse(AF.Sys.Gear[int.Parse(AF.User.Temp[gearID][10])][17 + i * 2]);
                     int amount = int.Parse(AF.Sys.Gear[int.Parse(AF.User.Temp[gearID][10])][18 + i * 2]);
-                    AF.User.Material[get] += amount;
+                    AF.User.Material[materialID] += amount;
                 }
                 catch
                 {
@@ -779,9 +779,9 @@ public class CraftUIControl : MonoBehaviour
             {
                 try
                 {
-                    int get = int.Parse(AF.Sys.Gear[gearID][17 + i * 2]);
+                    int materialID = int.Parse(AF.Sys.Gear[gearID][17 + i * 2]);
                     int amount = int.Parse(AF.Sys.Gear[gearID][18 + i * 2]);
-                    AF.User.Material[get] += amount;
+                    AF.User.Material[materialID] += amount;
                 }
                 catch
                 {
