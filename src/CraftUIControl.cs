@@ -1168,14 +1168,14 @@ public class CraftUIControl : MonoBehaviour
     public void DisplayMaterialResource(int ID)
     {
         // ID is a material slot 0 to 2. A slot with no material holds 0.
-        int ItemID = materialDisplayingID[ID];
+        int materialID = materialDisplayingID[ID];
         List<int> a = new List<int>();
         // Collects, without duplicates, every adventure row whose material columns m0 to m13 list
         // this item.
         for (int i = 0; i <= 13; i++)
         {
             List<int> b = new List<int>();
-            b = AF.Sys.ReadID("Advanture", "m" + i.ToString(), ItemID);
+            b = AF.Sys.ReadID("Advanture", "m" + i.ToString(), materialID);
             if (b != null)
             {
                 foreach (int j in b)
@@ -1221,7 +1221,7 @@ public class CraftUIControl : MonoBehaviour
         for (int k = 0; k <= 2; k++)
         {
             List<int> b = new List<int>();
-            b = AF.Sys.ReadID("enemy", "item" + k.ToString(), ItemID);
+            b = AF.Sys.ReadID("enemy", "item" + k.ToString(), materialID);
             if (b != null)
             {
                 foreach (int j in b)
@@ -1269,9 +1269,9 @@ public class CraftUIControl : MonoBehaviour
         // Gear field 0, when present, names the shop item that crafts this material. Values 0, 1
         // and 2 use gear rows 1101, 1105 and 1109, and then Unity rich-text colour tags mark
         // whether crafting it is unlocked.
-        if (!string.IsNullOrEmpty(AF.Sys.Gear[ItemID][0]))
+        if (!string.IsNullOrEmpty(AF.Sys.Gear[materialID][0]))
         {
-            int k = int.Parse(AF.Sys.Gear[ItemID][0]);
+            int k = int.Parse(AF.Sys.Gear[materialID][0]);
             if (s != null)
             {
                 s += "\n";
@@ -1288,7 +1288,7 @@ public class CraftUIControl : MonoBehaviour
                     s += AF.Sys.Gear[1109][1 + AF.LanguageSetting];
                     break;
             }
-            if (!AF.User.CraftAvailable[ItemID])
+            if (!AF.User.CraftAvailable[materialID])
             {
                 s = s + " <color=#a52a2aff>" + AF.MC.GetString(356) + "</color>";
             }
