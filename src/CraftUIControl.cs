@@ -266,14 +266,14 @@ public class CraftUIControl : MonoBehaviour
             SetAllSubFramDisable();
             AF.UI_s.Craft_stuff.SetActive(true);
             CraftStuff.sprite = AF.item.Character[CC.StuffID];
-            List<string> a = AF.User.Stuff[CC.StuffID];
-            StuffName.text = a[0];
+            List<string> stuffRow = AF.User.Stuff[CC.StuffID];
+            StuffName.text = stuffRow[0];
             for (int i = 0; i <= 4; i++)
             {
                 Attribute[i].gameObject.SetActive(true);
                 // The worker's five attributes are read from the fields at 3, 5, 7, 9 and 11 of
                 // its Stuff entry.
-                Attribute[i].text = AF.MC.GetString(315 + i) + " " + int.Parse(a[3 + i * 2]);
+                Attribute[i].text = AF.MC.GetString(315 + i) + " " + int.Parse(stuffRow[3 + i * 2]);
                 // Highlights the attribute that this shop item uses. ItemCode 1 to 3 uses
                 // attribute ItemCode - 1, and ItemCode 0 uses attribute 3. Other codes highlight
                 // nothing.
@@ -880,22 +880,22 @@ public class CraftUIControl : MonoBehaviour
             {
                 if (int.Parse(AF.User.Advanture[AdvID(AdvCode, choice)][15 + i]) > 0)
                 {
-                    int j = AF.Sys.ReadInt("Advanture", "e" + i.ToString(), AdvID(AdvCode, choice));
+                    int enemyID = AF.Sys.ReadInt("Advanture", "e" + i.ToString(), AdvID(AdvCode, choice));
                     // Ids above 200 and above 100 are offset by 200 and by 100 to find the sprite.
                     // 178 is excluded from the 100 offset.
-                    if (j > 200)//BOSS
+                    if (enemyID > 200)//BOSS
                     {
-                        Advanture_enemy[i].sprite = AF.item.Enemys[j - 200];
+                        Advanture_enemy[i].sprite = AF.item.Enemys[enemyID - 200];
                     }
-                    else if (j > 100 && j != 178)//Elite
+                    else if (enemyID > 100 && enemyID != 178)//Elite
                     {
-                        Advanture_enemy[i].sprite = AF.item.Enemys[j - 100];
+                        Advanture_enemy[i].sprite = AF.item.Enemys[enemyID - 100];
                     }
                     else
                     {
-                        Advanture_enemy[i].sprite = AF.item.Enemys[j]; //Weak
+                        Advanture_enemy[i].sprite = AF.item.Enemys[enemyID]; //Weak
                     }
-                    Advanture_enemy[i].transform.parent.GetComponent<ID>().MyID = j;
+                    Advanture_enemy[i].transform.parent.GetComponent<ID>().MyID = enemyID;
                 }
                 else
                 {
@@ -907,24 +907,24 @@ public class CraftUIControl : MonoBehaviour
             {
                 if (int.Parse(AF.User.Advanture[AdvID(AdvCode, choice)][20 + i - 5]) > 0)
                 {
-                    int j = AF.Sys.ReadInt("Advanture", "boss" + (i - 5).ToString(), AdvID(AdvCode, choice));
-                    if (j > 200)//BOSS
+                    int enemyID = AF.Sys.ReadInt("Advanture", "boss" + (i - 5).ToString(), AdvID(AdvCode, choice));
+                    if (enemyID > 200)//BOSS
                     {
-                        Advanture_enemy[i].sprite = AF.item.Enemys[j - 200];
+                        Advanture_enemy[i].sprite = AF.item.Enemys[enemyID - 200];
                     }
-                    else if (j > 100 && j != 178)//Elite
+                    else if (enemyID > 100 && enemyID != 178)//Elite
                     {
-                        Advanture_enemy[i].sprite = AF.item.Enemys[j - 100];
+                        Advanture_enemy[i].sprite = AF.item.Enemys[enemyID - 100];
                     }
-                    else if (j == 178)
+                    else if (enemyID == 178)
                     {
                         Advanture_enemy[i].sprite = AF.item.Enemys[79];
                     }
                     else
                     {
-                        Advanture_enemy[i].sprite = AF.item.Enemys[j]; //Weak
+                        Advanture_enemy[i].sprite = AF.item.Enemys[enemyID]; //Weak
                     }
-                    Advanture_enemy[i].transform.parent.GetComponent<ID>().MyID = j;
+                    Advanture_enemy[i].transform.parent.GetComponent<ID>().MyID = enemyID;
                 }
                 else
                 {
@@ -942,9 +942,9 @@ public class CraftUIControl : MonoBehaviour
             // slots show as unknown.
             if (int.Parse(AF.User.Advanture[AdvID(AdvCode, choice)][1 + i]) > 0)
             {
-                int jj = AF.Sys.ReadInt("Advanture", "m" + i.ToString(), AdvID(AdvCode, choice));
-                Advanture_material[i].sprite = AF.item.GearList[jj];
-                Advanture_material[i].transform.parent.GetComponent<ID>().MyID = jj;
+                int materialID = AF.Sys.ReadInt("Advanture", "m" + i.ToString(), AdvID(AdvCode, choice));
+                Advanture_material[i].sprite = AF.item.GearList[materialID];
+                Advanture_material[i].transform.parent.GetComponent<ID>().MyID = materialID;
             }
             else
             {
@@ -1009,11 +1009,11 @@ public class CraftUIControl : MonoBehaviour
         {
             if (AF.User.ShopItem[ItemID][12] != 0.ToString())
             {
-                int jj = int.Parse(AF.User.ShopItem[ItemID][12]);
-                if (AF.User.Material[jj] > 0)
+                int assistID = int.Parse(AF.User.ShopItem[ItemID][12]);
+                if (AF.User.Material[assistID] > 0)
                 {
-                    AF.User.Material[jj] -= 1;
-                    AF.User.ShopItem[ItemID][11] = jj.ToString();
+                    AF.User.Material[assistID] -= 1;
+                    AF.User.ShopItem[ItemID][11] = assistID.ToString();
                     Advanture_display[8].sprite = AF.item.GearList[int.Parse(AF.User.ShopItem[ItemID][11])];
                     Advanture_text[5].text = AF.Sys.Gear[int.Parse(AF.User.ShopItem[ItemID][11])][1 + AF.LanguageSetting];
 
@@ -1044,13 +1044,13 @@ public class CraftUIControl : MonoBehaviour
         // names the same item, so it is not re-equipped automatically.
         if (AF.User.ShopItem[ItemID][11] != 0.ToString())
         {
-            int jj = int.Parse(AF.User.ShopItem[ItemID][11]);
-            AF.User.Material[jj] += 1;
+            int assistID = int.Parse(AF.User.ShopItem[ItemID][11]);
+            AF.User.Material[assistID] += 1;
             AF.User.ShopItem[ItemID][11] = 0.ToString();
             if (AF.User.ShopItem[ItemID][12] != 0.ToString())
             {
-                int i = int.Parse(AF.User.ShopItem[ItemID][12]);
-                if (i == jj)
+                int reuseID = int.Parse(AF.User.ShopItem[ItemID][12]);
+                if (reuseID == assistID)
                 {
                     AF.User.ShopItem[ItemID][12] = 0.ToString();
                 }
