@@ -777,8 +777,7 @@ public class CraftControl : MonoBehaviour
             default: outcome = 9; break;
         }
         outcome *= int.Parse(AF.Sys.Gear[gearID][15]) / 5;
-        List<int> stuffSkList = new List<int>();
-        stuffSkList = AF.StuffDB.StuffSkills(StuffID);
+        List<int> stuffSkList = AF.StuffDB.StuffSkills(StuffID);
         // Skills 519, 520 and 521 stack and truncate after each step: 100 with all three gives
         // 110, 132, 171.
         if (stuffSkList.Contains(519))
@@ -805,8 +804,7 @@ public class CraftControl : MonoBehaviour
         // Shared experience is not shared again, so handing it to other crafters cannot loop.
         if (!Shared)
         {
-            List<int> stuffSkList = new List<int>();
-            stuffSkList = AF.StuffDB.StuffSkills(StuffID);
+            List<int> stuffSkList = AF.StuffDB.StuffSkills(StuffID);
             if (stuffSkList.Contains(525) || stuffSkList.Contains(526) || stuffSkList.Contains(527))
             {
                 AF.MC.ShareCraftEXP(this, exp, stuffSkList);

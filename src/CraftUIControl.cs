@@ -1174,8 +1174,7 @@ public class CraftUIControl : MonoBehaviour
         // this item.
         for (int i = 0; i <= 13; i++)
         {
-            List<int> b = new List<int>();
-            b = AF.Sys.ReadID("Advanture", "m" + i.ToString(), materialID);
+            List<int> b = AF.Sys.ReadID("Advanture", "m" + i.ToString(), materialID);
             if (b != null)
             {
                 foreach (int j in b)
@@ -1220,8 +1219,7 @@ public class CraftUIControl : MonoBehaviour
         a = new List<int>();
         for (int k = 0; k <= 2; k++)
         {
-            List<int> b = new List<int>();
-            b = AF.Sys.ReadID("enemy", "item" + k.ToString(), materialID);
+            List<int> b = AF.Sys.ReadID("enemy", "item" + k.ToString(), materialID);
             if (b != null)
             {
                 foreach (int j in b)
