@@ -38,10 +38,10 @@ public class DisplayAllMaterial : MonoBehaviour
 			if (AF.User.Material [i] > 0)
 			{
 
-				GameObject b = (GameObject)Instantiate (prefab, Vector3.zero, Quaternion.identity);
-				b.transform.SetParent (gameObject.transform);
-				GOs.Add (b);
-				b.GetComponent<MaterialPrefab> ().Reset (i);
+				GameObject row = (GameObject)Instantiate (prefab, Vector3.zero, Quaternion.identity);
+				row.transform.SetParent (gameObject.transform);
+				GOs.Add (row);
+				row.GetComponent<MaterialPrefab> ().Reset (i);
 				objectsCount++;
 			}
 		}
