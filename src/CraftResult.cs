@@ -29,10 +29,10 @@ public class CraftResult : MonoBehaviour
     public Text SkillExp;
 
     /// <summary>
-    /// In mode 8 GearID is a material index; otherwise it is a storage row index, and the gear type
+    /// In mode 8 index is a material index; otherwise it is a storage row index, and the gear type
     /// id is read from column 0 of that row.
     /// </summary>
-    public void CreatNewDisplay(int GearID, int Buttonid)
+    public void CreatNewDisplay(int index, int Buttonid)
     {
         ButtonID = Buttonid;
         gameObject.transform.position = new Vector3(165.0f, -12.0f, 0);
@@ -41,19 +41,19 @@ public class CraftResult : MonoBehaviour
 
         if (DS.Mode == 8)
         {
-            StorageID = GearID;
+            StorageID = index;
             Display.GetComponent<SpriteOutline>().enabled = false;
             titleText.text = AF.MC.GetString(40);
-            Display.sprite = AF.item.GearList[GearID];
+            Display.sprite = AF.item.GearList[index];
 
             hand.text = AF.MC.GetString(40);
-            GearName.text = AF.Sys.Gear[GearID][1 + AF.LanguageSetting];
-            GearATK.text = AF.Sys.Gear[GearID][5 + AF.LanguageSetting];
+            GearName.text = AF.Sys.Gear[index][1 + AF.LanguageSetting];
+            GearATK.text = AF.Sys.Gear[index][5 + AF.LanguageSetting];
             GearMATK.gameObject.SetActive(false);
             Grow.transform.parent.gameObject.SetActive(false);
             Skill.transform.parent.gameObject.SetActive(false);
             Detail.gameObject.SetActive(false);
-            Price.text = AF.MC.GetString(43) + " " + AF.User.Material[GearID];
+            Price.text = AF.MC.GetString(43) + " " + AF.User.Material[index];
             Crafter.gameObject.SetActive(false);
 
             Button.text = AF.MC.GetString(42);
@@ -91,8 +91,8 @@ public class CraftResult : MonoBehaviour
             Crafter.gameObject.SetActive(true);
 
             titleText.text = AF.MC.GetString(59);
-            StorageID = GearID;
-            gearID = int.Parse(AF.User.Storage[GearID][0]);
+            StorageID = index;
+            gearID = int.Parse(AF.User.Storage[index][0]);
             Display.sprite = AF.item.GearList[gearID];
             // Ids at or above GearCode[7] get a blank hand label; below it, column 16 of the gear
             // table picks the one- or two-handed string, and other values leave the old text.
@@ -115,7 +115,7 @@ public class CraftResult : MonoBehaviour
             // The storage row is copied into a GearClass so the generated name and stats come from
             // the stored item rather than the base table.
             GearClass storedGear = new GearClass();
-            AF.UI_s.PutStorageToGear(GearID, ref storedGear);
+            AF.UI_s.PutStorageToGear(index, ref storedGear);
             GearName.text = AF.fomula.GearNameGenerater(storedGear);
 
             // Shields cover two id ranges, the GearCode[10] to GearCode[11] band and 801 to 849;
@@ -207,7 +207,7 @@ public class CraftResult : MonoBehaviour
             Detail.text = AF.Sys.Gear[gearID][5 + AF.LanguageSetting];
             // Column 9 of the storage row is the sale price, the same value the sell methods pay
             // out.
-            Price.text = AF.MC.GetString(16) + int.Parse(AF.User.Storage[GearID][9]);
+            Price.text = AF.MC.GetString(16) + int.Parse(AF.User.Storage[index][9]);
 
             Crafter.text = AF.MC.GetString(17) + " " + AF.User.Stuff[storedGear.crafter][0];
 
