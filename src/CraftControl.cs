@@ -501,20 +501,20 @@ public class CraftControl : MonoBehaviour
         }
 
         SetWorkingAnimate(false);
-        int EXP = 0;
+        int expGearID = 0;
         if (ItemCode == 3)
         {
             gear = new GearClass();
-            int ID2 = int.Parse(AF.User.CraftList[0][ItemCode * 4 + ItemID]);
-            AF.UI_s.PutTempInGear(ref gear, ID2);
-            EXP = int.Parse(AF.User.Temp[ID2][10]);
+            int tempIndex = int.Parse(AF.User.CraftList[0][ItemCode * 4 + ItemID]);
+            AF.UI_s.PutTempInGear(ref gear, tempIndex);
+            expGearID = int.Parse(AF.User.Temp[tempIndex][10]);
             // Temp column 10 holds 1000 plus an enchantment number; every six above 6 adds a
             // prefix level, e.g. 1014 gives magic 14, reduced to 2 with prefix 3.
-            gear.magic = EXP - 1000;
+            gear.magic = expGearID - 1000;
             int prefix = 1;
             // The Temp row is deleted after copying into gear, so this result is either stored or
             // put back to Temp below, never kept in both.
-            AF.UI_s.deleteGearInTemp(ID2);
+            AF.UI_s.deleteGearInTemp(tempIndex);
             while (gear.magic > 6)
             {
                 gear.magic -= 6;
@@ -531,14 +531,14 @@ public class CraftControl : MonoBehaviour
             gear.crafter = StuffID;
             AF.fomula.GearNameSetter(ref gear);
             AF.fomula.PriceCalculate(ref gear);
-            string s = AF.fomula.GearNameGenerater(gear);
-            AF.MC.RenewInfoColor(AF.User.Stuff[StuffID][0] + AF.MC.GetString(87) + s + "!", AF.MagicColor[gear.magic - 1] / 255f);
-            int OriginalStorage = AF.User.storage;
-            int StorageNumber = AF.User.Storage.Count;
+            string gearName = AF.fomula.GearNameGenerater(gear);
+            AF.MC.RenewInfoColor(AF.User.Stuff[StuffID][0] + AF.MC.GetString(87) + gearName + "!", AF.MagicColor[gear.magic - 1] / 255f);
+            int storageLimit = AF.User.storage;
+            int storageUsed = AF.User.Storage.Count;
             // storage is the capacity and Storage.Count the used slots; when full the gear is held
             // in Temp and the queue is not advanced, which stalls this station until
             // TryPutTempInStorage finds room.
-            if (OriginalStorage > StorageNumber)    //有地方存
+            if (storageLimit > storageUsed)    //有地方存
             {
                 AF.UI_s.PutGearInStorage(gear);
                 CreateItemPlus(gear.gearID, 1, gear.magic, false);
@@ -558,17 +558,17 @@ public class CraftControl : MonoBehaviour
             {
                 if (GearID <= AF.GearCode[12]) //fish+ stone
                 {
-                    EXP = GearID;
+                    expGearID = GearID;
                     int GearNumber = 0;
-                    int Mnumber = 0;
-                    AF.fomula.MaterialQuantityCalculate(StuffID, int.Parse(AF.User.ShopItem[ItemID][ItemCode]) - 1, Luk, ref GearNumber, ref Mnumber, this);
+                    int byProductNumber = 0;
+                    AF.fomula.MaterialQuantityCalculate(StuffID, int.Parse(AF.User.ShopItem[ItemID][ItemCode]) - 1, Luk, ref GearNumber, ref byProductNumber, this);
                     if (StuffID == 9) // renB fish
                     {
                         if (GearID >= 726 && GearID <= 736)
                         {
-                            int random34 = Random.Range(0, 100);
+                            int roll = Random.Range(0, 100);
                             // Range(0,100) gives 0..99, so "<= 66" passes 67 times in 100.
-                            if (random34 <= 66)
+                            if (roll <= 66)
                             {
                                 GearNumber += 1;
                             }
@@ -576,22 +576,22 @@ public class CraftControl : MonoBehaviour
                     }
                     else if (StuffID == 51 && GearID >= 201 && GearID <= 212) //renE, v2: 30% to get 1 more
                     {
-                        int random43 = Random.Range(0, 100);
+                        int roll = Random.Range(0, 100);
                         // "<= 30" passes 31 times in 100.
-                        if (random43 <= 30)
+                        if (roll <= 30)
                         {
                             GearNumber += 1;
                         }
                     }
                     AF.User.Material[GearID] += GearNumber;
                     CreateItemPlus(GearID, GearNumber, 0, false);
-                    // Gear column 11 names the by-product material that Mnumber is added to.
-                    int idd = int.Parse(AF.Sys.Gear[GearID][11]);
-                    AF.User.Material[idd] += Mnumber;
-                    if (Mnumber > 0)
+                    // Gear column 11 names the by-product material that byProductNumber is added to.
+                    int byProductID = int.Parse(AF.Sys.Gear[GearID][11]);
+                    AF.User.Material[byProductID] += byProductNumber;
+                    if (byProductNumber > 0)
                     {
-                        StartCoroutine(CreateItemPlusDelay(idd, Mnumber, 0, true));
-                        AF.MC.RenewInfo(AF.User.Stuff[StuffID][0] + AF.MC.GetString(86) + GearNumber.ToString() + AF.MC.GetString(88) + AF.Sys.Gear[GearID][1 + AF.LanguageSetting] + AF.MC.GetString(89) + Mnumber.ToString() + AF.MC.GetString(88) + AF.Sys.Gear[idd][1 + AF.LanguageSetting] + "!");
+                        StartCoroutine(CreateItemPlusDelay(byProductID, byProductNumber, 0, true));
+                        AF.MC.RenewInfo(AF.User.Stuff[StuffID][0] + AF.MC.GetString(86) + GearNumber.ToString() + AF.MC.GetString(88) + AF.Sys.Gear[GearID][1 + AF.LanguageSetting] + AF.MC.GetString(89) + byProductNumber.ToString() + AF.MC.GetString(88) + AF.Sys.Gear[byProductID][1 + AF.LanguageSetting] + "!");
                     }
                     else
                     {
@@ -607,13 +607,12 @@ public class CraftControl : MonoBehaviour
                     // station that has auto production.
                     if (AF.User.CraftList[10][12] == 1.ToString())//busy day开启
                     {
-                        GameObject[] stuffs = GameObject.FindGameObjectsWithTag("CraftItem");
-                        // This loop variable hides the stuff field inside the loop.
-                        foreach (GameObject stuff in stuffs)//所有的铁砧和休息室
+                        GameObject[] craftItems = GameObject.FindGameObjectsWithTag("CraftItem");
+                        foreach (GameObject craftItem in craftItems)//所有的铁砧和休息室
                         {
-                            if (!stuff.GetComponent<CraftControl>().crafting && stuff.GetComponent<CraftControl>().Auto >= 0)
+                            if (!craftItem.GetComponent<CraftControl>().crafting && craftItem.GetComponent<CraftControl>().Auto >= 0)
                             {
-                                stuff.GetComponent<CraftControl>().StartWorking();
+                                craftItem.GetComponent<CraftControl>().StartWorking();
                             }
                         }
                     }
@@ -625,7 +624,7 @@ public class CraftControl : MonoBehaviour
             gear = new GearClass();
             gear.gearID = GearID;//武器和防具必用
             CheckGearAchievement(gear.gearID); //第一個生產成爲成就！零記錄！
-            EXP = GearID;
+            expGearID = GearID;
             //属性装备
             if ((GearID < AF.GearCode[11] && GearID >= AF.GearCode[10]) || (GearID >= 801 && GearID < 850))
             {
@@ -638,11 +637,11 @@ public class CraftControl : MonoBehaviour
             gear.crafter = StuffID;
             AF.fomula.GearNameSetter(ref gear);
             AF.fomula.PriceCalculate(ref gear);
-            string s1 = AF.fomula.GearNameGenerater(gear);
-            AF.MC.RenewInfo(AF.User.Stuff[StuffID][0] + AF.MC.GetString(86) + s1 + "!");
-            int OriginalStorage1 = AF.User.storage;
-            int StorageNumber1 = AF.User.Storage.Count;
-            if (OriginalStorage1 > StorageNumber1)    //有地方存
+            string gearName = AF.fomula.GearNameGenerater(gear);
+            AF.MC.RenewInfo(AF.User.Stuff[StuffID][0] + AF.MC.GetString(86) + gearName + "!");
+            int storageLimit = AF.User.storage;
+            int storageUsed = AF.User.Storage.Count;
+            if (storageLimit > storageUsed)    //有地方存
             {
                 AF.UI_s.PutGearInStorage(gear);
                 CreateItemPlus(gear.gearID, 1, 0, false);
@@ -664,7 +663,7 @@ public class CraftControl : MonoBehaviour
     TheEnd:
         GameObject audio = Instantiate(AF.item.AudioShop[0], LP.transform.position, Quaternion.identity) as GameObject; //就音效不一样
         AF.MC.PlayAudio(audio.GetComponent<AudioSource>());
-        GetEXP(CalculateEXP(EXP), false);
+        GetEXP(CalculateEXP(expGearID), false);
     }
 
     public void CrafteUIDisplay()
@@ -711,9 +710,9 @@ public class CraftControl : MonoBehaviour
         }
         if (AF.UI_s.CheckGearInTemp(ItemID, ItemCode))//有temp
         {
-            int OriginalStorage1 = AF.User.storage;
-            int StorageNumber1 = AF.User.Storage.Count;
-            if (OriginalStorage1 > StorageNumber1)    //有地方存
+            int storageLimit = AF.User.storage;
+            int storageUsed = AF.User.Storage.Count;
+            if (storageLimit > storageUsed)    //有地方存
             {
                 AF.UI_s.PutTempInStorage(ItemID, ItemCode);
                 Reorder_CraftList();
@@ -741,18 +740,18 @@ public class CraftControl : MonoBehaviour
     /// </summary>
     private void CreateItemPlus(int GEARID,int number,int magic,bool special)
     {
-        GameObject gear = Instantiate(AF.UI_s.ItemPlusPrefab, Base.transform.position, Quaternion.identity) as GameObject;
-        gear.transform.SetParent(AF.UI_s.transform);
-        gear.GetComponentInChildren<SpriteRenderer>().sprite = AF.item.GearList[GEARID];
-        gear.GetComponentInChildren<Text>().text = "+ " + number.ToString();
+        GameObject itemPlus = Instantiate(AF.UI_s.ItemPlusPrefab, Base.transform.position, Quaternion.identity) as GameObject;
+        itemPlus.transform.SetParent(AF.UI_s.transform);
+        itemPlus.GetComponentInChildren<SpriteRenderer>().sprite = AF.item.GearList[GEARID];
+        itemPlus.GetComponentInChildren<Text>().text = "+ " + number.ToString();
         if (magic > 0) 
         {
-            gear.GetComponentInChildren<SpriteOutline>().enabled = true;
-            gear.GetComponentInChildren<SpriteOutline>().color = AF.MagicColor[magic-1] / 255f;
+            itemPlus.GetComponentInChildren<SpriteOutline>().enabled = true;
+            itemPlus.GetComponentInChildren<SpriteOutline>().color = AF.MagicColor[magic-1] / 255f;
         }
         if(special)
         {
-            gear.GetComponentInChildren<Text>().color = Color.green;
+            itemPlus.GetComponentInChildren<Text>().color = Color.green;
         }
     }
 
@@ -778,8 +777,7 @@ public class CraftControl : MonoBehaviour
             default: outcome = 9; break;
         }
         outcome *= int.Parse(AF.Sys.Gear[gearID][15]) / 5;
-        List<int> stuffSkList = new List<int>();
-        stuffSkList = AF.StuffDB.StuffSkills(StuffID);
+        List<int> stuffSkList = AF.StuffDB.StuffSkills(StuffID);
         // Skills 519, 520 and 521 stack and truncate after each step: 100 with all three gives
         // 110, 132, 171.
         if (stuffSkList.Contains(519))
@@ -806,8 +804,7 @@ public class CraftControl : MonoBehaviour
         // Shared experience is not shared again, so handing it to other crafters cannot loop.
         if (!Shared)
         {
-            List<int> stuffSkList = new List<int>();
-            stuffSkList = AF.StuffDB.StuffSkills(StuffID);
+            List<int> stuffSkList = AF.StuffDB.StuffSkills(StuffID);
             if (stuffSkList.Contains(525) || stuffSkList.Contains(526) || stuffSkList.Contains(527))
             {
                 AF.MC.ShareCraftEXP(this, exp, stuffSkList);

@@ -29,10 +29,10 @@ public class CraftResult : MonoBehaviour
     public Text SkillExp;
 
     /// <summary>
-    /// In mode 8 GearID is a material index; otherwise it is a storage row index, and the gear type
+    /// In mode 8 index is a material index; otherwise it is a storage row index, and the gear type
     /// id is read from column 0 of that row.
     /// </summary>
-    public void CreatNewDisplay(int GearID, int Buttonid)
+    public void CreatNewDisplay(int index, int Buttonid)
     {
         ButtonID = Buttonid;
         gameObject.transform.position = new Vector3(165.0f, -12.0f, 0);
@@ -41,19 +41,19 @@ public class CraftResult : MonoBehaviour
 
         if (DS.Mode == 8)
         {
-            StorageID = GearID;
+            StorageID = index;
             Display.GetComponent<SpriteOutline>().enabled = false;
             titleText.text = AF.MC.GetString(40);
-            Display.sprite = AF.item.GearList[GearID];
+            Display.sprite = AF.item.GearList[index];
 
             hand.text = AF.MC.GetString(40);
-            GearName.text = AF.Sys.Gear[GearID][1 + AF.LanguageSetting];
-            GearATK.text = AF.Sys.Gear[GearID][5 + AF.LanguageSetting];
+            GearName.text = AF.Sys.Gear[index][1 + AF.LanguageSetting];
+            GearATK.text = AF.Sys.Gear[index][5 + AF.LanguageSetting];
             GearMATK.gameObject.SetActive(false);
             Grow.transform.parent.gameObject.SetActive(false);
             Skill.transform.parent.gameObject.SetActive(false);
             Detail.gameObject.SetActive(false);
-            Price.text = AF.MC.GetString(43) + " " + AF.User.Material[GearID];
+            Price.text = AF.MC.GetString(43) + " " + AF.User.Material[index];
             Crafter.gameObject.SetActive(false);
 
             Button.text = AF.MC.GetString(42);
@@ -91,8 +91,8 @@ public class CraftResult : MonoBehaviour
             Crafter.gameObject.SetActive(true);
 
             titleText.text = AF.MC.GetString(59);
-            StorageID = GearID;
-            gearID = int.Parse(AF.User.Storage[GearID][0]);
+            StorageID = index;
+            gearID = int.Parse(AF.User.Storage[index][0]);
             Display.sprite = AF.item.GearList[gearID];
             // Ids at or above GearCode[7] get a blank hand label; below it, column 16 of the gear
             // table picks the one- or two-handed string, and other values leave the old text.
@@ -114,9 +114,9 @@ public class CraftResult : MonoBehaviour
             }
             // The storage row is copied into a GearClass so the generated name and stats come from
             // the stored item rather than the base table.
-            GearClass stuff = new GearClass();
-            AF.UI_s.PutStorageToGear(GearID, ref stuff);
-            GearName.text = AF.fomula.GearNameGenerater(stuff);
+            GearClass storedGear = new GearClass();
+            AF.UI_s.PutStorageToGear(index, ref storedGear);
+            GearName.text = AF.fomula.GearNameGenerater(storedGear);
 
             // Shields cover two id ranges, the GearCode[10] to GearCode[11] band and 801 to 849;
             // both use the same shield text.
@@ -124,20 +124,20 @@ public class CraftResult : MonoBehaviour
             {
                 // For shields ATKmin offsets the string index from 314, so it works as a kind
                 // selector, and ATKmax is the bonus value.
-                GearATK.text = AF.MC.GetString(314 + stuff.ATKmin) + " + " + stuff.ATKmax;
+                GearATK.text = AF.MC.GetString(314 + storedGear.ATKmin) + " + " + storedGear.ATKmax;
             }
             else if (gearID >= AF.GearCode[7])//杖
             {
-                GearATK.text = AF.MC.GetString(323) + " " + stuff.ATKmin + "-" + stuff.ATKmax;
+                GearATK.text = AF.MC.GetString(323) + " " + storedGear.ATKmin + "-" + storedGear.ATKmax;
             }
             else
             {
-                GearATK.text = AF.MC.GetString(324) + " " + stuff.ATKmin + "-" + stuff.ATKmax;
+                GearATK.text = AF.MC.GetString(324) + " " + storedGear.ATKmin + "-" + storedGear.ATKmax;
             }
 
             // Magic 0 means no enchantment, so the outline is turned off; other values index
             // MagicColor from 1, so magic 1 reads MagicColor[0].
-            switch (stuff.magic)
+            switch (storedGear.magic)
             {
                 case 0:
                     GearMATK.text = " ";
@@ -149,67 +149,67 @@ public class CraftResult : MonoBehaviour
                         // For shields mATK_min selects the format: 0 and 1 use string 324, 2 and 3
                         // use 323, and the odd cases add a percent sign. Other values leave the
                         // old text.
-                        switch (stuff.mATK_min)
+                        switch (storedGear.mATK_min)
                         {
                             case 0:
-                                GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], stuff.magic + 4) + " " + AF.MC.GetString(324) + " " + stuff.mATK_max;
+                                GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], storedGear.magic + 4) + " " + AF.MC.GetString(324) + " " + storedGear.mATK_max;
                                 break;
                             case 1:
-                                GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], stuff.magic + 4) + " " + AF.MC.GetString(324) + " " + stuff.mATK_max + "%";
+                                GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], storedGear.magic + 4) + " " + AF.MC.GetString(324) + " " + storedGear.mATK_max + "%";
                                 break;
                             case 2:
-                                GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], stuff.magic + 4) + " " + AF.MC.GetString(323) + " " + stuff.mATK_max;
+                                GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], storedGear.magic + 4) + " " + AF.MC.GetString(323) + " " + storedGear.mATK_max;
                                 break;
                             case 3:
-                                GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], stuff.magic + 4) + " " + AF.MC.GetString(323) + " " + stuff.mATK_max + "%";
+                                GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], storedGear.magic + 4) + " " + AF.MC.GetString(323) + " " + storedGear.mATK_max + "%";
                                 break;
                         }
                     }
                     else if (gearID >= AF.GearCode[7])//杖
                     {
-                        GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], stuff.magic + 4) + " " + AF.MC.GetString(323) + " " + stuff.mATK_min + "-" + stuff.mATK_max;
+                        GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], storedGear.magic + 4) + " " + AF.MC.GetString(323) + " " + storedGear.mATK_min + "-" + storedGear.mATK_max;
                     }
                     else
                     {
-                        GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], stuff.magic + 4) + " " + AF.MC.GetString(324) + " " + stuff.mATK_min + "-" + stuff.mATK_max;
+                        GearMATK.text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], storedGear.magic + 4) + " " + AF.MC.GetString(324) + " " + storedGear.mATK_min + "-" + storedGear.mATK_max;
                     }
                     // MagicColor holds 0 to 255 channel values; dividing by 255 maps them to
                     // Unity's 0 to 1 range.
-                    GearMATK.color = AF.MagicColor[stuff.magic - 1] / 255;
+                    GearMATK.color = AF.MagicColor[storedGear.magic - 1] / 255;
 
                     Display.GetComponent<SpriteOutline>().enabled = true;
-                    Display.GetComponent<SpriteOutline>().color = AF.MagicColor[stuff.magic - 1] / 255;
+                    Display.GetComponent<SpriteOutline>().color = AF.MagicColor[storedGear.magic - 1] / 255;
                     break;
             }
 
             Grow.text = AF.MC.GetString(314 + int.Parse(AF.Sys.Gear[gearID][12])) + " " + AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], 11) + " lv" + AF.Sys.Gear[gearID][11];
 
-            // t stays 0 unless the skill id falls inside one of the four SkillCode bands,
+            // categoryStringID stays 0 unless the skill id falls inside one of the four SkillCode bands,
             // [SkillCode[i], SkillCode[i+1]); then 12+i picks the category label. Skills outside
             // every band get string 346.
             skillID = int.Parse(AF.Sys.Gear[gearID][13]);
-            int t = 0;
+            int categoryStringID = 0;
             for (int i = 0; i < 4; i++)
             {
                 if (skillID >= AF.SkillCode[i] && skillID < AF.SkillCode[i + 1])
                 {
-                    t = 12 + i;
+                    categoryStringID = 12 + i;
                 }
             }
-            if (t == 0)
+            if (categoryStringID == 0)
             {
-                t = 346;
+                categoryStringID = 346;
             }
 
-            Skill.text = AF.MC.GetString(t)
+            Skill.text = AF.MC.GetString(categoryStringID)
                 + "\n" + AF.Sys.ReadString("Skill", ("name" + AF.Lang[AF.LanguageSetting]), skillID);
             SkillSprite.sprite = AF.item.Skills[skillID];
             Detail.text = AF.Sys.Gear[gearID][5 + AF.LanguageSetting];
             // Column 9 of the storage row is the sale price, the same value the sell methods pay
             // out.
-            Price.text = AF.MC.GetString(16) + int.Parse(AF.User.Storage[GearID][9]);
+            Price.text = AF.MC.GetString(16) + int.Parse(AF.User.Storage[index][9]);
 
-            Crafter.text = AF.MC.GetString(17) + " " + AF.User.Stuff[stuff.crafter][0];
+            Crafter.text = AF.MC.GetString(17) + " " + AF.User.Stuff[storedGear.crafter][0];
 
             if (DS.Mode == 0)
             {
@@ -407,12 +407,12 @@ public class CraftResult : MonoBehaviour
         }
         else
         {
-            int searchitPlease = ID - 1;
-            if (searchitPlease <= 0)
+            int reopenIndex = ID - 1;
+            if (reopenIndex <= 0)
             {
-                searchitPlease = 0;
+                reopenIndex = 0;
             }
-            AF.UI_s.Storage.GetComponentInChildren<DisplayStorage>().ResetStorage(searchitPlease);
+            AF.UI_s.Storage.GetComponentInChildren<DisplayStorage>().ResetStorage(reopenIndex);
 
         }
         
@@ -479,12 +479,12 @@ public class CraftResult : MonoBehaviour
     /// </summary>
     public void Close()
     {
-        GameObject[] NPCs = GameObject.FindGameObjectsWithTag("Chest");
-        foreach (GameObject NPC in NPCs)
+        GameObject[] chests = GameObject.FindGameObjectsWithTag("Chest");
+        foreach (GameObject chest in chests)
         {
-            if (NPC.GetComponent<ChestOnclick>().Opend)
+            if (chest.GetComponent<ChestOnclick>().Opend)
             {
-                NPC.GetComponent<ChestOnclick>().Close();
+                chest.GetComponent<ChestOnclick>().Close();
             }
         }
         transform.parent.FindChild("Background").GetComponent<Image>().color = new Color(1, 1, 1, 0);

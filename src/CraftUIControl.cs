@@ -266,14 +266,14 @@ public class CraftUIControl : MonoBehaviour
             SetAllSubFramDisable();
             AF.UI_s.Craft_stuff.SetActive(true);
             CraftStuff.sprite = AF.item.Character[CC.StuffID];
-            List<string> a = AF.User.Stuff[CC.StuffID];
-            StuffName.text = a[0];
+            List<string> stuffRow = AF.User.Stuff[CC.StuffID];
+            StuffName.text = stuffRow[0];
             for (int i = 0; i <= 4; i++)
             {
                 Attribute[i].gameObject.SetActive(true);
                 // The worker's five attributes are read from the fields at 3, 5, 7, 9 and 11 of
                 // its Stuff entry.
-                Attribute[i].text = AF.MC.GetString(315 + i) + " " + int.Parse(a[3 + i * 2]);
+                Attribute[i].text = AF.MC.GetString(315 + i) + " " + int.Parse(stuffRow[3 + i * 2]);
                 // Highlights the attribute that this shop item uses. ItemCode 1 to 3 uses
                 // attribute ItemCode - 1, and ItemCode 0 uses attribute 3. Other codes highlight
                 // nothing.
@@ -412,20 +412,20 @@ public class CraftUIControl : MonoBehaviour
             DisplayingGearID = gearID;
             // For magic, gearID is an index into Storage. Field 0 of that entry is the gear row,
             // and the other fields hold the rolled values shown below.
-            int Magic = int.Parse(AF.User.Storage[gearID][0]);
-            GearSprite.sprite = AF.item.GearList[Magic];
+            int storedGearID = int.Parse(AF.User.Storage[gearID][0]);
+            GearSprite.sprite = AF.item.GearList[storedGearID];
             GearInfo[2].transform.parent.gameObject.SetActive(true);
             GearInfo[3].transform.parent.gameObject.SetActive(true);
-            GearInfo[0].text = AF.Sys.ReadString("Nametitle", "ATK" + AF.Lang[AF.LanguageSetting], int.Parse(AF.User.Storage[gearID][1])) + AF.Sys.Gear[Magic][1 + AF.LanguageSetting];
+            GearInfo[0].text = AF.Sys.ReadString("Nametitle", "ATK" + AF.Lang[AF.LanguageSetting], int.Parse(AF.User.Storage[gearID][1])) + AF.Sys.Gear[storedGearID][1 + AF.LanguageSetting];
             //魔法傷害增幅
-            if ((Magic >= AF.GearCode[10]
-            && Magic < AF.GearCode[11])
-            || (Magic >= 801 && Magic < 850))
+            if ((storedGearID >= AF.GearCode[10]
+            && storedGearID < AF.GearCode[11])
+            || (storedGearID >= 801 && storedGearID < 850))
             {
                 GearInfo[1].text = AF.MC.GetString(int.Parse(AF.User.Storage[gearID][3]) + 314) + " + " + AF.User.Storage[gearID][4] + "\n" + AF.MC.GetString(91);
             }
             //增幅道具條件
-            else if (Magic >= AF.GearCode[7])
+            else if (storedGearID >= AF.GearCode[7])
             {
                 GearInfo[1].text = AF.MC.GetString(323) + " " + AF.User.Storage[gearID][3] + " - " + AF.User.Storage[gearID][4] + "\n" + AF.MC.GetString(343) + " " + AF.Sys.Gear[int.Parse(AF.User.Storage[gearID][0])][10];
             }
@@ -434,45 +434,45 @@ public class CraftUIControl : MonoBehaviour
             {
                 GearInfo[1].text = AF.MC.GetString(324) + " " + AF.User.Storage[gearID][3] + " - " + AF.User.Storage[gearID][4] + "\n" + AF.MC.GetString(342) + " " + AF.Sys.Gear[int.Parse(AF.User.Storage[gearID][0])][10];
             }
-            GearInfo[2].text = AF.MC.GetString(int.Parse(AF.Sys.Gear[Magic][12]) + 314) + " " + AF.MC.GetString(11) + " lv" + int.Parse(AF.Sys.Gear[Magic][11]); //特性
-            skillID = int.Parse(AF.Sys.Gear[Magic][13]);
-            int del = 0;
+            GearInfo[2].text = AF.MC.GetString(int.Parse(AF.Sys.Gear[storedGearID][12]) + 314) + " " + AF.MC.GetString(11) + " lv" + int.Parse(AF.Sys.Gear[storedGearID][11]); //特性
+            skillID = int.Parse(AF.Sys.Gear[storedGearID][13]);
+            int categoryStringID = 0;
             // Picks the language label by skill id range. Ids of 501 and up use entry 346, and
             // lower ids use entries 12 to 15 by SkillCode thresholds, highest threshold first.
             if (skillID >= 501)
             {
-                del = 346;
+                categoryStringID = 346;
             }
             else if (skillID >= AF.SkillCode[3])
             {
-                del = 15;
+                categoryStringID = 15;
             }
             else if (skillID >= AF.SkillCode[2])
             {
-                del = 14;
+                categoryStringID = 14;
             }
             else if (skillID >= AF.SkillCode[1])
             {
-                del = 13;
+                categoryStringID = 13;
             }
             else
             {
-                del = 12;
+                categoryStringID = 12;
             }
-            GearInfo[3].text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], del) + "\n" + AF.Sys.ReadString("Skill", "name" + AF.Lang[AF.LanguageSetting], skillID);
+            GearInfo[3].text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], categoryStringID) + "\n" + AF.Sys.ReadString("Skill", "name" + AF.Lang[AF.LanguageSetting], skillID);
             GearInfo[4].text = AF.MC.GetString(21) + " " + AF.fomula.CostCalculate(CC.StuffID, 0).ToString();
             //防具道具
-            if (Magic >= AF.GearCode[7])
+            if (storedGearID >= AF.GearCode[7])
             {
                 GearInfo[5].text = " "; //剩餘使用時間
             }
             else
             {
-                GearInfo[5].text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], 2 + int.Parse(AF.Sys.Gear[Magic][16]));
+                GearInfo[5].text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], 2 + int.Parse(AF.Sys.Gear[storedGearID][16]));
             }
             GearInfo[6].text = AF.MC.GetString(17) + " " + AF.User.Stuff[int.Parse(AF.User.Storage[gearID][8])][0];
             element.SetActive(true);
-            element.GetComponent<Element>().GearID = Magic;
+            element.GetComponent<Element>().GearID = storedGearID;
             element.GetComponent<Element>().DisplayElementAndMaterial(element.GetComponent<Element>().ElementCode);
             SkillImage.sprite = AF.item.Skills[skillID];
         }
@@ -523,28 +523,28 @@ public class CraftUIControl : MonoBehaviour
                 GearInfo[2].text = AF.MC.GetString(314 + int.Parse(AF.Sys.Gear[gearID][12])) + " " + AF.MC.GetString(11) + " lv" + int.Parse(AF.Sys.Gear[gearID][11]); //特性
                 skillID = int.Parse(AF.Sys.Gear[gearID][13]);
                 SkillImage.sprite = AF.item.Skills[skillID];
-                int del = 0;
+                int categoryStringID = 0;
                 if (skillID >= 501)
                 {
-                    del = 346;
+                    categoryStringID = 346;
                 }
                 else if (skillID >= AF.SkillCode[3])
                 {
-                    del = 15;
+                    categoryStringID = 15;
                 }
                 else if (skillID >= AF.SkillCode[2])
                 {
-                    del = 14;
+                    categoryStringID = 14;
                 }
                 else if (skillID >= AF.SkillCode[1])
                 {
-                    del = 13;
+                    categoryStringID = 13;
                 }
                 else
                 {
-                    del = 12;
+                    categoryStringID = 12;
                 }
-                GearInfo[3].text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], del) + "\n" + AF.Sys.ReadString("Skill", "name" + AF.Lang[AF.LanguageSetting], skillID);
+                GearInfo[3].text = AF.Sys.ReadString("Language", AF.Language[AF.LanguageSetting], categoryStringID) + "\n" + AF.Sys.ReadString("Skill", "name" + AF.Lang[AF.LanguageSetting], skillID);
                 GearInfo[4].text = AF.MC.GetString(21) + " " + AF.fomula.CostCalculate(CC.StuffID, gearID).ToString();
                 //防具道具
                 if (gearID >= AF.GearCode[7])
@@ -566,21 +566,21 @@ public class CraftUIControl : MonoBehaviour
         // A fresh array leaves unused material slots at 0. DisplayMaterialResource reads this
         // array by slot index.
         materialDisplayingID = new int[3];
-        List<string> a = AF.Sys.Gear[gearID];
-        List<int> b = new List<int>();
+        List<string> gearRow = AF.Sys.Gear[gearID];
+        List<int> materialIDs = new List<int>();
         // Material ids sit in columns 17, 19 and 21 of the gear row, and each needed amount is in
-        // the next column. Blank ids are skipped, so b has up to three entries.
+        // the next column. Blank ids are skipped, so materialIDs has up to three entries.
         for (int i = 17; i < 23; i += 2)
         {
-            if (!string.IsNullOrEmpty(a[i]))
+            if (!string.IsNullOrEmpty(gearRow[i]))
             {
-                b.Add(int.Parse(a[i]));
+                materialIDs.Add(int.Parse(gearRow[i]));
             }
         }
 
         for (int i = 0; i < 3; i++)
         {
-            if (i >= b.Count)
+            if (i >= materialIDs.Count)
             {
                 MaterialDis[i].transform.parent.gameObject.SetActive(false);
                 Material[i].text = null;
@@ -588,13 +588,13 @@ public class CraftUIControl : MonoBehaviour
             }
             else
             {
-                materialDisplayingID[i] = b[i];
+                materialDisplayingID[i] = materialIDs[i];
                 MaterialDis[i].transform.parent.gameObject.SetActive(true);
-                Material[i].text = AF.Sys.Gear[b[i]][1 + AF.LanguageSetting];
-                MaterialNeed[i].text = AF.User.Material[b[i]].ToString() + "/" + a[18 + i * 2];
+                Material[i].text = AF.Sys.Gear[materialIDs[i]][1 + AF.LanguageSetting];
+                MaterialNeed[i].text = AF.User.Material[materialIDs[i]].ToString() + "/" + gearRow[18 + i * 2];
                 // Material lines turn grey when the owned amount is below the amount needed.
                 // Example: owning 2 of a material that needs 5 shows "2/5" in grey.
-                if (AF.User.Material[b[i]] < int.Parse(a[18 + i * 2]))
+                if (AF.User.Material[materialIDs[i]] < int.Parse(gearRow[18 + i * 2]))
                 {
                     Material[i].color = Color.gray;
                     MaterialNeed[i].color = Color.gray;
@@ -604,11 +604,11 @@ public class CraftUIControl : MonoBehaviour
                     Material[i].color = Color.white;
                     MaterialNeed[i].color = Color.white;
                 }
-                MaterialDis[i].sprite = AF.item.GearList[b[i]];
+                MaterialDis[i].sprite = AF.item.GearList[materialIDs[i]];
             }
         }
     }
-    public void ResetGearTab(int a, int GearCode)
+    public void ResetGearTab(int order, int GearCode)
     {
         DisplayingGearCode = GearCode;
         for (int i = 0; i <= 8; i++)
@@ -622,7 +622,7 @@ public class CraftUIControl : MonoBehaviour
             catch { }
         }
         // The selected tab is the only one that cannot be pressed, which marks it as current.
-        CraftTab[a].GetComponent<Button>().interactable = false;
+        CraftTab[order].GetComponent<Button>().interactable = false;
         AvailableGearDisplay.Display(GearCode);
     }
     public void SetAllSubFramDisable()
@@ -649,8 +649,8 @@ public class CraftUIControl : MonoBehaviour
         {
             // craftnumber picks the queue row to fill. If that row is already taken, the call does
             // nothing and shows no message.
-            int a = AF.User.craftnumber;         
-            if (AF.User.CraftList[a][ItemCode * 4 + ItemID] != 0.ToString())
+            int lastRow = AF.User.craftnumber;         
+            if (AF.User.CraftList[lastRow][ItemCode * 4 + ItemID] != 0.ToString())
             {
                 return;
             }
@@ -759,9 +759,9 @@ public class CraftUIControl : MonoBehaviour
                 // pair is skipped.
                 try
                 {
-                    int get = int.Parse(AF.Sys.Gear[int.Parse(AF.User.Temp[gearID][10])][17 + i * 2]);
+                    int materialID = int.Parse(AF.Sys.Gear[int.Parse(AF.User.Temp[gearID][10])][17 + i * 2]);
                     int amount = int.Parse(AF.Sys.Gear[int.Parse(AF.User.Temp[gearID][10])][18 + i * 2]);
-                    AF.User.Material[get] += amount;
+                    AF.User.Material[materialID] += amount;
                 }
                 catch
                 {
@@ -779,9 +779,9 @@ public class CraftUIControl : MonoBehaviour
             {
                 try
                 {
-                    int get = int.Parse(AF.Sys.Gear[gearID][17 + i * 2]);
+                    int materialID = int.Parse(AF.Sys.Gear[gearID][17 + i * 2]);
                     int amount = int.Parse(AF.Sys.Gear[gearID][18 + i * 2]);
-                    AF.User.Material[get] += amount;
+                    AF.User.Material[materialID] += amount;
                 }
                 catch
                 {
@@ -880,22 +880,22 @@ public class CraftUIControl : MonoBehaviour
             {
                 if (int.Parse(AF.User.Advanture[AdvID(AdvCode, choice)][15 + i]) > 0)
                 {
-                    int j = AF.Sys.ReadInt("Advanture", "e" + i.ToString(), AdvID(AdvCode, choice));
+                    int enemyID = AF.Sys.ReadInt("Advanture", "e" + i.ToString(), AdvID(AdvCode, choice));
                     // Ids above 200 and above 100 are offset by 200 and by 100 to find the sprite.
                     // 178 is excluded from the 100 offset.
-                    if (j > 200)//BOSS
+                    if (enemyID > 200)//BOSS
                     {
-                        Advanture_enemy[i].sprite = AF.item.Enemys[j - 200];
+                        Advanture_enemy[i].sprite = AF.item.Enemys[enemyID - 200];
                     }
-                    else if (j > 100 && j != 178)//Elite
+                    else if (enemyID > 100 && enemyID != 178)//Elite
                     {
-                        Advanture_enemy[i].sprite = AF.item.Enemys[j - 100];
+                        Advanture_enemy[i].sprite = AF.item.Enemys[enemyID - 100];
                     }
                     else
                     {
-                        Advanture_enemy[i].sprite = AF.item.Enemys[j]; //Weak
+                        Advanture_enemy[i].sprite = AF.item.Enemys[enemyID]; //Weak
                     }
-                    Advanture_enemy[i].transform.parent.GetComponent<ID>().MyID = j;
+                    Advanture_enemy[i].transform.parent.GetComponent<ID>().MyID = enemyID;
                 }
                 else
                 {
@@ -907,24 +907,24 @@ public class CraftUIControl : MonoBehaviour
             {
                 if (int.Parse(AF.User.Advanture[AdvID(AdvCode, choice)][20 + i - 5]) > 0)
                 {
-                    int j = AF.Sys.ReadInt("Advanture", "boss" + (i - 5).ToString(), AdvID(AdvCode, choice));
-                    if (j > 200)//BOSS
+                    int enemyID = AF.Sys.ReadInt("Advanture", "boss" + (i - 5).ToString(), AdvID(AdvCode, choice));
+                    if (enemyID > 200)//BOSS
                     {
-                        Advanture_enemy[i].sprite = AF.item.Enemys[j - 200];
+                        Advanture_enemy[i].sprite = AF.item.Enemys[enemyID - 200];
                     }
-                    else if (j > 100 && j != 178)//Elite
+                    else if (enemyID > 100 && enemyID != 178)//Elite
                     {
-                        Advanture_enemy[i].sprite = AF.item.Enemys[j - 100];
+                        Advanture_enemy[i].sprite = AF.item.Enemys[enemyID - 100];
                     }
-                    else if (j == 178)
+                    else if (enemyID == 178)
                     {
                         Advanture_enemy[i].sprite = AF.item.Enemys[79];
                     }
                     else
                     {
-                        Advanture_enemy[i].sprite = AF.item.Enemys[j]; //Weak
+                        Advanture_enemy[i].sprite = AF.item.Enemys[enemyID]; //Weak
                     }
-                    Advanture_enemy[i].transform.parent.GetComponent<ID>().MyID = j;
+                    Advanture_enemy[i].transform.parent.GetComponent<ID>().MyID = enemyID;
                 }
                 else
                 {
@@ -942,9 +942,9 @@ public class CraftUIControl : MonoBehaviour
             // slots show as unknown.
             if (int.Parse(AF.User.Advanture[AdvID(AdvCode, choice)][1 + i]) > 0)
             {
-                int jj = AF.Sys.ReadInt("Advanture", "m" + i.ToString(), AdvID(AdvCode, choice));
-                Advanture_material[i].sprite = AF.item.GearList[jj];
-                Advanture_material[i].transform.parent.GetComponent<ID>().MyID = jj;
+                int materialID = AF.Sys.ReadInt("Advanture", "m" + i.ToString(), AdvID(AdvCode, choice));
+                Advanture_material[i].sprite = AF.item.GearList[materialID];
+                Advanture_material[i].transform.parent.GetComponent<ID>().MyID = materialID;
             }
             else
             {
@@ -1009,11 +1009,11 @@ public class CraftUIControl : MonoBehaviour
         {
             if (AF.User.ShopItem[ItemID][12] != 0.ToString())
             {
-                int jj = int.Parse(AF.User.ShopItem[ItemID][12]);
-                if (AF.User.Material[jj] > 0)
+                int assistID = int.Parse(AF.User.ShopItem[ItemID][12]);
+                if (AF.User.Material[assistID] > 0)
                 {
-                    AF.User.Material[jj] -= 1;
-                    AF.User.ShopItem[ItemID][11] = jj.ToString();
+                    AF.User.Material[assistID] -= 1;
+                    AF.User.ShopItem[ItemID][11] = assistID.ToString();
                     Advanture_display[8].sprite = AF.item.GearList[int.Parse(AF.User.ShopItem[ItemID][11])];
                     Advanture_text[5].text = AF.Sys.Gear[int.Parse(AF.User.ShopItem[ItemID][11])][1 + AF.LanguageSetting];
 
@@ -1044,13 +1044,13 @@ public class CraftUIControl : MonoBehaviour
         // names the same item, so it is not re-equipped automatically.
         if (AF.User.ShopItem[ItemID][11] != 0.ToString())
         {
-            int jj = int.Parse(AF.User.ShopItem[ItemID][11]);
-            AF.User.Material[jj] += 1;
+            int assistID = int.Parse(AF.User.ShopItem[ItemID][11]);
+            AF.User.Material[assistID] += 1;
             AF.User.ShopItem[ItemID][11] = 0.ToString();
             if (AF.User.ShopItem[ItemID][12] != 0.ToString())
             {
-                int i = int.Parse(AF.User.ShopItem[ItemID][12]);
-                if (i == jj)
+                int reuseID = int.Parse(AF.User.ShopItem[ItemID][12]);
+                if (reuseID == assistID)
                 {
                     AF.User.ShopItem[ItemID][12] = 0.ToString();
                 }
@@ -1168,14 +1168,13 @@ public class CraftUIControl : MonoBehaviour
     public void DisplayMaterialResource(int ID)
     {
         // ID is a material slot 0 to 2. A slot with no material holds 0.
-        int ItemID = materialDisplayingID[ID];
+        int materialID = materialDisplayingID[ID];
         List<int> a = new List<int>();
         // Collects, without duplicates, every adventure row whose material columns m0 to m13 list
         // this item.
         for (int i = 0; i <= 13; i++)
         {
-            List<int> b = new List<int>();
-            b = AF.Sys.ReadID("Advanture", "m" + i.ToString(), ItemID);
+            List<int> b = AF.Sys.ReadID("Advanture", "m" + i.ToString(), materialID);
             if (b != null)
             {
                 foreach (int j in b)
@@ -1220,8 +1219,7 @@ public class CraftUIControl : MonoBehaviour
         a = new List<int>();
         for (int k = 0; k <= 2; k++)
         {
-            List<int> b = new List<int>();
-            b = AF.Sys.ReadID("enemy", "item" + k.ToString(), ItemID);
+            List<int> b = AF.Sys.ReadID("enemy", "item" + k.ToString(), materialID);
             if (b != null)
             {
                 foreach (int j in b)
@@ -1269,9 +1267,9 @@ public class CraftUIControl : MonoBehaviour
         // Gear field 0, when present, names the shop item that crafts this material. Values 0, 1
         // and 2 use gear rows 1101, 1105 and 1109, and then Unity rich-text colour tags mark
         // whether crafting it is unlocked.
-        if (!string.IsNullOrEmpty(AF.Sys.Gear[ItemID][0]))
+        if (!string.IsNullOrEmpty(AF.Sys.Gear[materialID][0]))
         {
-            int k = int.Parse(AF.Sys.Gear[ItemID][0]);
+            int k = int.Parse(AF.Sys.Gear[materialID][0]);
             if (s != null)
             {
                 s += "\n";
@@ -1288,7 +1286,7 @@ public class CraftUIControl : MonoBehaviour
                     s += AF.Sys.Gear[1109][1 + AF.LanguageSetting];
                     break;
             }
-            if (!AF.User.CraftAvailable[ItemID])
+            if (!AF.User.CraftAvailable[materialID])
             {
                 s = s + " <color=#a52a2aff>" + AF.MC.GetString(356) + "</color>";
             }
