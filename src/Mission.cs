@@ -719,8 +719,7 @@ public class Mission : MonoBehaviour
                 // twice.
                 for (int A = 0; A <= 4; A++)
                 {
-                    List<int> Areas = new List<int>();
-                    Areas = AF.Sys.ReadID("Advanture", "e" + A.ToString(), ItemID);
+                    List<int> Areas = AF.Sys.ReadID("Advanture", "e" + A.ToString(), ItemID);
                     if (Areas != null)
                     {
                         foreach (int i in Areas)
@@ -731,8 +730,7 @@ public class Mission : MonoBehaviour
                 }
                 for (int A = 0; A <= 1; A++)
                 {
-                    List<int> Areas = new List<int>();
-                    Areas = AF.Sys.ReadID("Advanture", "boss" + A.ToString(), ItemID);
+                    List<int> Areas = AF.Sys.ReadID("Advanture", "boss" + A.ToString(), ItemID);
                     if (Areas != null)
                     {
                         foreach (int i in Areas)
@@ -793,8 +791,7 @@ public class Mission : MonoBehaviour
                 // Gathering columns m0 to m13 are scanned, and each area is kept only once.
                 for (int A = 0; A <= 13; A++)
                 {
-                    List<int> Areas = new List<int>();
-                    Areas = AF.Sys.ReadID("Advanture", "m" + A.ToString(), ItemID);
+                    List<int> Areas = AF.Sys.ReadID("Advanture", "m" + A.ToString(), ItemID);
                     if (Areas != null)
                     {
                         foreach (int i in Areas)
@@ -836,8 +833,7 @@ public class Mission : MonoBehaviour
                 List = new List<int>();
                 for (int A = 0; A <= 2; A++)
                 {
-                    List<int> Areas = new List<int>();
-                    Areas = AF.Sys.ReadID("enemy", "item" + A.ToString(), ItemID);
+                    List<int> Areas = AF.Sys.ReadID("enemy", "item" + A.ToString(), ItemID);
                     if (Areas != null)
                     {
                         foreach (int i in Areas)

@@ -144,8 +144,7 @@ public class MissionDisplay : MonoBehaviour {
     /// token picks the rule (Z, C, G, W, K or S) and the rest of each token is a number.
     /// </summary>
     public void CheckIfMissionAvailable(ref MissionClass MC) {
-        List<string> satisfy_string = new List<string>();
-        satisfy_string = AF.Sys.ReadLine("Mission", MC.MissionID, 15);
+        List<string> satisfy_string = AF.Sys.ReadLine("Mission", MC.MissionID, 15);
 
         MC.Available = true;
         string requirement;

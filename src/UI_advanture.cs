@@ -247,8 +247,7 @@ public class UI_advanture : MonoBehaviour {
 		}
 
 
-		List<int> stuffSkills = new List<int>();
-		stuffSkills = AF.StuffDB.StuffSkills(stuffID);
+		List<int> stuffSkills = AF.StuffDB.StuffSkills(stuffID);
 		string upgradetext = null;
 		foreach(int skillID in stuffSkills){
 			// 999 marks a skill that is already learned, so it stops gaining points.
